@@ -1,0 +1,11 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace velvoLix.Migrations
+{
+    /// <inheritdoc />
+    public partial class NullAbleBoxPositionAlignField : Migration
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using velvoLix.Basic;
+
+
+#nullable disable
+
+namespace velvoLix.Migrations
+{
+    [DbContext(typeof(xContext))]
+    [Migration("20260224122027_AddIsValid-xLogin-20260224")]
+    public partial class AddIsValidxLogin20260224 : Migration
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using xBasic.Public;
+using velvoLix.Basic;
+#nullable disable
+
+namespace velvoLix.Migrations
+{
+    [DbContext(typeof(xContext))]
+    [Migration("20250104121735_AddNotationMap")]
+    public partial class AddNotationMap : Migration
+    {
+ 
+    }
+}

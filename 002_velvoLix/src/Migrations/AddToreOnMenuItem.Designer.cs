@@ -1,0 +1,18 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using velvoLix.Basic;
+#nullable disable
+
+namespace velvoLix.Migrations
+{
+    [DbContext(typeof(xContext))]
+    [Migration("20240801131412_Add-ToreOnMenuItem")]
+    public partial class AddToreOnMenuItem : Migration
+    {
+        public AddToreOnMenuItem()
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using velvoLix.Basic;
+
+#nullable disable
+
+namespace velvoLix.Migrations;
+
+[DbContext(typeof(xContext))]
+[Migration("20240516183831_Security-AddBlockUser")]
+public partial class SecurityAddBlockUser : Migration
+{
+}

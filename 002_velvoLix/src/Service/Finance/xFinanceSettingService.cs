@@ -1,0 +1,25 @@
+using xBasic.Common;
+using velvoLix.Basic;
+using velvoLix.Model.Finance;
+using velvoLix.Service.Core.Primitives;
+using System.Linq.Expressions;
+using Microsoft.EntityFrameworkCore.Storage;
+using Microsoft.EntityFrameworkCore;
+using ViewsExcel;
+using static ViewsExcel.Union;
+using Hangfire.Storage;
+
+namespace velvoLix.Service.Finance
+{
+    /// <summary>
+    /// Store for xFinanceSetting records. It adds no hooks beyond what xModelManager provides.
+    /// </summary>
+    public class xFinanceSettingService : xModelManager<xFinanceSetting> 
+    {
+
+        public xFinanceSettingService(xContext _context) : base(_context)
+        {
+        }
+
+    }
+}

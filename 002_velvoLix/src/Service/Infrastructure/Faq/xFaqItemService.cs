@@ -1,0 +1,42 @@
+using xBasic.Common;
+using velvoLix.Basic;
+using velvoLix.Model.Infrastructure.Faq;
+using velvoLix.Service.Core.Primitives;
+using System.Linq.Expressions;
+using Microsoft.EntityFrameworkCore.Storage;
+using Microsoft.EntityFrameworkCore;
+using ViewsExcel;
+using static ViewsExcel.Union;
+
+namespace velvoLix.Service.Infrastructure.Faq
+{
+    public class xFaqItemService : xModelManager<xFaqItem>
+    {
+
+        public xFaqItemService(xContext _context) : base(_context)
+        {
+        }
+
+        /// <summary>
+        /// An Order given by the caller is kept. Only a null Order is filled in.
+        /// </summary>
+        protected override xResult OnInsert(xFaqItem t, IDbContextTransaction transaction)
+        {
+            // The new Order is derived from the highest Order among items of the same xFaq only,
+            // so each FAQ keeps its own sequence.
+            if (t.Order == null)
+                t.Order = new xFaqItemService(context).Where(a => a.xFaqId == t.xFaqId).Max(a => a.Order) + 1.ToString();
+
+            return new xResult(xResultDefaults.Succeed);
+        }
+
+        protected async override Task<xResult> OnInsertAsync(xFaqItem t, IDbContextTransaction transaction)
+        {
+            if (t.Order == null)
+                t.Order = (await new xFaqItemService(context).Where(a => a.xFaqId == t.xFaqId).MaxAsync(a => a.Order)) + 1.ToString();
+
+            return new xResult(xResultDefaults.Succeed);
+        }
+
+    }
+}

@@ -1,0 +1,41 @@
+using xBasic.Common;
+using velvoLix.Basic;
+using velvoLix.Model.Infrastructure.Faq;
+using velvoLix.Service.Core.Primitives;
+using System.Linq.Expressions;
+using Microsoft.EntityFrameworkCore.Storage;
+using Microsoft.EntityFrameworkCore;
+using ViewsExcel;
+using static ViewsExcel.Union;
+
+namespace velvoLix.Service.Infrastructure.Faq
+{
+    public class xFaqService: xModelManager<xFaq>
+    {
+
+        public xFaqService(xContext _context) : base(_context)
+        {
+        }
+
+        /// <summary>
+        /// An Order given by the caller is kept. Only a null Order is filled in.
+        /// </summary>
+        protected override xResult OnInsert(xFaq t, IDbContextTransaction transaction)
+        {
+            // Unlike items, this takes the highest Order across every xFaq row with no filter, so
+            // FAQs share one sequence.
+            if (t.Order == null)
+                t.Order = new xFaqService(context).Max(a => a.Order) + 1.ToString();
+
+            return new xResult(xResultDefaults.Succeed);
+        }
+
+        protected async override Task<xResult> OnInsertAsync(xFaq t, IDbContextTransaction transaction)
+        {
+            if (t.Order == null)
+                t.Order = (await new xFaqService(context).MaxAsync(a => a.Order)) + 1.ToString();
+
+            return new xResult(xResultDefaults.Succeed);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using xBasic.Common;
+using velvoLix.Basic;
+using velvoLix.Model.Infrastructure.Ftp;
+using velvoLix.Service.Core.Primitives;
+using System.Linq.Expressions;
+using Microsoft.EntityFrameworkCore.Storage;
+using Microsoft.EntityFrameworkCore;
+using ViewsExcel;
+using static ViewsExcel.Union;
+using Hangfire.Storage;
+
+namespace velvoLix.Service.Infrastructure.Ftp
+{
+    /// <summary>
+    /// Store for xFtpFile records. It adds no hooks beyond what xModelManager provides.
+    /// </summary>
+    public class xFtpFileService : xModelManager<xFtpFile> 
+    {
+
+        public xFtpFileService(xContext _context) : base(_context)
+        {
+        }
+    }
+}

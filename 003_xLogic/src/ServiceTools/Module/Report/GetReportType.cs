@@ -1,0 +1,17 @@
+using velvoLix.Model.Module.Processor;
+
+namespace xLogic.ServiceTools.Module.Report
+{
+    /// <summary>
+    /// Values are positional ints; append new sources last.
+    /// </summary>
+    public enum GetReportType : int
+    {
+        Export,
+        PageView,
+        Parser,
+        API,
+        System,
+        DropDown
+    }
+}
