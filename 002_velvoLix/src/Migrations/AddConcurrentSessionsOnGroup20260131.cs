@@ -6,9 +6,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 using Newtonsoft.Json;
 using System.Text.Json;
 using xBasic;
-using xBasic.DataBase;
-using xBasic.Utilities;
-using xBasic.Validators;
 using velvoLix.Basic;
 
 

@@ -1075,5 +1075,10 @@ GO
 
 ");
         }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
     }
 }

@@ -12,6 +12,14 @@ namespace velvoLix.Migrations
     [Migration("20240824104116_AddFTP")]
     public partial class AddFTP : Migration
     {
+        /// <summary>
+        /// EF Core creates migrations through reflection, so keep this constructor public and
+        /// parameterless.
+        /// </summary>
+        public AddFTP()
+        {
+        }
+
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
@@ -131,6 +139,21 @@ namespace velvoLix.Migrations
                 name: "IX_tbl_ifstr_xFtpPermissions_xGroupId",
                 table: "tbl_ifstr_xFtpPermissions",
                 column: "xGroupId");
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            // Rolls back the file-transfer tables in a fixed order: files, then permissions, then
+            // folders last.
+            migrationBuilder.DropTable(
+                name: "tbl_ifstr_xFtpFile");
+
+            migrationBuilder.DropTable(
+                name: "tbl_ifstr_xFtpPermissions");
+
+            migrationBuilder.DropTable(
+                name: "tbl_ifstr_xFtpFolder");
         }
     }
 }

@@ -13,6 +13,15 @@ namespace velvoLix.Migrations
     [Migration("20240803103313_AddLayoutInWebsite")]
     public partial class AddLayoutInWebsite : Migration
     {
+        /// <summary>
+        /// EF Core instantiates migrations by reflection, so keep this constructor public and
+        /// parameterless.
+        /// </summary>
+        public AddLayoutInWebsite()
+        {
+            
+        }
+
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {

@@ -10,6 +10,10 @@ namespace velvoLix.Migrations
     [Migration("20241009155214_AddPageCssAndJsImports")]
     public partial class AddPageCssAndJsImports : Migration
     {
+        public AddPageCssAndJsImports()
+        {
+        }
+
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {

@@ -13,6 +13,10 @@ namespace velvoLix.Migrations
     [Migration("20240801131412_Add-ToreOnMenuItem")]
     public partial class AddToreOnMenuItem : Migration
     {
+        public AddToreOnMenuItem()
+        {
+        }
+
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {

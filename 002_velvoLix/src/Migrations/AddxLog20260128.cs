@@ -74,5 +74,12 @@ namespace velvoLix.Migrations
                 table: "tbl_scrty_xLog",
                 column: "xPeopleId");
         }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropTable(
+                name: "tbl_scrty_xLog");
+        }
     }
 }

@@ -1,7 +1,6 @@
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using xBasic;
-using static velvoLix.xHelper;
 
 namespace velvoLix.Migrations {
     [DbContext(typeof(velvoLix.Basic.xContext))]
