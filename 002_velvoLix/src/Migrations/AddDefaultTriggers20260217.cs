@@ -14,6 +14,27 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            // The last trigger guards tbl_cmn_xValues, which no earlier migration creates; it is
+            // created here as xValues maps it, so that the trigger has its table.
+            migrationBuilder.CreateTable(
+                name: "tbl_cmn_xValues",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
+                    Value1 = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Value2 = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Value3 = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Value4 = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    CreatedOn = table.Column<DateTime>(type: "datetime2", nullable: false),
+                    UpdatedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    RemovedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    IsRemoved = table.Column<bool>(type: "bit", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_tbl_cmn_xValues", x => x.Id);
+                });
+
             // INSTEAD OF triggers replace the statement, so log updates never apply. Log deletes
             // run only when SESSION_CONTEXT AllowLogPurge converts to bit 1; a missing or
             // unconvertible value blocks them. GO splits batches because CREATE TRIGGER must start
@@ -64,7 +85,9 @@ GO");
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-
+            // The log triggers stay; dropping the table takes its trigger with it.
+            migrationBuilder.DropTable(
+                name: "tbl_cmn_xValues");
         }
     }
 }

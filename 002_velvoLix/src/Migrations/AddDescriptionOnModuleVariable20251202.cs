@@ -13,5 +13,23 @@ namespace velvoLix.Migrations
     [Migration("20251203110310_AddDescriptionOnModuleVariable-20251202")]
     public partial class AddDescriptionOnModuleVariable20251202 : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AddColumn<string>(
+                name: "Description",
+                table: "tbl_mdl_xModuleVariable",
+                type: "nvarchar(max)",
+                nullable: false,
+                defaultValue: "");
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(
+                name: "Description",
+                table: "tbl_mdl_xModuleVariable");
+        }
     }
 }

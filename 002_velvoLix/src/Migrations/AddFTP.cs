@@ -30,13 +30,13 @@ namespace velvoLix.Migrations
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     xParentId = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
-                    xName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    xNote = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    xState = table.Column<bool>(type: "bit", nullable: false),
-                    xCreationDate = table.Column<DateTime>(type: "datetime2", nullable: false),
-                    xModifyDate = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    xDeleteDate = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    xIsDeleted = table.Column<bool>(type: "bit", nullable: false)
+                    Title = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Description = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    IsShow = table.Column<bool>(type: "bit", nullable: false),
+                    CreatedOn = table.Column<DateTime>(type: "datetime2", nullable: false),
+                    UpdatedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    RemovedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    IsRemoved = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
                 {
@@ -51,29 +51,28 @@ namespace velvoLix.Migrations
                         principalColumn: "Id");
                 });
 
-            // xDocData is non-nullable, so an empty file is stored as a zero-length value rather
-            // than null. Unlike folders, a file's xNote may be null.
+            // Attachment and AttachmentName may be null; Title and Description may not.
             migrationBuilder.CreateTable(
                 name: "tbl_ifstr_xFtpFile",
                 columns: table => new
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     xFtpFolderId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
-                    xName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    xDocData = table.Column<byte[]>(type: "varbinary(max)", nullable: false),
-                    xExt = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    xNote = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    xState = table.Column<bool>(type: "bit", nullable: false),
-                    xCreationDate = table.Column<DateTime>(type: "datetime2", nullable: false),
-                    xModifyDate = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    xDeleteDate = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    xIsDeleted = table.Column<bool>(type: "bit", nullable: false)
+                    Title = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Attachment = table.Column<byte[]>(type: "varbinary(max)", nullable: true),
+                    AttachmentName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Description = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    IsShow = table.Column<bool>(type: "bit", nullable: false),
+                    CreatedOn = table.Column<DateTime>(type: "datetime2", nullable: false),
+                    UpdatedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    RemovedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    IsRemoved = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
                 {
                     table.PrimaryKey("PK_tbl_ifstr_xFtpFile", x => x.Id);
                     // Physically deleting a folder also deletes its files and their stored
-                    // content. Setting xIsDeleted deletes no rows, so it triggers no cascade.
+                    // content. Setting IsRemoved deletes no rows, so it triggers no cascade.
                     table.ForeignKey(
                         name: "FK_tbl_ifstr_xFtpFile_tbl_ifstr_xFtpFolder_xFtpFolderId",
                         column: x => x.xFtpFolderId,
@@ -89,12 +88,12 @@ namespace velvoLix.Migrations
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     xGroupId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     xFtpFolderId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
-                    xAccessType = table.Column<int>(type: "int", nullable: false),
-                    xState = table.Column<bool>(type: "bit", nullable: false),
-                    xCreationDate = table.Column<DateTime>(type: "datetime2", nullable: false),
-                    xModifyDate = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    xDeleteDate = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    xIsDeleted = table.Column<bool>(type: "bit", nullable: false)
+                    Type = table.Column<int>(type: "int", nullable: false),
+                    IsEnable = table.Column<bool>(type: "bit", nullable: false),
+                    CreatedOn = table.Column<DateTime>(type: "datetime2", nullable: false),
+                    UpdatedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    RemovedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    IsRemoved = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
                 {

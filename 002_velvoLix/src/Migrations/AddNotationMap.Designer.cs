@@ -11,6 +11,16 @@ namespace velvoLix.Migrations
     [Migration("20250104121735_AddNotationMap")]
     public partial class AddNotationMap : Migration
     {
- 
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // Left empty: only the name tells of this migration. The xNotation entity is not in
+            // the tree and nothing in it is named after a map, so what it made is not shown.
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
     }
 }

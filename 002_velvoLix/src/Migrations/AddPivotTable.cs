@@ -8,5 +8,45 @@ namespace velvoLix.Migrations
     [Migration("20241222082844_AddPivotTable")]
     public partial class AddPivotTable : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.CreateTable(
+                name: "tbl_cmn_xPivotTable",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
+                    Description = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    jsonConfig = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Title = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    xCoverId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
+                    CreatedOn = table.Column<DateTime>(type: "datetime2", nullable: false),
+                    UpdatedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    RemovedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    IsRemoved = table.Column<bool>(type: "bit", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_tbl_cmn_xPivotTable", x => x.Id);
+                    table.ForeignKey(
+                        name: "FK_tbl_cmn_xPivotTable_tbl_crtbl_xCover_xCoverId",
+                        column: x => x.xCoverId,
+                        principalTable: "tbl_crtbl_xCover",
+                        principalColumn: "Id",
+                        onDelete: ReferentialAction.Cascade);
+                });
+
+            migrationBuilder.CreateIndex(
+                name: "IX_tbl_cmn_xPivotTable_xCoverId",
+                table: "tbl_cmn_xPivotTable",
+                column: "xCoverId");
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropTable(
+                name: "tbl_cmn_xPivotTable");
+        }
     }
 }

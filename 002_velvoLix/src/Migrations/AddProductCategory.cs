@@ -29,13 +29,13 @@ namespace velvoLix.Migrations
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     xParentId = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
                     xOrgId = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
-                    xTag = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    xTitle = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    xName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    xCreationTime = table.Column<DateTime>(type: "datetime2", nullable: false),
-                    xModifiedTime = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    xEntryTime = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    xIsActive = table.Column<bool>(type: "bit", nullable: false)
+                    Code = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Title = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Description = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    CreatedOn = table.Column<DateTime>(type: "datetime2", nullable: false),
+                    UpdatedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    RemovedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    IsRemoved = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
                 {

@@ -13,5 +13,23 @@ namespace velvoLix.Migrations
     [Migration("20240819100116_AddStateToImport")]
     public partial class AddStateToImport : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AddColumn<int>(
+                name: "State",
+                table: "tbl_mdl_xImport",
+                type: "int",
+                nullable: false,
+                defaultValue: 0);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(
+                name: "State",
+                table: "tbl_mdl_xImport");
+        }
     }
 }

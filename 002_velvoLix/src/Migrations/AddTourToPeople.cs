@@ -16,7 +16,7 @@ namespace velvoLix.Migrations
             // existing people count as not having seen the tour.
             migrationBuilder.AddColumn<bool>(
                 name: "IsSeenTour",
-                table: "tbl_melralio_xPeople",
+                table: "tbl_ifstr_xPeople",
                 type: "bit",
                 nullable: false,
                 defaultValue: false);
@@ -28,7 +28,7 @@ namespace velvoLix.Migrations
             // Rolling back discards every stored tour flag.
             migrationBuilder.DropColumn(
                 name: "IsSeenTour",
-                table: "tbl_melralio_xPeople");
+                table: "tbl_ifstr_xPeople");
         }
     }
 }

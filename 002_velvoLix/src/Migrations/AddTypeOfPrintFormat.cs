@@ -14,13 +14,14 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Nullable, so existing Devices rows get NULL and need no default value; tinyint
-            // matches byte, 0 to 255.
-            migrationBuilder.AddColumn<byte>(
-                name: "TypeOfPrintFormat",
-                table: "Devices",
-                type: "tinyint",
-                nullable: true);
+            // xPrintFormat.Type is a PrintFormatType (int) and required, so existing print
+            // formats get 0.
+            migrationBuilder.AddColumn<int>(
+                name: "Type",
+                table: "tbl_cmn_xPrintFormat",
+                type: "int",
+                nullable: false,
+                defaultValue: 0);
         }
 
         /// <inheritdoc />
@@ -29,8 +30,8 @@ namespace velvoLix.Migrations
             // Rolling back deletes every stored print format value, and re-applying Up does not
             // restore them.
             migrationBuilder.DropColumn(
-                name: "TypeOfPrintFormat",
-                table: "Devices");
+                name: "Type",
+                table: "tbl_cmn_xPrintFormat");
         }
     }
 }

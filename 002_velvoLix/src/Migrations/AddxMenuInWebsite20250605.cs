@@ -23,10 +23,10 @@ namespace velvoLix.Migrations
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     xMenuId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     xWebsiteId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
-                    RowVersion = table.Column<DateTime>(type: "datetime2", nullable: false),
-                    InsertDateTime = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    ModifiedDateTime = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    IsActive = table.Column<bool>(type: "bit", nullable: false)
+                    CreatedOn = table.Column<DateTime>(type: "datetime2", nullable: false),
+                    UpdatedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    RemovedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    IsRemoved = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
                 {

@@ -10,7 +10,91 @@ using velvoLix.Basic;
 
 namespace velvoLix.Migrations
 {
+    [DbContext(typeof(xContext))]
+    [Migration("20240523000000_NonRequiredOrderFields")]
     public partial class NonRequiredOrderFields : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // No id in the tree: the 20240521 snapshot still has these Order columns required and
+            // nothing later bounds it, so it sits right after addView. The Order columns the
+            // entities map nullable, but for xReportAction's (nonRequiredReportActionOrder).
+            migrationBuilder.AlterColumn<int>(
+                name: "Order",
+                table: "tbl_mdl_xMenuItem",
+                type: "int",
+                nullable: true,
+                oldClrType: typeof(int),
+                oldType: "int");
+
+            migrationBuilder.AlterColumn<int>(
+                name: "Order",
+                table: "tbl_mdl_xListItem",
+                type: "int",
+                nullable: true,
+                oldClrType: typeof(int),
+                oldType: "int");
+
+            migrationBuilder.AlterColumn<string>(
+                name: "Order",
+                table: "tbl_ifstr_xFaq",
+                type: "nvarchar(max)",
+                nullable: true,
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)");
+
+            migrationBuilder.AlterColumn<string>(
+                name: "Order",
+                table: "tbl_ifstr_xFaqItem",
+                type: "nvarchar(max)",
+                nullable: true,
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)");
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AlterColumn<int>(
+                name: "Order",
+                table: "tbl_mdl_xMenuItem",
+                type: "int",
+                nullable: false,
+                defaultValue: 0,
+                oldClrType: typeof(int),
+                oldType: "int",
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<int>(
+                name: "Order",
+                table: "tbl_mdl_xListItem",
+                type: "int",
+                nullable: false,
+                defaultValue: 0,
+                oldClrType: typeof(int),
+                oldType: "int",
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<string>(
+                name: "Order",
+                table: "tbl_ifstr_xFaq",
+                type: "nvarchar(max)",
+                nullable: false,
+                defaultValue: "",
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)",
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<string>(
+                name: "Order",
+                table: "tbl_ifstr_xFaqItem",
+                type: "nvarchar(max)",
+                nullable: false,
+                defaultValue: "",
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)",
+                oldNullable: true);
+        }
     }
 }

@@ -13,5 +13,34 @@ namespace velvoLix.Migrations
     [Migration("20241007154303_NullableTransactionFields")]
     public partial class NullableTransactionFields : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // AddLoginBackgroundInWebsite added HashedBankCard as required six days before;
+            // xWalletTransaction maps it nullable. For the other fields the entity maps nullable,
+            // the tree does not show that they were ever required, so AddFinanceBaseModel creates
+            // them nullable and they are not altered here.
+            migrationBuilder.AlterColumn<string>(
+                name: "HashedBankCard",
+                table: "xWalletTransaction",
+                type: "nvarchar(max)",
+                nullable: true,
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)");
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AlterColumn<string>(
+                name: "HashedBankCard",
+                table: "xWalletTransaction",
+                type: "nvarchar(max)",
+                nullable: false,
+                defaultValue: "",
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)",
+                oldNullable: true);
+        }
     }
 }

@@ -11,4 +11,27 @@ using velvoLix.Basic;
 [DbContext(typeof(xContext))]
 [Migration("20241209113650_SerialNumbertIntToStr")]
 public partial class SerialNumbertIntToStr : Migration {
+    /// <inheritdoc />
+    protected override void Up(MigrationBuilder migrationBuilder)
+    {
+        migrationBuilder.AlterColumn<string>(
+            name: "SerialNumber",
+            table: "tbl_fince_xInvoice",
+            type: "nvarchar(max)",
+            nullable: false,
+            oldClrType: typeof(int),
+            oldType: "int");
+    }
+
+    /// <inheritdoc />
+    protected override void Down(MigrationBuilder migrationBuilder)
+    {
+        migrationBuilder.AlterColumn<int>(
+            name: "SerialNumber",
+            table: "tbl_fince_xInvoice",
+            type: "int",
+            nullable: false,
+            oldClrType: typeof(string),
+            oldType: "nvarchar(max)");
+    }
 }

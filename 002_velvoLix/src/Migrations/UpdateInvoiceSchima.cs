@@ -11,5 +11,95 @@ namespace velvoLix.Migrations
     [Migration("20241010085143_UpdateInvoiceSchima")]
     public partial class UpdateInvoiceSchima : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // AddLoginBackgroundInWebsite added the invoice totals as real (float); xInvoice and
+            // xInvoiceItem map them as double. What else this migration changed in the invoice
+            // tables the tree does not show.
+            migrationBuilder.AlterColumn<double>(
+                name: "TotalAmount",
+                table: "tbl_fince_xInvoice",
+                type: "float",
+                nullable: false,
+                oldClrType: typeof(float),
+                oldType: "real");
+
+            migrationBuilder.AlterColumn<double>(
+                name: "TotalDiscountAmount",
+                table: "tbl_fince_xInvoice",
+                type: "float",
+                nullable: false,
+                oldClrType: typeof(float),
+                oldType: "real");
+
+            migrationBuilder.AlterColumn<double>(
+                name: "TotalPrice",
+                table: "tbl_fince_xInvoice",
+                type: "float",
+                nullable: false,
+                oldClrType: typeof(float),
+                oldType: "real");
+
+            migrationBuilder.AlterColumn<double>(
+                name: "TotalTaxAmount",
+                table: "tbl_fince_xInvoice",
+                type: "float",
+                nullable: false,
+                oldClrType: typeof(float),
+                oldType: "real");
+
+            migrationBuilder.AlterColumn<double>(
+                name: "TotalAmount",
+                table: "tbl_fince_xInvoiceItem",
+                type: "float",
+                nullable: false,
+                oldClrType: typeof(float),
+                oldType: "real");
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AlterColumn<float>(
+                name: "TotalAmount",
+                table: "tbl_fince_xInvoice",
+                type: "real",
+                nullable: false,
+                oldClrType: typeof(double),
+                oldType: "float");
+
+            migrationBuilder.AlterColumn<float>(
+                name: "TotalDiscountAmount",
+                table: "tbl_fince_xInvoice",
+                type: "real",
+                nullable: false,
+                oldClrType: typeof(double),
+                oldType: "float");
+
+            migrationBuilder.AlterColumn<float>(
+                name: "TotalPrice",
+                table: "tbl_fince_xInvoice",
+                type: "real",
+                nullable: false,
+                oldClrType: typeof(double),
+                oldType: "float");
+
+            migrationBuilder.AlterColumn<float>(
+                name: "TotalTaxAmount",
+                table: "tbl_fince_xInvoice",
+                type: "real",
+                nullable: false,
+                oldClrType: typeof(double),
+                oldType: "float");
+
+            migrationBuilder.AlterColumn<float>(
+                name: "TotalAmount",
+                table: "tbl_fince_xInvoiceItem",
+                type: "real",
+                nullable: false,
+                oldClrType: typeof(double),
+                oldType: "float");
+        }
     }
 }

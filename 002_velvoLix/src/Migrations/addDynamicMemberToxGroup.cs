@@ -16,11 +16,20 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            // The script that picks the members of a dynamic group (xInGroupType.dynamic).
+            migrationBuilder.AddColumn<string>(
+                name: "Script",
+                table: "tbl_ifstr_xInGroup",
+                type: "nvarchar(max)",
+                nullable: true);
         }
 
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.DropColumn(
+                name: "Script",
+                table: "tbl_ifstr_xInGroup");
         }
     }
 }

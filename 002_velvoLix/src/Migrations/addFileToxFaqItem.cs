@@ -14,13 +14,29 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.AddColumn<byte[]>(
+                name: "Attachment",
+                table: "tbl_ifstr_xFaqItem",
+                type: "varbinary(max)",
+                nullable: true);
 
+            migrationBuilder.AddColumn<string>(
+                name: "AttachmentName",
+                table: "tbl_ifstr_xFaqItem",
+                type: "nvarchar(max)",
+                nullable: true);
         }
 
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.DropColumn(
+                name: "Attachment",
+                table: "tbl_ifstr_xFaqItem");
 
+            migrationBuilder.DropColumn(
+                name: "AttachmentName",
+                table: "tbl_ifstr_xFaqItem");
         }
     }
 }

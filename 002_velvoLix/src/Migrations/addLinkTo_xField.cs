@@ -14,5 +14,22 @@ namespace velvoLix.Migrations
     [Migration("20240721090646_addLinkTo_xField")]
     public partial class addLinkTo_xField : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AddColumn<string>(
+                name: "LinkTo",
+                table: "tbl_mdl_xField",
+                type: "nvarchar(max)",
+                nullable: true);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(
+                name: "LinkTo",
+                table: "tbl_mdl_xField");
+        }
     }
 }

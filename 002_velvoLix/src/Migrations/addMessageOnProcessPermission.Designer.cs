@@ -16,5 +16,25 @@ namespace velvoLix.Migrations
         public addMessageOnProcessPermission()
         {
         }
+
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // The message a CallMessage permission names (BPMN compares it with "All" or a
+            // notation id).
+            migrationBuilder.AddColumn<string>(
+                name: "Message",
+                table: "tbl_mdl_xProcessPermission",
+                type: "nvarchar(max)",
+                nullable: true);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(
+                name: "Message",
+                table: "tbl_mdl_xProcessPermission");
+        }
     }//Class
 } //Namespace

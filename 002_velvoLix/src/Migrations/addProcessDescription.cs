@@ -13,5 +13,22 @@ namespace velvoLix.Migrations
     [Migration("20250108124802_addProcessDescription")]
     public partial class addProcessDescription : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AddColumn<string>(
+                name: "Description",
+                table: "tbl_mdl_xProcess",
+                type: "nvarchar(max)",
+                nullable: true);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(
+                name: "Description",
+                table: "tbl_mdl_xProcess");
+        }
     }
 }

@@ -9,8 +9,28 @@ using velvoLix.Basic;
 
 namespace velvoLix.Migrations
 {
+    [DbContext(typeof(xContext))]
+    [Migration("20250115000000_addSEOToPage")]
     partial class addSEOToPage : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // No id in the tree: AddSEOKeywords renames this column to SEOTitle, so it comes
+            // before it.
+            migrationBuilder.AddColumn<string>(
+                name: "SEO",
+                table: "tbl_prtl_xViewPage",
+                type: "nvarchar(max)",
+                nullable: true);
+        }
 
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(
+                name: "SEO",
+                table: "tbl_prtl_xViewPage");
+        }
     }
 }

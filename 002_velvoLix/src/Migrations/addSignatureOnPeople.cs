@@ -1,9 +1,13 @@
 using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using velvoLix.Basic;
 
 #nullable disable
 
 namespace velvoLix.Migrations
 {
+    [DbContext(typeof(xContext))]
+    [Migration("20250702000000_addSignatureOnPeople")]
     public partial class addSignatureOnPeople : Migration
     {
         /// <summary>
@@ -11,6 +15,26 @@ namespace velvoLix.Migrations
         /// </summary>
         public addSignatureOnPeople()
         {
+        }
+
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // No id in the tree: AddMoreSignaturesToPeople_20250702 adds Signature2-4 beside
+            // this one, so it comes before it.
+            migrationBuilder.AddColumn<byte[]>(
+                name: "Signature",
+                table: "tbl_ifstr_xPeople",
+                type: "varbinary(max)",
+                nullable: true);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(
+                name: "Signature",
+                table: "tbl_ifstr_xPeople");
         }
     }
 }

@@ -9,5 +9,16 @@ namespace velvoLix.Migrations
     [Migration("20260219054021_add-type-to-xmodule")]
     public partial class addtypetoxmodule : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // Left empty: the name says a Type went onto xModule, but xModule maps no Type and no
+            // module type enum is in the tree, so neither the column nor its type is shown.
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
     }
 }

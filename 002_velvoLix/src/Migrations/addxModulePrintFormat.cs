@@ -23,17 +23,17 @@ namespace velvoLix.Migrations
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     xPrintFormatId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     xModuleId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
-                    IsDefault = table.Column<bool>(type: "bit", nullable: false),
-                    CreationDateTime = table.Column<DateTime>(type: "datetime2", nullable: false),
-                    ModificationDateTime = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    DeletionDateTime = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    IsDeleted = table.Column<bool>(type: "bit", nullable: false)
+                    IsEnable = table.Column<bool>(type: "bit", nullable: false),
+                    CreatedOn = table.Column<DateTime>(type: "datetime2", nullable: false),
+                    UpdatedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    RemovedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    IsRemoved = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
                 {
                     table.PrimaryKey("PK_tbl_mdl_xModulePrintFormat", x => x.Id);
                     // Cascade hard-deletes link rows when a print format row is deleted, even
-                    // though this table tracks soft deletion through IsDeleted.
+                    // though this table tracks soft deletion through IsRemoved.
                     table.ForeignKey(
                         name: "FK_tbl_mdl_xModulePrintFormat_tbl_cmn_xPrintFormat_xPrintFormatId",
                         column: x => x.xPrintFormatId,

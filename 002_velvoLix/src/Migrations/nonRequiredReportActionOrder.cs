@@ -7,7 +7,36 @@ using velvoLix.Basic;
 
 namespace velvoLix.Migrations
 {
+    [DbContext(typeof(xContext))]
+    [Migration("20240522000000_nonRequiredReportActionOrder")]
     public partial class nonRequiredReportActionOrder : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // No id in the tree: the 20240521 snapshot still has Order required and nothing later
+            // bounds it, so it sits right after addView.
+            migrationBuilder.AlterColumn<int>(
+                name: "Order",
+                table: "tbl_mdl_xReportAction",
+                type: "int",
+                nullable: true,
+                oldClrType: typeof(int),
+                oldType: "int");
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AlterColumn<int>(
+                name: "Order",
+                table: "tbl_mdl_xReportAction",
+                type: "int",
+                nullable: false,
+                defaultValue: 0,
+                oldClrType: typeof(int),
+                oldType: "int",
+                oldNullable: true);
+        }
     }
 }

@@ -8,7 +8,73 @@ using velvoLix.Basic;
 namespace velvoLix.Migrations
 {
     /// <inheritdoc />
+    [DbContext(typeof(xContext))]
+    [Migration("20240524000000_updateRequiedFields")]
     public partial class updateRequiedFields : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // No id in the tree and nothing bounds it but the 20240521 snapshot, so it sits right
+            // after addView. The columns that snapshot has required and the entities map nullable,
+            // where no other migration names them.
+            migrationBuilder.AlterColumn<string>(
+                name: "Title",
+                table: "tbl_mdl_xReport",
+                type: "nvarchar(max)",
+                nullable: true,
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)");
+
+            migrationBuilder.AlterColumn<string>(
+                name: "SqlScript",
+                table: "tbl_mdl_xReport",
+                type: "nvarchar(max)",
+                nullable: true,
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)");
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "EntryId",
+                table: "tbl_mdl_xFlow",
+                type: "uniqueidentifier",
+                nullable: true,
+                oldClrType: typeof(Guid),
+                oldType: "uniqueidentifier");
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AlterColumn<string>(
+                name: "Title",
+                table: "tbl_mdl_xReport",
+                type: "nvarchar(max)",
+                nullable: false,
+                defaultValue: "",
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)",
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<string>(
+                name: "SqlScript",
+                table: "tbl_mdl_xReport",
+                type: "nvarchar(max)",
+                nullable: false,
+                defaultValue: "",
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)",
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<Guid>(
+                name: "EntryId",
+                table: "tbl_mdl_xFlow",
+                type: "uniqueidentifier",
+                nullable: false,
+                defaultValue: new Guid("00000000-0000-0000-0000-000000000000"),
+                oldClrType: typeof(Guid),
+                oldType: "uniqueidentifier",
+                oldNullable: true);
+        }
     }
 }
