@@ -24,23 +24,15 @@ namespace velvoLix.Migrations
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     xLoginId = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
                     xPeopleId = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
-                    _xCountryCode = table.Column<int>(type: "int", nullable: false),
-                    _xProvinceCode = table.Column<int>(type: "int", nullable: false),
-                    _xTownCode = table.Column<int>(type: "int", nullable: false),
-                    _xStep = table.Column<int>(type: "int", nullable: false),
-                    _xUserName = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    _xIPAddress = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    _xDeviceId = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    _xDeviceName = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    _xDeviceType = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    _xDeviceOS = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    _xDeviceBrowser = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    _xDeviceBrowserVersion = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    _xDescription = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    _xCreationDate = table.Column<DateTime>(type: "datetime2", nullable: false),
-                    _xModifiedDate = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    _xDeletionDate = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    _xDeleted = table.Column<bool>(type: "bit", nullable: false)
+                    Domain = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    ClientIP = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    EventType = table.Column<int>(type: "int", nullable: false),
+                    Level = table.Column<int>(type: "int", nullable: false),
+                    Result = table.Column<int>(type: "int", nullable: false),
+                    CreatedOn = table.Column<DateTime>(type: "datetime2", nullable: false),
+                    UpdatedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    RemovedOn = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    IsRemoved = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
                 {
@@ -73,6 +65,13 @@ namespace velvoLix.Migrations
                 name: "IX_tbl_scrty_xLog_xPeopleId",
                 table: "tbl_scrty_xLog",
                 column: "xPeopleId");
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropTable(
+                name: "tbl_scrty_xLog");
         }
     }
 }
