@@ -117,7 +117,7 @@ namespace velvoLix
 
                 this.SaveTrackData(eventLevel, xResultType.Success, "Insert operation succeeded for {Entity} (ID: {EntityId})", entityId: t.Id);
 
-                return new xResult(xResultDefaults.Success);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception ex)
             {
@@ -125,7 +125,7 @@ namespace velvoLix
                 {
                     transaction.Rollback();
                 }
-                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "Insert operation failed for {Entity}", typeof(T), e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "Insert operation failed for {Entity}", typeof(T), exception: ex);
 
                 // Exceptions do not propagate from here. The caller gets a 500 result carrying the
                 // exception message and must check IsSucced.
@@ -190,7 +190,7 @@ namespace velvoLix
 
                 this.SaveTrackData(eventLevel, xResultType.Success, "Insert operation succeeded for {Entity} (ID: {EntityId})", entityId: t.Id);
 
-                return new xResult(xResultDefaults.Success);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception ex)
             {
@@ -199,7 +199,7 @@ namespace velvoLix
                     await transaction.RollbackAsync();
 
                 }
-                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "Insert operation failed for {Entity}", typeof(T), e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "Insert operation failed for {Entity}", typeof(T), exception: ex);
                 return new xResult(false, HttpStatusCode.InternalServerError, ex.Message);
             }
         }
@@ -210,12 +210,12 @@ namespace velvoLix
         /// </summary>
         protected virtual xResult OnBeforeInsert(T t, IDbContextTransaction transaction)
         {
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
         protected virtual Task<xResult> OnBeforeInsertAsync(T t, IDbContextTransaction transaction)
         {
-            return Task.FromResult(new xResult(xResultDefaults.Success));
+            return Task.FromResult(new xResult(xResultDefaults.Succed));
         }
 
         /// <summary>
@@ -224,12 +224,12 @@ namespace velvoLix
         /// </summary>
         protected virtual xResult OnInsert(T t, IDbContextTransaction transaction)
         {
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
         protected virtual Task<xResult> OnInsertAsync(T t, IDbContextTransaction transaction)
         {
-            return Task.FromResult(new xResult(xResultDefaults.Success));
+            return Task.FromResult(new xResult(xResultDefaults.Succed));
         }
 
         public xResult Update(T t, bool isSaveChange = true, IDbContextTransaction? transaction = null, LogEventLevel eventLevel = LogEventLevel.Verbose)
@@ -312,7 +312,7 @@ namespace velvoLix
 
                 this.SaveTrackData(eventLevel, xResultType.Success, "Update operation succeeded for {Entity} (ID: {EntityId})", entityId: t.Id);
 
-                return new xResult(xResultDefaults.Success);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception ex)
             {
@@ -320,7 +320,7 @@ namespace velvoLix
                 {
                     transaction.Rollback();
                 }
-                xLoger.Log(LogEventLevel.Error, xLogType.Error, xResultType.Exception, $"Update operation failed for {typeof(T).Name} (ID: {{EntityId}})", typeof(T), entityId: t.Id, e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Error, xResultType.Exception, $"Update operation failed for {typeof(T).Name} (ID: {{EntityId}})", typeof(T), entityId: t.Id, exception: ex);
                 return new xResult(false, HttpStatusCode.InternalServerError, ex.Message);
             }
         }
@@ -393,7 +393,7 @@ namespace velvoLix
 
                 this.SaveTrackData(eventLevel, xResultType.Success, "Update operation succeeded for {Entity} (ID: {EntityId})", entityId: t.Id);
 
-                return new xResult(xResultDefaults.Success);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception ex)
             {
@@ -401,14 +401,14 @@ namespace velvoLix
                 {
                     await transaction.RollbackAsync();
                 }
-                xLoger.Log(LogEventLevel.Error, xLogType.Error, xResultType.Exception, $"Update operation failed for {typeof(T).Name} (ID: {{EntityId}})", typeof(T), entityId: t.Id, e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Error, xResultType.Exception, $"Update operation failed for {typeof(T).Name} (ID: {{EntityId}})", typeof(T), entityId: t.Id, exception: ex);
                 return new xResult(false, HttpStatusCode.InternalServerError, ex.Message);
             }
         }
 
         protected virtual Task<xResult> OnBeforeUpdateAsync(T t, IDbContextTransaction transaction)
         {
-            return Task.FromResult(new xResult(xResultDefaults.Success));
+            return Task.FromResult(new xResult(xResultDefaults.Succed));
         }
 
         /// <summary>
@@ -417,7 +417,7 @@ namespace velvoLix
         /// </summary>
         protected virtual xResult OnBeforeUpdate(T t, IDbContextTransaction transaction)
         {
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
         /// <summary>
@@ -426,12 +426,12 @@ namespace velvoLix
         /// </summary>
         protected virtual xResult OnUpdate(T t, IDbContextTransaction transaction)
         {
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
         protected virtual Task<xResult> OnUpdateAsync(T t, IDbContextTransaction transaction)
         {
-            return Task.FromResult(new xResult(xResultDefaults.Success));
+            return Task.FromResult(new xResult(xResultDefaults.Succed));
         }
 
         public xResult Delete(T t, bool isSaveChange = true, IDbContextTransaction? transaction = null, LogEventLevel eventLevel = LogEventLevel.Verbose)
@@ -488,7 +488,7 @@ namespace velvoLix
 
                 this.SaveTrackData(eventLevel, xResultType.Success, $"Delete operation succeeded for {typeof(T).Name} (ID: {{EntityId}})", entityId: t.Id);
 
-                return new xResult(xResultDefaults.Success);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception ex)
             {
@@ -496,7 +496,7 @@ namespace velvoLix
                 {
                     transaction.Rollback();
                 }
-                xLoger.Log(LogEventLevel.Error, xLogType.Error, xResultType.Exception, $"Delete operation failed for {typeof(T).Name} (ID: {{EntityId}})", typeof(T), entityId: t.Id, e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Error, xResultType.Exception, $"Delete operation failed for {typeof(T).Name} (ID: {{EntityId}})", typeof(T), entityId: t.Id, exception: ex);
                 return new xResult(false, HttpStatusCode.InternalServerError, ex.Message);
             }
         }
@@ -548,7 +548,7 @@ namespace velvoLix
 
                 this.SaveTrackData(eventLevel, xResultType.Success, "Delete operation succeeded for {Entity} (ID: {EntityId})", entityId: t.Id);
 
-                return new xResult(xResultDefaults.Success);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception ex)
             {
@@ -556,7 +556,7 @@ namespace velvoLix
                 {
                     await transaction.RollbackAsync();
                 }
-                xLoger.Log(LogEventLevel.Error, xLogType.Error, xResultType.Exception, $"Delete operation failed for {typeof(T).Name} (ID: {{EntityId}})", typeof(T), entityId: t.Id, e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Error, xResultType.Exception, $"Delete operation failed for {typeof(T).Name} (ID: {{EntityId}})", typeof(T), entityId: t.Id, exception: ex);
                 return new xResult(false, HttpStatusCode.InternalServerError, ex.Message);
             }
         }
@@ -617,12 +617,12 @@ namespace velvoLix
         /// </summary>
         protected virtual xResult OnDelete(T t, IDbContextTransaction transaction)
         {
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
         protected virtual Task<xResult> OnDeleteAsync(T t, IDbContextTransaction transaction)
         {
-            return Task.FromResult(new xResult(xResultDefaults.Success));
+            return Task.FromResult(new xResult(xResultDefaults.Succed));
         }
 
         public List<T> ToList(LogEventLevel eventLevel = LogEventLevel.Verbose)
@@ -639,7 +639,7 @@ namespace velvoLix
             }
             catch (Exception ex)
             {
-                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), exception: ex);
 
                 throw;
             }
@@ -657,7 +657,7 @@ namespace velvoLix
             }
             catch (Exception ex)
             {
-                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), exception: ex);
 
                 throw;
             }
@@ -749,7 +749,7 @@ namespace velvoLix
             }
             catch (Exception ex)
             {
-                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), exception: ex);
 
                 throw;
             }
@@ -767,7 +767,7 @@ namespace velvoLix
             }
             catch (Exception ex)
             {
-                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), exception: ex);
 
                 throw;
             }
@@ -785,7 +785,7 @@ namespace velvoLix
             }
             catch (Exception ex)
             {
-                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), exception: ex);
 
                 throw;
             }
@@ -803,7 +803,7 @@ namespace velvoLix
             }
             catch (Exception ex)
             {
-                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), exception: ex);
 
                 throw;
             }
@@ -821,7 +821,7 @@ namespace velvoLix
             }
             catch (Exception ex)
             {
-                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), exception: ex);
 
                 throw;
             }
@@ -839,7 +839,7 @@ namespace velvoLix
             }
             catch (Exception ex)
             {
-                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), e: ex);
+                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "List retrieval failed for {Entity}", typeof(T), exception: ex);
 
                 throw;
             }

@@ -45,7 +45,7 @@ public class xDynamicFormService
                 }
             }
         }
-        return new xResult(xResultDefaults.Succeeded);
+        return new xResult(xResultDefaults.Succed);
     }
     public static void ToDatabaseFormat(IList<xField> xFields)
     {
@@ -152,7 +152,7 @@ public class xDynamicFormService
     {
         xResult result = GetEngine(context).Find(form, xFilterOptions, eventLevel);
         if (!result.IsSucced) return result;
-        return new xResult(xResultDefaults.Succeeded)
+        return new xResult(xResultDefaults.Succed)
         {
             Data = ToCSharpFormat((DataTable)result.Data, fields, convertor, context)
         };

@@ -20,6 +20,8 @@ namespace xBasic.Common
         /// them. An enum value not listed below keeps IsSucced false, StatusCode 0 and Description
         /// null.
         /// </summary>
+        public xResult() : this(xResultDefaults.Succed) { }
+
         public xResult(xResultDefaults oPResultDefaults) : this(false, default, null!)
         {
 

@@ -11,7 +11,6 @@ using velvoLix.Model.Infrastructure.Org;
 using velvoLix.Model.Module.Flow;
 using velvoLix.Model.Module.Form;
 using velvoLix.Model.Module.Data;
-using ViewExcel.Model.pivot;
 
 namespace velvoLix.Model.Cartable
 {

@@ -6,7 +6,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using xBasic.Common;
 using velvoLix.Model.Basic;
 using velvoLix.Model.Cartable;
-using ViewExcel.Model.pivot;
 
 
 namespace velvoLix.Model.Common

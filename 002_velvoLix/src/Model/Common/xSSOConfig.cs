@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using velvoLix.Model.Basic;
 using velvoLix.Model.Security;
+using velvoLix.Model.Portal;
 
 namespace velvoLix.Model.Common
 {

@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Security.Cryptography;
 using xBasic.Encryption;
 using velvoLix.Model.Basic;
-using velvoLix.Security;
 
 namespace velvoLix.Model.Common
 {

@@ -1,12 +1,9 @@
 using xBasic.Common;
 using velvoLix.Basic;
 using velvoLix.Model.Common;
-using velvoLix.Service.Core.Primitives;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore.Storage;
 using Microsoft.EntityFrameworkCore;
-using ViewsExcel;
-using static ViewsExcel.Union;
 using Hangfire.Storage;
 
 namespace velvoLix.Service.Common

@@ -1,12 +1,9 @@
 using xBasic.Common;
 using velvoLix.Basic;
 using velvoLix.Model.Common;
-using velvoLix.Service.Core.Primitives;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore.Storage;
 using Microsoft.EntityFrameworkCore;
-using ViewsExcel;
-using static ViewsExcel.Union;
 using System.Net;
 using Serilog.Events;
 using Hangfire.Storage;
@@ -52,7 +49,7 @@ namespace velvoLix.Service.Common
                 if (isSaveChange)
                     context.Database.CurrentTransaction?.Commit();
 
-                return new xResult(xResultDefaults.Succeed);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception err)
             {

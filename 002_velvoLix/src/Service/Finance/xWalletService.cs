@@ -1,12 +1,9 @@
 using xBasic.Common;
 using velvoLix.Basic;
 using velvoLix.Model.Finance;
-using velvoLix.Service.Core.Primitives;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore.Storage;
 using Microsoft.EntityFrameworkCore;
-using ViewsExcel;
-using static ViewsExcel.Union;
 using Hangfire.Storage;
 
 namespace velvoLix.Service.Finance
@@ -64,12 +61,12 @@ namespace velvoLix.Service.Finance
         /// </summary>
         protected override xResult OnUpdate(xWallet t, IDbContextTransaction transaction)
         {
-            return new xResult(xResultDefaults.Succeed);
+            return new xResult(xResultDefaults.Succed);
         }
 
         protected async override Task<xResult> OnUpdateAsync(xWallet t, IDbContextTransaction transaction)
         {
-            return new xResult(xResultDefaults.Succeed);
+            return new xResult(xResultDefaults.Succed);
         }
     }
 }

@@ -1,12 +1,9 @@
 using xBasic.Common;
 using velvoLix.Basic;
 using velvoLix.Model.Finance;
-using velvoLix.Service.Core.Primitives;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore.Storage;
 using Microsoft.EntityFrameworkCore;
-using ViewsExcel;
-using static ViewsExcel.Union;
 using System.ComponentModel.DataAnnotations;
 using System.Transactions;
 using System.Net;
@@ -27,7 +24,7 @@ namespace velvoLix.Service.Finance
 
         protected override xResult OnInsert(xWalletTransaction t, IDbContextTransaction transaction)
         {
-            xResult result = new xResult(xResultDefaults.Succeed); 
+            xResult result = new xResult(xResultDefaults.Succed); 
             if (t.State == TransactionState.Success)
             {
                 var wallet = new xWalletService(context).GetById(t.xWalletId);
@@ -43,7 +40,7 @@ namespace velvoLix.Service.Finance
 
         protected async override Task<xResult> OnInsertAsync(xWalletTransaction t, IDbContextTransaction transaction)
         {
-            xResult result = new xResult(xResultDefaults.Succeed);
+            xResult result = new xResult(xResultDefaults.Succed);
             if (t.State == TransactionState.Success)
             {
                 var wallet = await new xWalletService(context).GetByIdAsync(t.xWalletId);
@@ -58,7 +55,7 @@ namespace velvoLix.Service.Finance
         /// </summary>
         protected override xResult OnUpdate(xWalletTransaction t, IDbContextTransaction transaction)
         {
-            xResult result = new xResult(xResultDefaults.Succeed);
+            xResult result = new xResult(xResultDefaults.Succed);
             if (t.State == TransactionState.Success)
             {
                 var wallet = new xWalletService(context).GetById(t.xWalletId);
@@ -70,7 +67,7 @@ namespace velvoLix.Service.Finance
 
         protected async override Task<xResult> OnUpdateAsync(xWalletTransaction t, IDbContextTransaction transaction)
         {
-            xResult result = new xResult(xResultDefaults.Succeed);
+            xResult result = new xResult(xResultDefaults.Succed);
             if (t.State == TransactionState.Success)
             {
                 var wallet = await new xWalletService(context).GetByIdAsync(t.xWalletId);

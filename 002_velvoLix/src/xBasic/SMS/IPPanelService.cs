@@ -7,7 +7,6 @@ using velvoLix;
 using velvoLix.Basic;
 using velvoLix.Interface;
 using velvoLix.Model.Common;
-using velvoLix.Repository.Common;
 
 namespace xBasic.SMS
 {
@@ -42,7 +41,7 @@ namespace xBasic.SMS
                     // other lookup type uses the template on the message.
                     var temp =
                         (SMS.LookupType == LookupType.Notification) ? xAppSettings.SMSPanel_Template_Notification :
-                        (SMS.LookupType == LookupType.VerificationCode) ? xAppSettings.SMSPanel_Template_LoginCode :
+                        (SMS.LookupType == LookupType.Login) ? xAppSettings.SMSPanel_Template_LoginCode :
                         (SMS.LookupType == LookupType.Payment) ? xAppSettings.SMSPanel_Template_Payment :
                         SMS.Template;
 

@@ -33,7 +33,7 @@ namespace xBasic.SMS {
                 KavenegarApi api = new(xAppSettings.SMSPanel_ApiKey);
                 Kavenegar.Models.SendResult result = null;
 
-                if (SMS.Type == SMSType.Normal)
+                if (SMS.Type == SMSType.SMS)
                     result = api.Send(xAppSettings.SMSPanel_LineNumber, SMS.To, SMS.Text);
                 else if (SMS.Type == SMSType.Call)
                     result = api.CallMakeTTS(SMS.Text, SMS.To);
@@ -51,7 +51,7 @@ namespace xBasic.SMS {
                     // A custom SMS.Template always gets a '#' prefix, so it always goes to
                     // VerifyLookup.
                     string TemplateName = SMS.LookupType == LookupType.Notification ? xAppSettings.SMSPanel_Template_Notification :
-                        SMS.LookupType == LookupType.Verification ? xAppSettings.SMSPanel_Template_LoginCode :
+                        SMS.LookupType == LookupType.Login ? xAppSettings.SMSPanel_Template_LoginCode :
                         SMS.LookupType == LookupType.Payment ? xAppSettings.SMSPanel_Template_Payment : "#" + SMS.Template;
 
 
@@ -92,14 +92,14 @@ namespace xBasic.SMS {
                 }
 
                 // Both status branches return DataSaved.
-                return new xResult(xResultDefaults.DataSaved);
+                return new xResult(xResultDefaults.Succed);
             } catch (Exception ex) {
                 // Every exception counts as one more try.
                 SMS.IsSend = false;
                 SMS.NumberOfTry += 1;
                 SMS.StatusDescription = ex.Message;
 
-                xLoger.Log(Serilog.Events.LogEventLevel.Error, xLogType.Error, xResultType.Exception, "خطا در ارسال پیامک", null, null, ex: ex);
+                xLoger.Log(Serilog.Events.LogEventLevel.Error, xLogType.Error, xResultType.Exception, "خطا در ارسال پیامک", null, null, exception: ex);
                 return new xResult(false, HttpStatusCode.InternalServerError, "خطا در ارسال پیامک");
             }
         }
@@ -120,9 +120,9 @@ namespace xBasic.SMS {
                 sMS.DeliveryState = result.Status.ToString();
                 sMS.Delivered = (int)result.Status > 5;
 
-                return new xResult(xResultDefaults.DataSaved);
+                return new xResult(xResultDefaults.Succed);
             } catch (Exception ex) {
-                xLoger.Log(Serilog.Events.LogEventLevel.Error, xLogType.Error, xResultType.Exception, "خطا در بررسی وضعیت پیامک", null, null, ex: ex);
+                xLoger.Log(Serilog.Events.LogEventLevel.Error, xLogType.Error, xResultType.Exception, "خطا در بررسی وضعیت پیامک", null, null, exception: ex);
                 return new xResult(false, HttpStatusCode.InternalServerError, "خطا در بررسی وضعیت پیامک");
             }
         }

@@ -39,7 +39,7 @@ namespace xBasic.SMS
                     // The three known lookup types use configured templates. Any other lookup type
                     // falls back to the template stored on the message.
                     var template = SMS.LookupType == LookupType.Notification ? xAppSettings.SMSPanel_Template_Notification :
-                                   SMS.LookupType == LookupType.LoginCode ? xAppSettings.SMSPanel_Template_LoginCode :
+                                   SMS.LookupType == LookupType.Login ? xAppSettings.SMSPanel_Template_LoginCode :
                                    SMS.LookupType == LookupType.Payment ? xAppSettings.SMSPanel_Template_Payment : SMS.Template;
                     template = template ?? "NA";
 
@@ -101,7 +101,7 @@ namespace xBasic.SMS
                 }
                 // This is returned for gateway rejections too. Callers read the outcome from
                 // IsSend and Status on the message.
-                return new xResult(xResultDefaults.SaveSuccessAndRead);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception ex)
             {
@@ -147,7 +147,7 @@ namespace xBasic.SMS
                     // A gateway status of 1 or 2 counts as delivered. Any other status is recorded
                     // but not delivered.
                     sMS.Delivered = (int)parsed.status == 1 || (int)parsed.status == 2 ? true : false;
-                    return new xResult(xResultDefaults.SaveSuccessAndRead);
+                    return new xResult(xResultDefaults.Succed);
                 }
                 else
                 {

@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using velvoLix.Model.Basic;
 using velvoLix.Model.Infrastructure.Group;
-using velvoLix.Service.Base;
 
 namespace velvoLix.Model.Cartable.Message
 {

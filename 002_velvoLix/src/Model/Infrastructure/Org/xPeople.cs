@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations.Schema;
+using velvoLix.Model.Portal;
 
 namespace velvoLix.Model.Infrastructure.Org
 {

@@ -5,8 +5,6 @@ using velvoLix.Basic;
 using velvoLix.Basic.Model;
 using velvoLix.Model.Basic;
 using velvoLix.Model.Module.Basic;
-using velvoLix.Model.Module.Form.Views;
-using velvoLix.Model.Module.Process.Views;
 using velvoLix.Service.Module.Basic;
 
 namespace velvoLix.Model.Module.Form
@@ -187,7 +185,7 @@ namespace velvoLix.Model.Module.Form
         /// <summary>
         /// لیست فایل ها
         /// </summary>
-        [ForeignKey(nameof(xFieldId))]
+        [ForeignKey("xFieldId")]
         public virtual IEnumerable<xModuleFile>? xModuleFiles { get; set; }
 
 
@@ -346,10 +344,10 @@ namespace velvoLix.Model.Module.Form
         /// لیست فیلدهای تبندی شده ویوی تبندی شده 
         /// 
         /// </summary>
-        [ForeignKey(nameof(xFieldId))]
+        [ForeignKey("xFieldId")]
         public virtual IEnumerable<xFieldInFieldTab> xFieldInFieldTabs { get; set; }
 
-        [ForeignKey(nameof(xFieldId))]
+        [ForeignKey("xFieldId")]
         public virtual IEnumerable<xWebsiteFieldFilePermit> xWebsiteFieldFilePermits { get; set; }
      
     }

@@ -41,7 +41,7 @@ namespace velvoLix.Model.Module.Form
         /// These rows are the fields placed in this tab, each with its own Order. A field reaches a
         /// tab only through such a row.
         /// </summary>
-        [ForeignKey(nameof(xFieldTabId))]
+        [ForeignKey("xFieldTabId")]
         public IEnumerable<xFieldInFieldTab> xFieldInFieldTabs { get; set; }
 
 
@@ -53,7 +53,7 @@ namespace velvoLix.Model.Module.Form
         /// لیست نود گروهی
         /// 
         /// </summary>
-        [ForeignKey(nameof(xFieldTabId))]
+        [ForeignKey("xFieldTabId")]
         public virtual IEnumerable<xNotationTab> xNotationTabs { get; set; }
 
     }

@@ -1,12 +1,9 @@
 using xBasic.Common;
 using velvoLix.Basic;
 using velvoLix.Model.Infrastructure.Faq;
-using velvoLix.Service.Core.Primitives;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore.Storage;
 using Microsoft.EntityFrameworkCore;
-using ViewsExcel;
-using static ViewsExcel.Union;
 
 namespace velvoLix.Service.Infrastructure.Faq
 {
@@ -27,7 +24,7 @@ namespace velvoLix.Service.Infrastructure.Faq
             if (t.Order == null)
                 t.Order = new xFaqService(context).Max(a => a.Order) + 1.ToString();
 
-            return new xResult(xResultDefaults.Succeed);
+            return new xResult(xResultDefaults.Succed);
         }
 
         protected async override Task<xResult> OnInsertAsync(xFaq t, IDbContextTransaction transaction)
@@ -35,7 +32,7 @@ namespace velvoLix.Service.Infrastructure.Faq
             if (t.Order == null)
                 t.Order = (await new xFaqService(context).MaxAsync(a => a.Order)) + 1.ToString();
 
-            return new xResult(xResultDefaults.Succeed);
+            return new xResult(xResultDefaults.Succed);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace velvoLix.Service.Infrastructure.Group
             {
                 return result;
             }
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
 
         }
 
@@ -38,7 +38,7 @@ namespace velvoLix.Service.Infrastructure.Group
             {
                 return result;
             }
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace velvoLix.Service.Infrastructure.Group
                 return result2;
             }
 
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
 
@@ -89,7 +89,7 @@ namespace velvoLix.Service.Infrastructure.Group
                 return result2;
             }
 
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using xBasic.Common;
 using velvoLix.Basic;
 using velvoLix.Model.Infrastructure.Group;
-using velvoLix.Service.Core.Primitives;
 using Microsoft.EntityFrameworkCore.Storage;
 using Microsoft.EntityFrameworkCore;
 using velvoLix.Service.Common;
@@ -66,7 +65,7 @@ namespace velvoLix.Service.Infrastructure.Group
                     result = xInGroupTool.SecurityChangeAccourdOnInGroupAsync(oldt, context, false).Result;
                     if (!result.IsSucced) return result;
                 }
-            return new xResult(xResultDefaults.Succeed);
+            return new xResult(xResultDefaults.Succed);
         }
 
         protected async override Task<xResult> OnUpdateAsync(xInGroup t, IDbContextTransaction transaction)
@@ -82,7 +81,7 @@ namespace velvoLix.Service.Infrastructure.Group
                     result = await xInGroupTool.SecurityChangeAccourdOnInGroupAsync(oldt, context, false);
                     if (!result.IsSucced) return result;
                 }
-            return new xResult(xResultDefaults.Succeed);
+            return new xResult(xResultDefaults.Succed);
         }
 
         /// <summary>

@@ -111,7 +111,7 @@ public static class xInGroupTool
                     await context.Database.CommitTransactionAsync();
                 }
 
-                return new xResult(xResultDefaults.Succeses);
+                return new xResult(xResultDefaults.Succed);
             case Model.Infrastructure.Group.xInGroupType.xOrg:
                 // The organisation is reached through post, then unit, then organisation. Only
                 // people whose post sits in a unit of this organisation are included.
@@ -129,7 +129,7 @@ public static class xInGroupTool
                     await context.Database.CommitTransactionAsync();
                 }
 
-                return new xResult(xResultDefaults.Succeses);
+                return new xResult(xResultDefaults.Succed);
             case Model.Infrastructure.Group.xInGroupType.xOrgUnit:
                 var UsersOrgUnit = new xPeopleService(context).Where(a => a.xCovers.Any(a => a.Type != 0 && a.xOrgPost.xOrgUnitId == xInGroup.xId)).ToList(a => a.Id);
 
@@ -145,7 +145,7 @@ public static class xInGroupTool
                     await context.Database.CommitTransactionAsync();
                 }
 
-                return new xResult(xResultDefaults.Succeses);
+                return new xResult(xResultDefaults.Succed);
             case Model.Infrastructure.Group.xInGroupType.xOrgPost:
                 var UsersOrgPost = new xPeopleService(context).Where(a => a.xCovers.Any(a => a.Type != 0 && a.xOrgPostId == xInGroup.xId)).ToList(a => a.Id);
 
@@ -161,7 +161,7 @@ public static class xInGroupTool
                     await context.Database.CommitTransactionAsync();
                 }
 
-                return new xResult(xResultDefaults.Succeses);
+                return new xResult(xResultDefaults.Succed);
             case Model.Infrastructure.Group.xInGroupType.xPeople:
                 // The list holds at most one id. If the person no longer exists, it is empty and
                 // the call reports success without saving.
@@ -179,7 +179,7 @@ public static class xInGroupTool
                     await context.Database.CommitTransactionAsync();
                 }
 
-                return new xResult(xResultDefaults.Succeses);
+                return new xResult(xResultDefaults.Succed);
             case Model.Infrastructure.Group.xInGroupType.AllxPeople:
                 var UsersAllxPeople = new xPeopleService(context).Where(a => true).ToList(a => a.Id);
 
@@ -195,7 +195,7 @@ public static class xInGroupTool
                     await context.Database.CommitTransactionAsync();
                 }
 
-                return new xResult(xResultDefaults.Succeses);
+                return new xResult(xResultDefaults.Succed);
             case Model.Infrastructure.Group.xInGroupType.dynamic:
                 // The script is not evaluated here, so every person is recomputed, the same as for
                 // AllxPeople.
@@ -213,7 +213,7 @@ public static class xInGroupTool
                     await context.Database.CommitTransactionAsync();
                 }
 
-                return new xResult(xResultDefaults.Succeses);
+                return new xResult(xResultDefaults.Succed);
             default:
                 // Unknown types also fall back to recomputing every person.
                 var UsersDefault = new xPeopleService(context).Where(a => true).ToList(a => a.Id);
@@ -230,7 +230,7 @@ public static class xInGroupTool
                     await context.Database.CommitTransactionAsync();
                 }
 
-                return new xResult(xResultDefaults.Succeses);
+                return new xResult(xResultDefaults.Succed);
         }
 
     }

@@ -23,7 +23,7 @@ namespace velvoLix.Service.Infrastructure.Indicator
             {
                 return new xResult(false, HttpStatusCode.InternalServerError, "اندیکاتور دارای نمونه است");
             }
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace velvoLix.Service.Infrastructure.Indicator
             {
                 return new xResult(false, HttpStatusCode.InternalServerError, "اندیکاتور دارای نمونه است");
             }
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
     }

@@ -110,7 +110,7 @@ namespace velvoLix.Service.Infrastructure.Org
                     return result;
                 }
 
-                return new xResult(xResultDefaults.Success);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception ex)
             {
@@ -137,7 +137,7 @@ namespace velvoLix.Service.Infrastructure.Org
             {
                 return result;
             }
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace velvoLix.Service.Infrastructure.Org
             {
                 return result;
             }
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
 
@@ -230,7 +230,7 @@ namespace velvoLix.Service.Infrastructure.Org
                     return result;
                 }
 
-                return new xResult(xResultDefaults.Success);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception ex)
             {
@@ -272,7 +272,7 @@ namespace velvoLix.Service.Infrastructure.Org
                 }
             }
 
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
 
@@ -312,7 +312,7 @@ namespace velvoLix.Service.Infrastructure.Org
                     return new xResult(false, HttpStatusCode.InternalServerError, "شماره ملی تکراری می باشد.");
                 }
             }
-            return new xResult(xResultDefaults.Success);
+            return new xResult(xResultDefaults.Succed);
         }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace velvoLix.Service.Infrastructure.Org
                 }
 
 
-                return new xResult(xResultDefaults.Success);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception ex)
             {
@@ -431,7 +431,7 @@ namespace velvoLix.Service.Infrastructure.Org
                 }
 
 
-                return new xResult(xResultDefaults.Success);
+                return new xResult(xResultDefaults.Succed);
             }
             catch (Exception ex)
             {

@@ -1,6 +1,4 @@
 using Microsoft.EntityFrameworkCore.Storage;
-using xBasic.Attributes;
-using xBasic.Column;
 using velvoLix.Basic;
 using velvoLix.Model.Module.Menu;
 using Serilog.Events;

@@ -1,4 +1,3 @@
-using xBasic.Column;
 using velvoLix.Model.Module.Menu;
 
 namespace velvoLix.Service.Module.Menu

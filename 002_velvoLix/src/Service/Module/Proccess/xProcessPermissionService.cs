@@ -1,5 +1,3 @@
-using xBasic.Attributes;
-using xBasic.Column;
 using velvoLix.Basic;
 using velvoLix.Model.Module.Process;
 

@@ -5,8 +5,6 @@ using System.Diagnostics;
 using System.Net;
 using System.Threading.Tasks;
 using System.Xml.Linq;
-using xBasic.Attributes;
-using xBasic.Column;
 using velvoLix.Basic;
 using velvoLix.Model.Module.Process;
 
