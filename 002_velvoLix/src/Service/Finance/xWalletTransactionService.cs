@@ -51,12 +51,30 @@ namespace velvoLix.Service.Finance
         }
 
         /// <summary>
-        /// Whenever the saved state is Success, the same balance adjustment as on insert runs.
+        /// State of the stored row before the update, read while it is still unchanged.
+        /// </summary>
+        private TransactionState? oldState;
+
+        protected override xResult OnBeforeUpdate(xWalletTransaction t, IDbContextTransaction transaction)
+        {
+            oldState = new xWalletTransactionService(context).GetById(t.Id)?.State;
+            return new xResult(xResultDefaults.Succed);
+        }
+
+        protected async override Task<xResult> OnBeforeUpdateAsync(xWalletTransaction t, IDbContextTransaction transaction)
+        {
+            oldState = (await new xWalletTransactionService(context).GetByIdAsync(t.Id))?.State;
+            return new xResult(xResultDefaults.Succed);
+        }
+
+        /// <summary>
+        /// When the saved state becomes Success, the same balance adjustment as on insert runs; a
+        /// row that was already Success is not counted again.
         /// </summary>
         protected override xResult OnUpdate(xWalletTransaction t, IDbContextTransaction transaction)
         {
             xResult result = new xResult(xResultDefaults.Succed);
-            if (t.State == TransactionState.Success)
+            if (t.State == TransactionState.Success && oldState != TransactionState.Success)
             {
                 var wallet = new xWalletService(context).GetById(t.xWalletId);
                 wallet.ActiveBalance += (int)t.TransactionType * t.AffectiveAmount;
@@ -68,7 +86,7 @@ namespace velvoLix.Service.Finance
         protected async override Task<xResult> OnUpdateAsync(xWalletTransaction t, IDbContextTransaction transaction)
         {
             xResult result = new xResult(xResultDefaults.Succed);
-            if (t.State == TransactionState.Success)
+            if (t.State == TransactionState.Success && oldState != TransactionState.Success)
             {
                 var wallet = await new xWalletService(context).GetByIdAsync(t.xWalletId);
                 wallet.ActiveBalance += (int)t.TransactionType * t.AffectiveAmount;

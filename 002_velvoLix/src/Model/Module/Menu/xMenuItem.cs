@@ -109,7 +109,7 @@ namespace velvoLix.Model.Module.Menu
                     // A Page item links by the page's stored Url, not by its id. A missing page or
                     // a null Url yields "", which becomes "#" on the next line.
                     page = new xPageService(context).GetById(RelatedId, LogEventLevel.Verbose)?.Url ?? "";
-                    url = page == "" ? "#": "/jupyter/page/" + page + (QueryString == null ? "" : "&" + QueryString);
+                    url = page == "" ? "#": "/jupyter/page/" + page + (QueryString == null ? "" : "?" + QueryString);
                     break;
                 case xMenuItemType.System:  
                     // System and Other items use the stored Url and add the query with "?". A null

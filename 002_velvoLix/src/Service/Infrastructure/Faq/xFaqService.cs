@@ -17,20 +17,20 @@ namespace velvoLix.Service.Infrastructure.Faq
         /// <summary>
         /// An Order given by the caller is kept. Only a null Order is filled in.
         /// </summary>
-        protected override xResult OnInsert(xFaq t, IDbContextTransaction transaction)
+        protected override xResult OnBeforeInsert(xFaq t, IDbContextTransaction transaction)
         {
             // Unlike items, this takes the highest Order across every xFaq row with no filter, so
             // FAQs share one sequence.
             if (t.Order == null)
-                t.Order = new xFaqService(context).Max(a => a.Order) + 1.ToString();
+                t.Order = (new xFaqService(context).ToList(a => a.Order).Select(a => int.TryParse(a, out var n) ? n : 0).DefaultIfEmpty().Max() + 1).ToString();
 
             return new xResult(xResultDefaults.Succed);
         }
 
-        protected async override Task<xResult> OnInsertAsync(xFaq t, IDbContextTransaction transaction)
+        protected async override Task<xResult> OnBeforeInsertAsync(xFaq t, IDbContextTransaction transaction)
         {
             if (t.Order == null)
-                t.Order = (await new xFaqService(context).MaxAsync(a => a.Order)) + 1.ToString();
+                t.Order = ((await new xFaqService(context).ToListAsync(a => a.Order)).Select(a => int.TryParse(a, out var n) ? n : 0).DefaultIfEmpty().Max() + 1).ToString();
 
             return new xResult(xResultDefaults.Succed);
         }

@@ -47,6 +47,23 @@ namespace velvoLix.Service.Infrastructure.Group
         }
 
         /// <summary>
+        /// The stored row before the update, read while it is still unchanged.
+        /// </summary>
+        private xInGroup? oldt;
+
+        protected override xResult OnBeforeUpdate(xInGroup t, IDbContextTransaction transaction)
+        {
+            oldt = new xInGroupService(context).GetById(t.Id);
+            return new xResult(xResultDefaults.Succed);
+        }
+
+        protected async override Task<xResult> OnBeforeUpdateAsync(xInGroup t, IDbContextTransaction transaction)
+        {
+            oldt = await new xInGroupService(context).GetByIdAsync(t.Id);
+            return new xResult(xResultDefaults.Succed);
+        }
+
+        /// <summary>
         /// Rights are recomputed only when the encrypted data differs from the stored row. A change
         /// that leaves it equal skips both checks.
         /// </summary>
@@ -54,7 +71,6 @@ namespace velvoLix.Service.Infrastructure.Group
         {
             var result = xValuesTools.SaveEncryptedData(t, context, false,transaction);
             if (!result.IsSucced) return result;
-            var oldt = new xInGroupService(context).GetById((Guid)t.Id);
             if (oldt != null)
                 if (xValuesTools.EncryptedData(t) != xValuesTools.EncryptedData(oldt))
                 {
@@ -72,7 +88,6 @@ namespace velvoLix.Service.Infrastructure.Group
         {
             var result = xValuesTools.SaveEncryptedData(t, context, false,transaction);
             if (!result.IsSucced) return result;
-            var oldt = await new xInGroupService(context).GetByIdAsync((Guid)t.Id);
             if (oldt != null )
                 if (xValuesTools.EncryptedData(t) != xValuesTools.EncryptedData(oldt))
                 {

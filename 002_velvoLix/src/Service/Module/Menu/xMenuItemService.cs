@@ -17,17 +17,16 @@ namespace velvoLix.Service.Module.Menu
         /// Fills Order only when the caller left it null, as one past the highest Order in the same
         /// menu. For example, if the highest is 4 the new item gets 5.
         /// </summary>
-        protected override xBasic.Common.xResult OnInsert(xMenuItem t, IDbContextTransaction transaction)
+        protected override xBasic.Common.xResult OnBeforeInsert(xMenuItem t, IDbContextTransaction transaction)
         {
-            // If the highest Order is null, the nullable sum stays null and Order is left null.
-            t.Order ??= new xMenuItemService(context).Where(a => a.xMenuId == t.xMenuId).Max(a => a.Order) + 1 ?? null;
+            t.Order ??= (new xMenuItemService(context).Where(a => a.xMenuId == t.xMenuId).Max(a => a.Order) ?? 0) + 1;
             return new xBasic.Common.xResult();
         }
 
-        protected override async Task<xBasic.Common.xResult> OnInsertAsync(xMenuItem t, IDbContextTransaction transaction)
+        protected override async Task<xBasic.Common.xResult> OnBeforeInsertAsync(xMenuItem t, IDbContextTransaction transaction)
         {
-            // Must match OnInsert so sync and async inserts number items the same way.
-            t.Order ??= await new xMenuItemService(context).Where(a => a.xMenuId == t.xMenuId).MaxAsync(a => a.Order) + 1 ?? null;
+            // Must match OnBeforeInsert so sync and async inserts number items the same way.
+            t.Order ??= (await new xMenuItemService(context).Where(a => a.xMenuId == t.xMenuId).MaxAsync(a => a.Order) ?? 0) + 1;
             return new xBasic.Common.xResult();
         }
     }

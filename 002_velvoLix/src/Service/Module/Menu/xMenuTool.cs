@@ -28,6 +28,7 @@ namespace velvoLix.Service.Module.Menu
                 xMenuShowType.MegaMenu => "<span class=\"badge rounded-pill bg-label-success\">مگامنو</span>",
                 xMenuShowType.ProfileMenu => "<span class=\"badge rounded-pill bg-label-danger\">پروفایل</span>",
                 xMenuShowType.HomePage => "<span class=\"badge rounded-pill bg-label-warning\">صفحه نخست</span>",
+                xMenuShowType.LoginMenu => "<span class=\"badge rounded-pill bg-label-info\">منو صفحه لاگین</span>",
                 _ => "<span class=\"badge rounded-pill bg-label-dark\">نامشخص</span>"
             };
         }

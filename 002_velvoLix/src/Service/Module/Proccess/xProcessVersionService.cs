@@ -52,7 +52,7 @@ namespace velvoLix.Service.Module.Proccess
             if (n.NotationType == xNotaionType.userTask)
                 notations.Add(n);
             // The notation is inserted before its params and children because they reference n.Id.
-            var r = new xNotationService(context).Insert(n, transaction: transaction);
+            var r = new xNotationService(context).Insert(n, isSaveChange: false, transaction: transaction);
             if (r.IsSucced == false)
                 return r;
             foreach (var attrivute in element.Attributes())
@@ -63,7 +63,7 @@ namespace velvoLix.Service.Module.Proccess
                     Value = attrivute.Value,
                     Prefix = element.GetPrefixOfNamespace(attrivute.Name.Namespace),
                     xNotationId = n.Id
-                }, transaction: transaction);
+                }, isSaveChange: false, transaction: transaction);
                 if (r.IsSucced == false)
                     return r;
             }
@@ -161,7 +161,7 @@ namespace velvoLix.Service.Module.Proccess
             };
             if (notation.NotationType == xNotaionType.userTask)
                 notations.Add(notation);
-            var r = await new xNotationService(context).InsertAsync(notation, transaction: transaction);
+            var r = await new xNotationService(context).InsertAsync(notation, isSaveChange: false, transaction: transaction);
             if (r.IsSucced == false)
                 return r;
             foreach (var attrivute in element.Attributes())
@@ -172,7 +172,7 @@ namespace velvoLix.Service.Module.Proccess
                     Value = attrivute.Value,
                     Prefix = element.GetPrefixOfNamespace(attrivute.Name.Namespace),
                     xNotationId = notation.Id
-                }, transaction: transaction);
+                }, isSaveChange: false, transaction: transaction);
                 if (r.IsSucced == false)
                     return r;
             }

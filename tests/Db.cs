@@ -1,0 +1,52 @@
+using Microsoft.Data.Sqlite;
+using Microsoft.EntityFrameworkCore;
+using velvoLix.Basic;
+using velvoLix.Model.Infrastructure.Org;
+using velvoLix.Model.Module.Basic;
+using velvoLix.Model.Portal;
+using velvoLix.Model.Security;
+using velvoLix.Service.Infrastructure.Org;
+
+namespace tests;
+
+/// <summary>
+/// A fresh SQLite database in memory with the schema made from the model, as the start makes it,
+/// and the few rows the tests stand on.
+/// </summary>
+public static class Db
+{
+    public static xContext Create()
+    {
+        var connection = new SqliteConnection("DataSource=:memory:");
+        connection.Open();
+        var context = new xContext(new DbContextOptionsBuilder<xContext>().UseSqlite(connection).Options);
+        context.Database.EnsureCreated();
+        return context;
+    }
+
+    public static xPeople Person(xContext context, string mobile)
+    {
+        var person = new xPeople { FirstName = "Ali", LastName = mobile, Mobile = mobile };
+        Assert.True(new xPeopleService(context).Insert(person).IsSucced);
+        return person;
+    }
+
+    public static T Add<T>(xContext context, T entity) where T : class
+    {
+        context.Add(entity);
+        context.SaveChanges();
+        return entity;
+    }
+
+    public static xWebsite Website(xContext context) => Add(context, new xWebsite
+    {
+        Title = "site", Domain = "localhost", Favicon = [], PWAIcon = [], LoginIcon = [], SmallMenuIcon = [], BigMenuIcon = []
+    });
+
+    public static xLogin Login(xContext context, xPeople person, xWebsite website) => Add(context, new xLogin
+    {
+        xPeopleId = person.Id, xWebsiteId = website.Id, ExpireDate = DateTime.UtcNow.AddHours(1)
+    });
+
+    public static xModule Module(xContext context) => Add(context, new xModule { Title = "module", Icon = "i" });
+}
