@@ -36,6 +36,20 @@ public class StoreTests
     }
 
     [Fact]
+    public void SelectSqlReturnsTheRowsAsADataTableWithParameters()
+    {
+        using var context = Db.Create();
+        new xAccountService(context).Insert(new xAccount { Title = "a" });
+        new xAccountService(context).Insert(new xAccount { Title = "b" });
+
+        var result = context.SelectSql("SELECT Title FROM tbl_fince_xAccount WHERE Title = @title", new() { { "title", "b" } });
+
+        Assert.True(result.IsSucced, result.Description);
+        Assert.Equal("b", ((System.Data.DataTable)result.Data!).Rows.Cast<System.Data.DataRow>().Single()["Title"]);
+        Assert.False(context.SelectSql("SELECT * FROM missing", new()).IsSucced);
+    }
+
+    [Fact]
     public void EachResultIsLoggedThroughSerilog()
     {
         var sink = new Sink();

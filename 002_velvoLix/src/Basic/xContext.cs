@@ -85,8 +85,9 @@ namespace velvoLix.Basic
             try
             {
                 var command = this.GetService<IRelationalCommandBuilderFactory>().Create().Append(sql);
+                var mapping = this.GetService<IRelationalTypeMappingSource>().FindMapping(typeof(string))!;
                 foreach (var parameter in parameters)
-                    command.AddParameter(parameter.Key, "@" + parameter.Key);
+                    command.AddParameter(parameter.Key, "@" + parameter.Key, mapping, true);
 
                 using var reader = command.Build().ExecuteReader(new RelationalCommandParameterObject(
                     this.GetService<IRelationalConnection>(),
