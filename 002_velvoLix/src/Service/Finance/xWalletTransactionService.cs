@@ -1,12 +1,9 @@
 using xBasic.Common;
 using velvoLix.Basic;
 using velvoLix.Model.Finance;
-using velvoLix.Service.Core.Primitives;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore.Storage;
 using Microsoft.EntityFrameworkCore;
-using ViewsExcel;
-using static ViewsExcel.Union;
 using System.ComponentModel.DataAnnotations;
 using System.Transactions;
 using System.Net;
@@ -27,7 +24,7 @@ namespace velvoLix.Service.Finance
 
         protected override xResult OnInsert(xWalletTransaction t, IDbContextTransaction transaction)
         {
-            xResult result = new xResult(xResultDefaults.Succeed); 
+            xResult result = new xResult(xResultDefaults.Succed); 
             if (t.State == TransactionState.Success)
             {
                 var wallet = new xWalletService(context).GetById(t.xWalletId);
@@ -43,7 +40,7 @@ namespace velvoLix.Service.Finance
 
         protected async override Task<xResult> OnInsertAsync(xWalletTransaction t, IDbContextTransaction transaction)
         {
-            xResult result = new xResult(xResultDefaults.Succeed);
+            xResult result = new xResult(xResultDefaults.Succed);
             if (t.State == TransactionState.Success)
             {
                 var wallet = await new xWalletService(context).GetByIdAsync(t.xWalletId);
@@ -54,12 +51,30 @@ namespace velvoLix.Service.Finance
         }
 
         /// <summary>
-        /// Whenever the saved state is Success, the same balance adjustment as on insert runs.
+        /// State of the stored row before the update, read while it is still unchanged.
+        /// </summary>
+        private TransactionState? oldState;
+
+        protected override xResult OnBeforeUpdate(xWalletTransaction t, IDbContextTransaction transaction)
+        {
+            oldState = new xWalletTransactionService(context).GetById(t.Id)?.State;
+            return new xResult(xResultDefaults.Succed);
+        }
+
+        protected async override Task<xResult> OnBeforeUpdateAsync(xWalletTransaction t, IDbContextTransaction transaction)
+        {
+            oldState = (await new xWalletTransactionService(context).GetByIdAsync(t.Id))?.State;
+            return new xResult(xResultDefaults.Succed);
+        }
+
+        /// <summary>
+        /// When the saved state becomes Success, the same balance adjustment as on insert runs; a
+        /// row that was already Success is not counted again.
         /// </summary>
         protected override xResult OnUpdate(xWalletTransaction t, IDbContextTransaction transaction)
         {
-            xResult result = new xResult(xResultDefaults.Succeed);
-            if (t.State == TransactionState.Success)
+            xResult result = new xResult(xResultDefaults.Succed);
+            if (t.State == TransactionState.Success && oldState != TransactionState.Success)
             {
                 var wallet = new xWalletService(context).GetById(t.xWalletId);
                 wallet.ActiveBalance += (int)t.TransactionType * t.AffectiveAmount;
@@ -70,8 +85,8 @@ namespace velvoLix.Service.Finance
 
         protected async override Task<xResult> OnUpdateAsync(xWalletTransaction t, IDbContextTransaction transaction)
         {
-            xResult result = new xResult(xResultDefaults.Succeed);
-            if (t.State == TransactionState.Success)
+            xResult result = new xResult(xResultDefaults.Succed);
+            if (t.State == TransactionState.Success && oldState != TransactionState.Success)
             {
                 var wallet = await new xWalletService(context).GetByIdAsync(t.xWalletId);
                 wallet.ActiveBalance += (int)t.TransactionType * t.AffectiveAmount;
