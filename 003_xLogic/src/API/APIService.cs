@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
 using velvoLix.Model.Basic;
-using velvoLix.Model.Module.DataBase;
 
 namespace xLogic.API;
 

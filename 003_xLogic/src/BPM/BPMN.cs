@@ -25,28 +25,21 @@ using xBasic.Interface;
 using xBasic.Tools;
 using velvoLix;
 using velvoLix.Basic;
-using velvoLix.Model.Account;
 using velvoLix.Model.Basic;
 using velvoLix.Model.Cartable;
 using velvoLix.Model.Infrastructure.Group;
-using velvoLix.Model.Management.People;
 using velvoLix.Model.Module.Flow;
 using velvoLix.Model.Module.Form;
 using velvoLix.Model.Module.Process;
 using velvoLix.Model.Security;
-using velvoLix.Service.Account;
 using velvoLix.Service.Cartable;
 using velvoLix.Service.Infrastructure.Group;
 using velvoLix.Service.Module.Flow;
 using velvoLix.Service.Module.Form;
 using velvoLix.Service.Module.Proccess;
-using xLogic.File;
 using xLogic.Parser;
-using xLogic.Remote;
 using xLogic.ServiceTools.Module.Form;
-using xLogic.Services.Film;
 using xLogic.Session;
-using xLogic.Utility;
 using static System.Net.Mime.MediaTypeNames;
 
 #pragma warning disable CS8601, CS8602, CS8603, CS8604

@@ -1,12 +1,5 @@
 using Newtonsoft.Json.Linq;
-using xBasic.Models;
-using xBasic.Enums;
-using velvoLix.Model.Module.Admin;
-using xBasic.Helper;
 using velvoLix.Model.Basic;
-using velvoLix.Model.Module.DataBase;
-using xLogic.Core;
-using xLogic.SQL;
 using Newtonsoft.Json;
 using System.DirectoryServices;
 using System.Net.Http;

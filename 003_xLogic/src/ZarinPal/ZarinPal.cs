@@ -5,7 +5,6 @@ using velvoLix.Basic;
 using velvoLix.Model.Portal;
 using velvoLix.Service.Portal;
 using velvoLix.Model.Security;
-using Nancy.Json;
 
 namespace ZarinPal
 {

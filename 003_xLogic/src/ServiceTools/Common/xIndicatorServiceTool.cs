@@ -4,7 +4,6 @@ using velvoLix.Model.Common;
 using velvoLix.Service.Infrastructure.Indicator;
 using velvoLix.Basic;
 using velvoLix.Service.Module.Flow;
-using velvoLix.Service.Module.Report;
 using Microsoft.EntityFrameworkCore.Storage;
 
 namespace xLogic.ServiceTools.Common;

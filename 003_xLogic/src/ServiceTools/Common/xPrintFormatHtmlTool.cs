@@ -2,15 +2,10 @@ using System.Net;
 using xBasic.Common;
 using xBasic.Date;
 using xBasic.Interface;
-using xBasic.Repository;
 using velvoLix.Basic;
 using velvoLix.Model.Common;
 using velvoLix.Model.Infrastructure;
 using velvoLix.Service.Infrastructure;
-using velvoLix.Service.Infrastructure.Machine;
-using velvoLix.Service.Infrastructure.Reminder;
-using velvoLix.Service.Module.Message;
-using xLogic.Reminder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Playwright;
 

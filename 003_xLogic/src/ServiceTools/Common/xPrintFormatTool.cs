@@ -4,12 +4,8 @@ using Stimulsoft.Report;
 using StiDataColumn = Stimulsoft.Report.Dictionary.StiDataColumn;
 using xBasic.Common;
 using xBasic.Date;
-using xBasic.Repository;
 using velvoLix.Basic;
 using velvoLix.Model.Common;
-using velvoLix.Model.Module.Persons;
-using velvoLix.Service.Module.Persons;
-using velvoLix.Service.Module.Report;
 using xLogic.ServiceTools.Module.Report;
 using Microsoft.AspNetCore.Http;
 

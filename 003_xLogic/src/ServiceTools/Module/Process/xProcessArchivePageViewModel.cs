@@ -1,4 +1,3 @@
-using xBasic.Attribute;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 
 namespace xLogic.ServiceTools.Module.Process;

@@ -1,10 +1,8 @@
 using System.Net;
 using xBasic.Common;
-using xBasic.Repository;
 using velvoLix.Basic;
 using velvoLix.Model.Basic;
 using velvoLix.Model.Module.Process;
-using velvoLix.Service.Module.Inventory;
 using velvoLix.Service.Module.Proccess;
 using xLogic.BPM;
 

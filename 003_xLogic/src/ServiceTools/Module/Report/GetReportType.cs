@@ -1,4 +1,3 @@
-using velvoLix.Model.Module.Processor;
 
 namespace xLogic.ServiceTools.Module.Report
 {

@@ -9,7 +9,6 @@ using velvoLix.Service.Module.Basic;
 using xLogic.Parser;
 using System.Net;
 using System.Data.Common;
-using velvoLix.Model.Module.Organ;
 using velvoLix.Model.Module.Basic;
 using velvoLix.Service.Module.Form;
 using xBasic.Interface;

@@ -1,0 +1,6 @@
+namespace xLogic.Session;
+
+// Placeholder: the session helper writes this class.
+public static partial class xSession
+{
+}
