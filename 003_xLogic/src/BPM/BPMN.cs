@@ -120,7 +120,7 @@ namespace xLogic.BPM
                 return result;
             return new xResult(true, HttpStatusCode.OK, "", flow.Id);
         }
-        public xResult InsertStep(Guid flowId, Guid notationId, Guid? parentId, xFlowStepState state = xFlowStepState.ToDo, string Assignee = "", string CandidateGroups = "")
+        public xResult InsertStep(Guid flowId, Guid notationId, Guid? parentId, xFlowStepState state = xFlowStepState.NotSeen, string Assignee = "", string CandidateGroups = "")
         {
             // The estimated time is an ISO 8601 duration added to the current UTC time. For
             // example, "PT2H" gives now plus 2 hours.
@@ -135,7 +135,7 @@ namespace xLogic.BPM
                 xNotationId = notationId,
                 GetOn = DateTime.UtcNow,
                 EstimatedTime = !EstimatedTime.IsNullOrEmpty() ? DateTime.UtcNow + TimeSpanConvert.ParseIso8601Duration(EstimatedTime) : null,
-                ReadOn = state == xFlowStepState.ToDo ? (DateTime?)null : DateTime.UtcNow,
+                ReadOn = state == xFlowStepState.NotSeen ? (DateTime?)null : DateTime.UtcNow,
                 ParaphOn = state == xFlowStepState.Done ? DateTime.UtcNow : (DateTime?)null,
             };
             var result = new xFlowStepService(context).Insert(step);
@@ -667,7 +667,7 @@ namespace xLogic.BPM
                 var candidateGroups = UseParser(Params.FirstOrDefault(a => a.Key == "candidateGroups")?.Value ?? "", flowId);
                 if (assignee.IsNullOrEmpty() && candidateGroups.IsNullOrEmpty())
                     throw new Exception("انجام‌دهنده اقدام تنظیم نشده است!");
-                result = InsertStep(flowId, notation.Id, parentId, xFlowStepState.ToDo, assignee, candidateGroups);
+                result = InsertStep(flowId, notation.Id, parentId, xFlowStepState.NotSeen, assignee, candidateGroups);
                 if (!result.IsSucced)
                     return result;
             }
