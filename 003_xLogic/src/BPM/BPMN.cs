@@ -51,6 +51,9 @@ namespace xLogic.BPM
         protected readonly xContext context;
         protected readonly HttpContext httpContext;
         protected readonly IDateConvertor convertor;
+        public BPMN(xContext _context) : this(_context, null)
+        {
+        }
         public BPMN(xContext _context, HttpContext _httpContext)
         {
             context = _context;
@@ -83,7 +86,7 @@ namespace xLogic.BPM
             // or empty if there is none.
             if (input.Contains("{lastUserTask.CoverId}"))
                 input = input.Replace("{lastUserTask.CoverId}", new xFlowStepService(context)
-                    .Where(a => a.xNotation.NotationType == xNotaionType.UserTask && a.xFlowId == flowId && a.State == xFlowStepState.Done)
+                    .Where(a => a.xNotation.NotationType == xNotaionType.userTask && a.xFlowId == flowId && a.State == xFlowStepState.Done)
                     .OrderByDescending(a => a.ParaphOn)
                     .FirstOrDefault()?.xCoverId.ToString() ?? "");
             // The flow placeholders must be replaced before xParser runs, so that the parser sees
@@ -107,7 +110,7 @@ namespace xLogic.BPM
             var flow = new xFlow
             {
                 xCoverId = cid,
-                State = isDraft ? xFlowState.Drafted : xFlowState.Created,
+                State = isDraft ? xFlowState.Draft : xFlowState.Running,
                 xProcessVersionId = pvid,
                 EntryId = EntryId,
                 EstimatedTime = !EstimatedTime.IsNullOrEmpty() ? DateTime.UtcNow + TimeSpanConvert.ParseIso8601Duration(EstimatedTime) : null,
@@ -120,7 +123,7 @@ namespace xLogic.BPM
                 return result;
             return new xResult(true, HttpStatusCode.OK, "", flow.Id);
         }
-        public xResult InsertStep(Guid flowId, Guid notationId, Guid? parentId, xFlowStepState state = xFlowStepState.NotSeen, string Assignee = "", string CandidateGroups = "")
+        public xResult InsertStep(Guid flowId, Guid notationId, Guid? parentId = null, xFlowStepState state = xFlowStepState.NotSeen, string Assignee = "", string CandidateGroups = "")
         {
             // The estimated time is an ISO 8601 duration added to the current UTC time. For
             // example, "PT2H" gives now plus 2 hours.
@@ -164,7 +167,7 @@ namespace xLogic.BPM
         public void RemoveAttachTimers(Guid flowStepId)
         {
             foreach (var item in new xFlowStepService(context)
-                .Where(a => a.xParentId == flowStepId && a.xNotation.NotationType == xNotaionType.BoundaryEvent && a.xNotation.xChildren.Any(a => a.NotationType == xNotaionType.TimerEventDefinition))
+                .Where(a => a.xParentId == flowStepId && a.xNotation.NotationType == xNotaionType.boundaryEvent && a.xNotation.xChildren.Any(a => a.NotationType == xNotaionType.timerEventDefinition))
                 .ToList())
             {
                 // Each attached timer job is removed, and its boundary step is closed if it is
@@ -184,11 +187,11 @@ namespace xLogic.BPM
                 return "";
             return new xNotationParamService(context).FirstOrDefault(a => a.xNotationId == notationId && a.Key == Key)?.Value ?? "";
         }
-        public string GetConditionOfSequenceFlow(xNotation sequenceFlow) => new xNotationService(context).FirstOrDefault(a => a.xParentId == sequenceFlow.Id && a.NotationType == xNotaionType.Conditions)?.NotationValue ?? "";
-        public List<xNotation> GetTimerStartEvents(Guid pvid) => new xNotationService(context).Where(a => a.xProcessVersionId == pvid && a.NotationType == xNotaionType.StartEvent && a.xChildren.Any(a => a.NotationType == xNotaionType.TimerEventDefinition)).ToList();
-        public string GetTimeDate(Guid nid, Guid flowId) => UseParser(new xNotationService(context).FirstOrDefault(a => a.xParent.xParentId == nid && a.NotationType == xNotaionType.TimeDate)?.NotationValue ?? "", flowId);
-        public string GetTimeDuration(Guid nid, Guid flowId) => UseParser(new xNotationService(context).FirstOrDefault(a => a.xParent.xParentId == nid && a.NotationType == xNotaionType.TimeDuration)?.NotationValue ?? "", flowId);
-        public string GetTimeCycle(Guid nid, Guid? flowId = null) => UseParser(new xNotationService(context).FirstOrDefault(a => a.xParent.xParentId == nid && a.NotationType == xNotaionType.TimeCycle)?.NotationValue ?? "", flowId);
+        public string GetConditionOfSequenceFlow(xNotation sequenceFlow) => new xNotationService(context).FirstOrDefault(a => a.xParentId == sequenceFlow.Id && a.NotationType == xNotaionType.conditionExpression)?.NotationValue ?? "";
+        public List<xNotation> GetTimerStartEvents(Guid pvid) => new xNotationService(context).Where(a => a.xProcessVersionId == pvid && a.NotationType == xNotaionType.startEvent && a.xChildren.Any(a => a.NotationType == xNotaionType.timerEventDefinition)).ToList();
+        public string GetTimeDate(Guid nid, Guid flowId) => UseParser(new xNotationService(context).FirstOrDefault(a => a.xParent.xParentId == nid && a.NotationType == xNotaionType.timeDate)?.NotationValue ?? "", flowId);
+        public string GetTimeDuration(Guid nid, Guid flowId) => UseParser(new xNotationService(context).FirstOrDefault(a => a.xParent.xParentId == nid && a.NotationType == xNotaionType.timeDuration)?.NotationValue ?? "", flowId);
+        public string GetTimeCycle(Guid nid, Guid? flowId = null) => UseParser(new xNotationService(context).FirstOrDefault(a => a.xParent.xParentId == nid && a.NotationType == xNotaionType.timeCycle)?.NotationValue ?? "", flowId);
 
         public xResult ExecuteGateway(xNotation notation, Guid flowId, Guid parentId, Guid pvid, bool multiRun, bool checkCondition = true)
         {
@@ -257,9 +260,9 @@ namespace xLogic.BPM
                 v == "All"
                 ||
                 (
-                    (Step.xNotation.NotationType == xNotaionType.UserTask || Step.xNotation.NotationType == xNotaionType.StartEvent || v != "")
+                    (Step.xNotation.NotationType == xNotaionType.userTask || Step.xNotation.NotationType == xNotaionType.startEvent || v != "")
                     &&
-                    (((Step.xNotation.NotationType == xNotaionType.UserTask || Step.xNotation.NotationType == xNotaionType.StartEvent) && v == "")
+                    (((Step.xNotation.NotationType == xNotaionType.userTask || Step.xNotation.NotationType == xNotaionType.startEvent) && v == "")
                     || v.Split(',').Any(a =>
                         (a.ToLower() == "self" && (Step.xCover?.xPeopleId ?? Guid.Empty) == UserGUID)
                         || (a.ToLower() == "initiator" && (initiatorPeopleId ?? Guid.Empty) == UserGUID)
@@ -298,7 +301,7 @@ namespace xLogic.BPM
         /// case-insensitively, and the "value" param is passed through the parser with the flow's
         /// placeholders. If the property is missing, the result is the parse of an empty string.
         /// </summary>
-        public string GetExtensionProperty(Guid nid, Guid? flowId, string name) => UseParser(ValueOfParam(new xNotationService(context).FirstOrDefault(a => a.NotationType == xNotaionType.ExtensionProperty && a.xParent.xParent.xParentId == nid && a.NotationName.ToLower() == name.ToLower())?.Id, "value"), flowId);
+        public string GetExtensionProperty(Guid nid, Guid? flowId, string name) => UseParser(ValueOfParam(new xNotationService(context).FirstOrDefault(a => a.NotationType == xNotaionType.property && a.xParent.xParent.xParentId == nid && a.NotationName.ToLower() == name.ToLower())?.Id, "value"), flowId);
         public xResult UpdateForm(Guid flowStepId, Dictionary<string, string> fields)
         {
             var flowStep = new xFlowStepService(context)
@@ -323,7 +326,7 @@ namespace xLogic.BPM
         }
         public Dictionary<string, string> GetInputs(Guid flowStepId, Guid nid)
         {
-            var p = new xNotationService(context).Where(a => a.NotationType == xNotaionType.ServiceTaskInput && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
+            var p = new xNotationService(context).Where(a => a.NotationType == xNotaionType.inputParameter && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
             Dictionary<string, string> dictionaryUA = new Dictionary<string, string>();
             foreach (var item in p)
                 dictionaryUA.Add(item.Key, UseParser(item.Value, new xFlowStepService(context).GetById(flowStepId).xFlowId));
@@ -395,7 +398,7 @@ namespace xLogic.BPM
         public xResult SetOutputs(Guid flowStepId, Guid nid, Dictionary<string, string> serviceOutputs)
         {
             var re = JToken.Parse(JsonConvert.SerializeObject(serviceOutputs));
-            var p = new xNotationService(context).Where(a => a.NotationType == xNotaionType.ServiceTaskOutput && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
+            var p = new xNotationService(context).Where(a => a.NotationType == xNotaionType.outputParameter && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
             var dictionaryUA = new Dictionary<string, string>();
             foreach (var item in p)
             {
@@ -424,7 +427,7 @@ namespace xLogic.BPM
         public xResult SetOutputs(Guid flowStepId, Guid nid, dynamic serviceOutputs)
         {
             JToken re = JToken.Parse(JsonConvert.SerializeObject(serviceOutputs));
-            var p = new xNotationService(context).Where(a => a.NotationType == xNotaionType.ServiceTaskOutput && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
+            var p = new xNotationService(context).Where(a => a.NotationType == xNotaionType.outputParameter && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
             var dictionaryUA = new Dictionary<string, string>();
             foreach (var item in p)
             {
@@ -444,7 +447,7 @@ namespace xLogic.BPM
                 return UpdateForm(flowStepId, dictionaryUA);
             return new xResult(Defaults.xCompeletedSucceed);
         }
-        public List<xNotation> GetExtensionProperties(Guid nid) => new xNotationService(context).Where(a => a.NotationType == xNotaionType.ExtensionProperty && a.xParent.xParent.xParentId == nid).ToList();
+        public List<xNotation> GetExtensionProperties(Guid nid) => new xNotationService(context).Where(a => a.NotationType == xNotaionType.property && a.xParent.xParent.xParentId == nid).ToList();
         public string GetBorderColorOfFlow(Guid pvid, string notationId) => new xNotationParamService(context).FirstOrDefault(a =>
                   a.xNotation.xProcessVersionId == pvid
                   && a.xNotation.NotationType == xNotaionType.BPMNDiagram
@@ -456,7 +459,7 @@ namespace xLogic.BPM
             var nexts = GetNextFlows(new xNotationService(context).GetById(flowStep.xNotationId));
             if (nexts.Count == 0)
             {
-                xLoger.Log(LogEventLevel.Error, xLogType.TaskExceptionOccurred, xResultType.Faild, "flowStep with (ID:{EntityId}) not contain any output", typeof(xFlowStep), flowStep.Id, null, null, null);
+                xLoger.Log(LogEventLevel.Error, xLogType.System, xResultType.Failed, "flowStep with (ID:{EntityId}) not contain any output", typeof(xFlowStep), flowStep.Id, null, null, null);
                 return new xResult(Defaults.xNotFound);
             }
             if (nexts.Count == 1)
@@ -523,7 +526,7 @@ namespace xLogic.BPM
             xResult result = null;
             // Only message start events in enabled processes with a Prod version can be triggered
             // by name. The first one whose parsed messageRef name matches is used.
-            var all = new xNotationService(context).Where(a => a.NotationType == xNotaionType.MessageEventDefinition && a.xParent.NotationType == xNotaionType.StartEvent && a.xProcessVersion.Type == ProcessVersionType.Prod && a.xProcessVersion.xProcess.IsEnable).Include("xProcessVersion").ToList();
+            var all = new xNotationService(context).Where(a => a.NotationType == xNotaionType.messageEventDefinition && a.xParent.NotationType == xNotaionType.startEvent && a.xProcessVersion.Type == PublishType.Published && a.xProcessVersion.xProcess.IsEnable).Include("xProcessVersion").ToList();
             var startMessage = all.FirstOrDefault(a => message == UseParser(FindById(a.xProcessVersionId, ValueOfParam(a.Id, "messageRef"))?.NotationName ?? ""));
             if (startMessage == null)
                 return new xResult(false, HttpStatusCode.NotFound, $"پیام {message} یافت نشد.");
@@ -533,7 +536,7 @@ namespace xLogic.BPM
             {
                 var groupsId = httpContext.GetxGroupsId();
                 var notationId = new xNotationService(context).Where(a => a.Id == startMessage.xParentId).ToList(a => a.NotationId).FirstOrDefault();
-                if (!new xProcessPermissionService(context).Any(a => a.IsEnable && a.PermissionType == ProcessPermissionType.Message && (a.Message == "All" || a.Message == notationId) && a.xProcessId == startMessage.xProcessVersion.xProcessId && groupsId.Contains(a.xGroupId)))
+                if (!new xProcessPermissionService(context).Any(a => a.IsEnable && a.PermissionType == xProcessPermissionType.CallMessage && (a.Message == "All" || a.Message == notationId) && a.xProcessId == startMessage.xProcessVersion.xProcessId && groupsId.Contains(a.xGroupId)))
                     return new xResult(false, HttpStatusCode.Forbidden, $"شما دسترسی به فراخوانی پیام {message} را ندارید.");
             }
 
@@ -598,7 +601,7 @@ namespace xLogic.BPM
             var initiator = ValueOfParam(startMessage.xParentId.Value, "initiator");
             foreach (var item in inputs)
                 initiator = initiator.Replace($"${{{item.Key}}}", item.Value);
-            initiator = xParser.ProcessInput(initiator, newFlow.xProcessVersion?.xFormId, newFlow.EntryId, context, new ShamsiDateConvertor(), httpContext, needUser: true);
+            initiator = xParser.ProcessInput(initiator, newFlow.xProcessVersion?.xFormId, newFlow.EntryId, context, new ShamsiDateConvertor(), httpContext);
             if (!initiator.IsNullOrEmpty())
             {
                 newFlow.xCoverId = Guid.Parse(initiator);
@@ -659,7 +662,7 @@ namespace xLogic.BPM
             if (!result.IsSucced)
                 return result;
             xFlowStep step;
-            if (notation.NotationType == xNotaionType.UserTask)
+            if (notation.NotationType == xNotaionType.userTask)
             {
                 // A user task needs an assignee cover Guid or a candidate group name. If both are
                 // empty after parsing, it throws.
@@ -671,7 +674,7 @@ namespace xLogic.BPM
                 if (!result.IsSucced)
                     return result;
             }
-            else if (notation.NotationType == xNotaionType.ServiceTask || notation.NotationType == xNotaionType.InclusiveGateway || notation.NotationType == xNotaionType.ParallelGateway || (notation.NotationType == xNotaionType.IntermediateCatchEvent && new xNotationService(context).Any(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.TimerEventDefinition)))
+            else if (notation.NotationType == xNotaionType.serviceTask || notation.NotationType == xNotaionType.inclusiveGateway || notation.NotationType == xNotaionType.parallelGateway || (notation.NotationType == xNotaionType.intermediateCatchEvent && new xNotationService(context).Any(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.timerEventDefinition)))
             {
                 result = InsertStep(flowId, notation.Id, parentId, xFlowStepState.Doing);
                 if (!result.IsSucced)
@@ -686,12 +689,12 @@ namespace xLogic.BPM
 
             step = (xFlowStep)result.Data;
             var stepId = step.Id;
-            if (notation.NotationType == xNotaionType.UserTask)
+            if (notation.NotationType == xNotaionType.userTask)
             {
                 // Each timer boundary event attached to this user task gets its own Doing step
                 // under the task's step. The timer job's name is stored in ParaphName so that
                 // RemoveAttachTimers can cancel it later.
-                foreach (var item in new xNotationService(context).Where(a => a.xProcessVersionId == notation.xProcessVersionId && a.NotationType == xNotaionType.BoundaryEvent && a.xNotationParams.Any(a => a.Key == "attachedToRef" && a.Value == notation.NotationId) && a.xChildren.Any(a => a.NotationType == xNotaionType.TimerEventDefinition)).ToList())
+                foreach (var item in new xNotationService(context).Where(a => a.xProcessVersionId == notation.xProcessVersionId && a.NotationType == xNotaionType.boundaryEvent && a.xNotationParams.Any(a => a.Key == "attachedToRef" && a.Value == notation.NotationId) && a.xChildren.Any(a => a.NotationType == xNotaionType.timerEventDefinition)).ToList())
                 {
                     result = InsertStep(flowId, item.Id, stepId, xFlowStepState.Doing);
                     if (!result.IsSucced)
@@ -705,20 +708,20 @@ namespace xLogic.BPM
                 }
             }
 
-            if (notation.NotationType == xNotaionType.MessageIntermediateThrowEvent || notation.NotationType == xNotaionType.EndEvent)
+            if (notation.NotationType == xNotaionType.intermediateThrowEvent || notation.NotationType == xNotaionType.endEvent)
             {
                 var childs = GetChilds(notation);
-                var linkEventDefinition = childs.FirstOrDefault(a => a.NotationType == xNotaionType.LinkEventDefinition);
+                var linkEventDefinition = childs.FirstOrDefault(a => a.NotationType == xNotaionType.linkEventDefinition);
                 if (linkEventDefinition != null)
                 {
                     // A throw link jumps to the catch event whose link definition has the same
                     // name in the same process version.
-                    var target = new xNotationService(context).Where(a => a.xProcessVersionId == notation.xProcessVersionId && a.NotationName == linkEventDefinition.NotationName && a.NotationType == xNotaionType.LinkEventDefinition && a.xParent.NotationType == xNotaionType.IntermediateCatchEvent).Include("xParent").FirstOrDefault()?.xParent;
+                    var target = new xNotationService(context).Where(a => a.xProcessVersionId == notation.xProcessVersionId && a.NotationName == linkEventDefinition.NotationName && a.NotationType == xNotaionType.linkEventDefinition && a.xParent.NotationType == xNotaionType.intermediateCatchEvent).Include("xParent").FirstOrDefault()?.xParent;
                     if (target != null)
                         return Execute(target, flowId, stepId);
                     return new xResult(false, HttpStatusCode.NotFound, $"catchLink '{linkEventDefinition.NotationName}' Notfound");
                 }
-                else if (childs.FirstOrDefault(a => a.NotationType == xNotaionType.MessageEventDefinition) is var message && message != null)
+                else if (childs.FirstOrDefault(a => a.NotationType == xNotaionType.messageEventDefinition) is var message && message != null)
                 {
                     string messageName = UseParser(FindById(message.xProcessVersionId, ValueOfParam(message.Id, "messageRef"))?.NotationName ?? "", flowId);
                     var inputs = GetInputs(stepId, notation.Id);
@@ -731,15 +734,15 @@ namespace xLogic.BPM
                         executeResult = (BPMNExecuteResult)result.Data;
                 }
             }
-            if (notation.NotationType == xNotaionType.ServiceTask)
+            if (notation.NotationType == xNotaionType.serviceTask)
             {
                 return Services.Run(this, context, httpContext, step, notation);
             }
-            else if (notation.NotationType == xNotaionType.IntermediateCatchEvent && new xNotationService(context).Any(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.TimerEventDefinition))
+            else if (notation.NotationType == xNotaionType.intermediateCatchEvent && new xNotationService(context).Any(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.timerEventDefinition))
             {
                 SetOrUpdateTimerFunctions.AddOrUpdateIntermediateTimer(this, notation.Id, step);
             }
-            else if (notation.NotationType == xNotaionType.UserTask)
+            else if (notation.NotationType == xNotaionType.userTask)
             {
                 // After a user task is created, a redirect to its act page is returned only when
                 // the current session owns the assignee cover. Otherwise no redirect is given.
@@ -750,11 +753,11 @@ namespace xLogic.BPM
                 if (step.xCoverId != null && covers.Contains(step.xCoverId.Value))
                     return new xResult(true, HttpStatusCode.OK, "", new BPMNExecuteResult { RedirectLink = $"/jupyter/process/act?fsid={stepId}" });
             }
-            else if (notation.NotationType == xNotaionType.ExclusiveGateway)
+            else if (notation.NotationType == xNotaionType.exclusiveGateway)
             {
                 return ExecuteGateway(notation, flow.Id, stepId, flow.xProcessVersionId, false);
             }
-            else if (notation.NotationType == xNotaionType.ParallelGateway)
+            else if (notation.NotationType == xNotaionType.parallelGateway)
             {
                 // A parallel or inclusive join fires only when the count of Doing steps for this
                 // gateway is a multiple of its incoming flows. With 3 incoming flows, the first
@@ -779,7 +782,7 @@ namespace xLogic.BPM
                         return result;
                 }
             }
-            else if (notation.NotationType == xNotaionType.InclusiveGateway)
+            else if (notation.NotationType == xNotaionType.inclusiveGateway)
             {
                 // Same join rule as the parallel gateway, e.g. 2 incoming flows need 2 Doing steps
                 // before continuing. The difference is that ExecuteGateway is called with
@@ -800,18 +803,18 @@ namespace xLogic.BPM
                         return result;
                 }
             }
-            else if (notation.NotationType == xNotaionType.EndEvent)
+            else if (notation.NotationType == xNotaionType.endEvent)
             {
                 // A cancel end event closes every open step of the flow and ends the flow. A plain
                 // end event ends the flow only when no step is left open.
-                if (new xNotationService(context).Any(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.CancelEventDefinition))
+                if (new xNotationService(context).Any(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.terminateEventDefinition))
                 {
                     var xFlowStepService = new xFlowStepService(context);
                     foreach (var item in xFlowStepService.Where(a => a.State != xFlowStepState.Done && a.xFlowId == flowId).ToList())
                     {
                         item.State = xFlowStepState.Done;
                         item.Paraph = "فرایند خاتمه یافته است.";
-                        item.ParaphType = ParaphType.SuccessMessage;
+                        item.ParaphType = ParaphType.System;
                         item.ParaphName = "System";
                         item.ParaphOn = DateTime.UtcNow;
                         result = xFlowStepService.Update(item);
@@ -835,9 +838,9 @@ namespace xLogic.BPM
                         return result;
                 }
             }
-            else if (notation.NotationType == xNotaionType.ScriptTask)
+            else if (notation.NotationType == xNotaionType.scriptTask)
             {
-                var script = GetChilds(notation, xNotaionType.Script).FirstOrDefault();
+                var script = GetChilds(notation, xNotaionType.script).FirstOrDefault();
                 if (script == null)
                     return new xResult(false, HttpStatusCode.NotFound, "اسکریپت یافت نشد");
                 var scriptResult = UseParser(script.NotationValue ?? "", flowId);
@@ -870,11 +873,11 @@ namespace xLogic.BPM
             }
             return new xResult(true, HttpStatusCode.OK, "", executeResult);
         }
-        private string GetTitleOfProcess(Guid xProcessVersionId, Guid? flowId = null) => GetExtensionProperty(new xNotationService(context).Where(a => a.xProcessVersionId == xProcessVersionId && a.NotationType == xNotaionType.Process).ToList(a => a.Id).FirstOrDefault(), flowId, "Title");
-        public string GetDetailsOfProcess(Guid xProcessVersionId, Guid? flowId = null) => GetExtensionProperty(new xNotationService(context).Where(a => a.xProcessVersionId == xProcessVersionId && a.NotationType == xNotaionType.Process).ToList(a => a.Id).FirstOrDefault(), flowId, "Details");
+        private string GetTitleOfProcess(Guid xProcessVersionId, Guid? flowId = null) => GetExtensionProperty(new xNotationService(context).Where(a => a.xProcessVersionId == xProcessVersionId && a.NotationType == xNotaionType.process).ToList(a => a.Id).FirstOrDefault(), flowId, "Title");
+        public string GetDetailsOfProcess(Guid xProcessVersionId, Guid? flowId = null) => GetExtensionProperty(new xNotationService(context).Where(a => a.xProcessVersionId == xProcessVersionId && a.NotationType == xNotaionType.process).ToList(a => a.Id).FirstOrDefault(), flowId, "Details");
         public Dictionary<string, string> GetStatesOfProcess(Guid xProcessVersionId, Guid? flowId = null)
         {
-            var xNotationId = new xNotationService(context).Where(a => a.xProcessVersionId == xProcessVersionId && a.NotationType == xNotaionType.Process).ToList(a => a.Id).FirstOrDefault();
+            var xNotationId = new xNotationService(context).Where(a => a.xProcessVersionId == xProcessVersionId && a.NotationType == xNotaionType.process).ToList(a => a.Id).FirstOrDefault();
             var data = GetExtensionProperty(xNotationId, flowId, "States");
             // The States property is a JSON object that maps a state code to its title. An empty
             // property gives an empty map.
@@ -882,14 +885,14 @@ namespace xLogic.BPM
         }
         public Dictionary<string, string> GetStateDetailsOfProcess(Guid xProcessVersionId, Guid? flowId = null)
         {
-            var xNotationId = new xNotationService(context).Where(a => a.xProcessVersionId == xProcessVersionId && a.NotationType == xNotaionType.Process).ToList(a => a.Id).FirstOrDefault();
+            var xNotationId = new xNotationService(context).Where(a => a.xProcessVersionId == xProcessVersionId && a.NotationType == xNotaionType.process).ToList(a => a.Id).FirstOrDefault();
             var data = GetExtensionProperty(xNotationId, flowId, "StateDetails");
             return JsonConvert.DeserializeObject<Dictionary<string, string>>(data.IsNullOrEmpty() ? "{}" : data);
         }
 
         public List<xNotation> GetPreviouseFlows(xNotation notation)
         {
-            var In = new xNotationService(context).Where(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.Incoming).ToList();
+            var In = new xNotationService(context).Where(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.incoming).ToList();
             if (In.Count == 0)
                 return new();
             List<xNotation> result = new();
@@ -932,7 +935,7 @@ namespace xLogic.BPM
 
         public List<xNotation> GetNextFlows(xNotation notation)
         {
-            var outgoings = new xNotationService(context).Where(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.Outgoing).ToList();
+            var outgoings = new xNotationService(context).Where(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.outgoing).ToList();
             if (outgoings.Count == 0)
                 return new();
             List<xNotation> result = new();
@@ -976,7 +979,7 @@ namespace xLogic.BPM
         /// <summary>
         /// The plain start event is the one with no timer, message or signal definition under it.
         /// </summary>
-        public xNotation Start(Guid pvid) => new xNotationService(context).FirstOrDefault(a => a.NotationType == xNotaionType.StartEvent && a.xProcessVersionId == pvid && a.xParent.NotationType == xNotaionType.Process && a.xChildren.All(b => b.NotationType != xNotaionType.TimerEventDefinition && b.NotationType != xNotaionType.MessageEventDefinition && b.NotationType != xNotaionType.SignalEventDefinition));
+        public xNotation Start(Guid pvid) => new xNotationService(context).FirstOrDefault(a => a.NotationType == xNotaionType.startEvent && a.xProcessVersionId == pvid && a.xParent.NotationType == xNotaionType.process && a.xChildren.All(b => b.NotationType != xNotaionType.timerEventDefinition && b.NotationType != xNotaionType.messageEventDefinition && b.NotationType != xNotaionType.signalEventDefinition));
 
         public class BPMNExecuteResult
         {

@@ -58,7 +58,7 @@ namespace xLogic.BPM
 
                         // The pattern is wrapped in "${...}" so the whole input is treated as one
                         // parser expression.
-                        string parsedPath = xParser.ProcessInput("${" + inputs["pattern"] + "}", entryform.xFormId, entryform.EntryId, context, new ShamsiDateConvertor(), httpContext, true, isxBpm: true);
+                        string parsedPath = xParser.ProcessInput("${" + inputs["pattern"] + "}", entryform.xFormId, entryform.EntryId, context, new ShamsiDateConvertor(), httpContext, true);
 
                         string parsedString = bpmn.UseParser(parsedPath, flowStep.xFlowId);
 
@@ -72,7 +72,7 @@ namespace xLogic.BPM
                            inputs["text"],
                            SMSType.SMS,
                            null,
-                           sendtime: inputs.Keys.Contains("timetosend") && !inputs["timetosend"].IsNullOrEmpty() ?
+                           timeToSend: inputs.Keys.Contains("timetosend") && !inputs["timetosend"].IsNullOrEmpty() ?
                            System.DateTime.Parse(inputs["timetosend"]) : System.DateTime.UtcNow);
 
                         // Only a successful queueing completes the step. On failure, the service
@@ -89,11 +89,11 @@ namespace xLogic.BPM
                     {
                         var res = new xSMSService(context).SendToQueue(inputs["mobile"],
                             inputs["token"],
-                            SMSType.Lookup,
-                            lookuptype: inputs.Keys.Contains("type") && !inputs["type"].IsNullOrEmpty() ?
-                            Enum.Parse<LookupType>(typeof(LookupType).GetFields().First(a => a.Name.ToLower() == inputs["type"].ToLower()).Name) : LookupType.CustomString,
+                            SMSType.SMSLookup,
+                            lookupType: inputs.Keys.Contains("type") && !inputs["type"].IsNullOrEmpty() ?
+                            Enum.Parse<LookupType>(typeof(LookupType).GetFields().First(a => a.Name.ToLower() == inputs["type"].ToLower()).Name) : LookupType.Other,
                             template: inputs.Keys.Contains("template") ? inputs["template"] : "",
-                            sendtime: inputs.Keys.Contains("timetosend") && !inputs["timetosend"].IsNullOrEmpty() ?
+                            timeToSend: inputs.Keys.Contains("timetosend") && !inputs["timetosend"].IsNullOrEmpty() ?
                             System.DateTime.Parse(inputs["timetosend"]) : System.DateTime.UtcNow);
 
                         if (res.IsSucced)
@@ -108,8 +108,8 @@ namespace xLogic.BPM
                     {
                         var res = new xSMSService(context).SendToQueue(inputs["mobile"],
                             inputs["text"],
-                            SMSType.IVR,
-                            sendtime: inputs.Keys.Contains("timetosend") && !inputs["timetosend"].IsNullOrEmpty() ?
+                            SMSType.Call,
+                            timeToSend: inputs.Keys.Contains("timetosend") && !inputs["timetosend"].IsNullOrEmpty() ?
                             System.DateTime.Parse(inputs["timetosend"]) : System.DateTime.UtcNow);
 
                         if (res.IsSucced)
@@ -123,11 +123,11 @@ namespace xLogic.BPM
                     {
                         var res = new xSMSService(context).SendToQueue(inputs["mobile"],
                              inputs["token"],
-                             SMSType.IVRLookup,
-                             lookuptype: inputs.Keys.Contains("type") && !inputs["type"].IsNullOrEmpty() ?
-                             Enum.Parse<LookupType>(typeof(LookupType).GetFields().First(a => a.Name.ToLower() == inputs["type"].ToLower()).Name) : LookupType.CustomString,
+                             SMSType.CallLookup,
+                             lookupType: inputs.Keys.Contains("type") && !inputs["type"].IsNullOrEmpty() ?
+                             Enum.Parse<LookupType>(typeof(LookupType).GetFields().First(a => a.Name.ToLower() == inputs["type"].ToLower()).Name) : LookupType.Other,
                              template: inputs.Keys.Contains("template") ? inputs["template"] : "",
-                             sendtime: inputs.Keys.Contains("timetosend") && !inputs["timetosend"].IsNullOrEmpty() ?
+                             timeToSend: inputs.Keys.Contains("timetosend") && !inputs["timetosend"].IsNullOrEmpty() ?
                             System.DateTime.Parse(inputs["timetosend"]) : System.DateTime.UtcNow);
 
                         if (res.IsSucced)
@@ -256,7 +256,7 @@ namespace xLogic.BPM
                         // The serial number is reserved before the invoice exists, using the
                         // invoice id generated here. A failure stops the step before anything is
                         // stored.
-                        var ressl = xIndicatorServiceTool.CreateNew(context, indicatorsetting, sn, IndicatorType.Auto, false);
+                        var ressl = xIndicatorServiceTool.CreateNew(context, indicatorsetting, sn, IndicatorType.Finance, false);
 
                         if (!ressl.IsSucced)
                             return ressl;
@@ -269,7 +269,7 @@ namespace xLogic.BPM
                             xFlowStepId = flowStep.Id,
                             DeadlineDate = expiretime == TimeSpan.Zero ? null : System.DateTime.UtcNow.Add(expiretime),
                             SerialNumber = serialnumber,
-                            State = InvoiceState.NotPaid,
+                            State = InvoiceState.Doing,
                             DepositID = depositid,
                             Description = description,
                             CustomerCoverId = invid,
@@ -328,7 +328,7 @@ namespace xLogic.BPM
                         // and no expiry job is scheduled.
                         if (invoice.TotalAmount == 0)
                         {
-                            invoice.State = InvoiceState.Paid;
+                            invoice.State = InvoiceState.paid;
                         }
                         else
                         {
@@ -347,7 +347,7 @@ namespace xLogic.BPM
                         // Zero-total invoices skip the gateway redirect and the SMS and go
                         // straight through the paid-invoice handling.
                         if (invoice.TotalAmount == 0)
-                            return xInvoiceTool.SetInvoiceResult(invoice.Id, InvoiceState.Paid, context, httpContext, false);
+                            return xInvoiceTool.SetInvoiceResult(invoice.Id, InvoiceState.paid, context, httpContext, false);
 
                         var cover = new xCoverService(context).GetById(invoice.CustomerCoverId.Value);
 
@@ -355,8 +355,8 @@ namespace xLogic.BPM
                         // invoice page instead of sending an SMS. For a person cover, that means
                         // the cover is enabled and belongs to the logged-in person. For any other
                         // cover, it means the user holds the cover's enabled org post.
-                        if ((cover.Type == xCoverType.People && cover.isEnable && cover.xPeopleId == xSession.LoggedInUserGuid(httpContext)) ||
-                            (cover.Type != xCoverType.People && xSession.GetEnablexOrgPosts(httpContext).Select(a => a.Id).Contains(cover.xOrgPostId.Value)))
+                        if ((cover.Type == xCoverType.Personnal && cover.isEnable && cover.xPeopleId == xSession.LoggedInUserGuid(httpContext)) ||
+                            (cover.Type != xCoverType.Personnal && xSession.GetEnablexOrgPosts(httpContext).Select(a => a.Id).Contains(cover.xOrgPostId.Value)))
                         {
                             result.Data = new BPMN.BPMNExecuteResult() { RedirectLink = $"/jupyter/invoice?id={invoice.Id}" };
 
@@ -369,7 +369,7 @@ namespace xLogic.BPM
                         var mobile = new xCoverService(context).Where(a => a.Id == invoice.CustomerCoverId).ToList(a => a.xPeople.Mobile).FirstOrDefault();
 
                         if (!mobile.IsNullOrEmpty())
-                            result = new xSMSService(context).SendToQueue(mobile, invoice.SerialNumber.ToString(), SMSType.Lookup, LookupType.Invoice);
+                            result = new xSMSService(context).SendToQueue(mobile, invoice.SerialNumber.ToString(), SMSType.SMSLookup, LookupType.Payment);
 
                         break;
                     }
@@ -412,9 +412,9 @@ namespace xLogic.BPM
                         // The step's paraph shows the call's outcome. A failed call still
                         // completes the step, so the flow moves on either way and later steps can
                         // read the result.
-                        if (result2.success)
+                        if (((dynamic)result2).IsSuccess)
                         {
-                            flowStep.ParaphType = ParaphType.ACCEPTED;
+                            flowStep.ParaphType = ParaphType.Accept;
                             flowStep.ParaphColor = "green";
                             flowStep.ParaphName = "Accept";
                             flowStep.ParaphIcon = "ki-outline fs-4 ki-check-square";
@@ -422,7 +422,7 @@ namespace xLogic.BPM
                         }
                         else
                         {
-                            flowStep.ParaphType = ParaphType.INCOMPELTE;
+                            flowStep.ParaphType = ParaphType.Reject;
                             flowStep.ParaphColor = "red";
                             flowStep.ParaphName = "Reject";
                             flowStep.ParaphIcon = "ki-outline ki-cross-square";

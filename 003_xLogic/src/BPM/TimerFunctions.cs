@@ -76,7 +76,7 @@ namespace xLogic.BPM
                 // recurring job keyed by the event id, so it stops firing. A disabled process
                 // returns without removing it, so the schedule resumes once the process is
                 // re-enabled.
-                if (startEvent == null || startEvent.xProcessVersion?.Type != velvoLix.Model.Module.Process.PublishType.Publish)
+                if (startEvent == null || startEvent.xProcessVersion?.Type != velvoLix.Model.Module.Process.PublishType.Published)
                 {
                     RecurringJob.RemoveIfExists(startEventGuid.ToString());
                     return Task.CompletedTask;
@@ -134,7 +134,7 @@ namespace xLogic.BPM
                                             var field = new xFieldService(context).FirstOrDefault(a => a.xFormId == fid && a.Name.ToLower() == colName.ToLower());
                                             if (field != null)
                                             {
-                                                string V = xParser.ProcessInput(bpmn.ValueOfParam(p.Id, "value").Replace("{item}", item.Trim()),context,new ShamsiDateConvertor(), include:false,checkRequiredFields:false);
+                                                string V = xParser.ProcessInput(bpmn.ValueOfParam(p.Id, "value").Replace("{item}", item.Trim()),context,new ShamsiDateConvertor(), null);
 
                                                 field.Value = V;
                                                 fields.Add(field);
@@ -280,7 +280,7 @@ namespace xLogic.BPM
                     context.Database.CurrentTransaction.Rollback();
 
                 xLoger.Log(LogEventLevel.Error, xLogType.System, xResultType.Failed, $"Faild when CheckTimerStartEvent (startEventGuid:{startEventGuid})",
-                    exception: ex.Message, input: new { startEventGuid = startEventGuid });
+                    exception: ex, input: new { startEventGuid = startEventGuid });
 
 
                 if (!retryCycle.IsNullOrEmpty())
@@ -331,7 +331,7 @@ namespace xLogic.BPM
                 
                 // A timer on a step that is missing or already ended cancels its job and does
                 // nothing else. Firing after the step is finished would run outgoing flows twice.
-                if(flowStep == null || flowStep.State == xFlowStepState.Ended)
+                if(flowStep == null || flowStep.State == xFlowStepState.Done)
                 {
                     SetOrUpdateTimerFunctions.RemoveIfExistTimer(bpmn, MyJobController.JobId);
                     
@@ -350,15 +350,15 @@ namespace xLogic.BPM
                         return Task.CompletedTask;
                     }
 
-                    task.ParaphType = velvoLix.Model.Module.Flow.ParaphType.AutoRedirect;
+                    task.ParaphType = velvoLix.Model.Module.Flow.ParaphType.System;
                     task.ParaphName = "System";
                     task.Paraph = "ارجاع خودکار سیستمی با توجه به پایان مهلت انجام کاربر این اقدام";
-                    task.State = xFlowStepState.Ended;
+                    task.State = xFlowStepState.Done;
                     task.ParaphOn = DateTime.UtcNow;
                     new xFlowStepService(context).Update(task);
 
 
-                    flowStep.State = xFlowStepState.Ended;
+                    flowStep.State = xFlowStepState.Done;
                     flowStep.ParaphOn = DateTime.UtcNow;
                     new xFlowStepService(context).Update(flowStep);
 
@@ -398,7 +398,7 @@ namespace xLogic.BPM
                     context.Database.CurrentTransaction.Rollback();
 
                 xLoger.Log(LogEventLevel.Error, xLogType.System, xResultType.Failed, $"Faild when ExecuteAttachTimer (AttachTimerGuid:{AttachTimerGuid}, flowStepId:{flowStepId})",
-                    exception: ex.Message, input: new { AttachTimerGuid = AttachTimerGuid,flowStepId = flowStepId });
+                    exception: ex, input: new { AttachTimerGuid = AttachTimerGuid,flowStepId = flowStepId });
 
                 if (!retryCycle.IsNullOrEmpty())
                 {
@@ -448,7 +448,7 @@ namespace xLogic.BPM
                     context.Database.CurrentTransaction.Rollback();
 
                 xLoger.Log(LogEventLevel.Error, xLogType.System, xResultType.Failed, $"Faild when ExecuteIntermediateTimer (IntermediateTimerId:{IntermediateTimerId})",
-                    exception: ex.Message, input: new { IntermediateTimerId = IntermediateTimerId });
+                    exception: ex, input: new { IntermediateTimerId = IntermediateTimerId });
 
                 if (!retryCycle.IsNullOrEmpty())
                 {

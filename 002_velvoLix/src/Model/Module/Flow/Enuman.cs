@@ -36,7 +36,12 @@ public enum xFlowStepState
     /// <summary>
     ///     اقدام شده
     /// </summary>
-    [Display(Name = "اقدام شده")]Done = 3
+    [Display(Name = "اقدام شده")]Done = 3,
+
+    /// <summary>
+    ///     در حال انجام
+    /// </summary>
+    [Display(Name = "در حال انجام")]Doing = 4
 }
 
 /// <summary>

@@ -31,7 +31,7 @@ namespace xLogic.ServiceTools.Module.Process
                 {
                     // Only one version per process stays published; every other published version
                     // of the same process is switched to unpublished here.
-                    oldPublishVersion.Type = PublishType.UnPublished;
+                    oldPublishVersion.Type = PublishType.Draft;
                     result =  processVersionService.Update(oldPublishVersion);
                     if (!result.IsSucced)
                     {
@@ -60,7 +60,7 @@ namespace xLogic.ServiceTools.Module.Process
                     return new xResult(false, HttpStatusCode.InternalServerError, ex.Message, ex);
                 }
             }
-            return new xResult(xResultDefaults.UpdateSucced);
+            return new xResult(xResultDefaults.Succed);
         }
     }
 }
