@@ -1,8 +1,8 @@
 namespace velvoLix.Basic
 {
     /// <summary>
-    /// Application settings read by the SMS panels and the upload checks. The start fills them
-    /// from the configuration section of the same name.
+    /// Application settings read by the SMS panels, the payment gateways, the single sign-on and
+    /// the upload checks. The start fills them from the configuration section of the same name.
     /// </summary>
     public static class xAppSettings
     {
@@ -13,6 +13,21 @@ namespace velvoLix.Basic
         public static string SMSPanel_Template_Notification { get; set; } = string.Empty;
         public static string SMSPanel_Template_LoginCode { get; set; } = string.Empty;
         public static string SMSPanel_Template_Payment { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The panel the queued messages go out through: a name of xSMSPanels.
+        /// </summary>
+        public static string SMSPanel_Type { get; set; } = nameof(xSMSPanels.none);
+
+        /// <summary>
+        /// Base addresses of the outside servers, without a trailing "/".
+        /// </summary>
+        public static string IPPanel_BaseAddress { get; set; } = "https://api2.ippanel.com";
+        public static string NeginErtebat_BaseAddress { get; set; } = "https://sms.3300.ir";
+        public static string Kavenegar_BaseAddress { get; set; } = "https://api.kavenegar.com";
+        public static string ZarinPal_BaseAddress { get; set; } = "https://www.zarinpal.com";
+        public static string Sep_BaseAddress { get; set; } = "https://sep.shaparak.ir";
+        public static string USW_BaseAddress { get; set; } = "https://usw.msrt.ir";
 
         /// <summary>
         /// Comma-separated extensions, for example ".jpg,.png".

@@ -38,5 +38,15 @@ namespace ZarinPal
         public string CardPanMask;
     }
 
+    /// <summary>
+    /// Reply of PaymentVerificationWithExtra: Status 100 verified now, 101 verified before.
+    /// </summary>
+    public class PaymentVerificationResponse
+    {
+        public int Status { get; set; }
+        public long RefID { get; set; }
+        public ExtraDetail ExtraDetail { get; set; }
+    }
+
 
 }

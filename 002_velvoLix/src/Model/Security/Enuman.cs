@@ -49,5 +49,6 @@ public enum xLogType
     Application = 10,
     Error = 11,
     Audit = 12,
+    USW_SSO = 13,
 
 }

@@ -15,9 +15,9 @@ namespace xLogic.ServiceTools.Finance
         {
             switch (gatewayType)
             {
-                case GatewayType.Zarinpall:                    
+                case GatewayType.zarinpal:                    
                     return new ZarinPallPaymentGateway(context,httpContext);
-                case GatewayType.Sep:                    
+                case GatewayType.sep:                    
                     return new SepPaymentGateway(context,httpContext);
                 // Any other gateway type yields null, so callers must check the result before
                 // using it.

@@ -37,7 +37,7 @@ namespace xLogic.ServiceTools.Finance
             // SaveChanges below.
             new xInvoiceService(context).Update(invoice, false, transaction);
 
-            if (invoiceState == InvoiceState.Successfull)
+            if (invoiceState == InvoiceState.paid)
             {
                 if (flowStep != null)
                 {
@@ -78,7 +78,7 @@ namespace xLogic.ServiceTools.Finance
                     Link = $"/jupyter/Invoice?id={invoiceId}";
                 }
             }
-            else if(invoiceState is InvoiceState.Expired or InvoiceState.Canceled)
+            else if(invoiceState is InvoiceState.Expire or InvoiceState.Cancel)
             {
                 if (flowStep != null)
                 {
