@@ -299,7 +299,7 @@ namespace xLogic.Parser
                 }
                 catch (Exception ex)
                 {
-                    xLoger.Log(Serilog.Events.LogEventLevel.Error, xLogType.System, xResultType.NotSucceed, "QCode Function execution failed for " + originalFunction, null, null, null, new { functionName, arguments }, ex);
+                    xLoger.Log(Serilog.Events.LogEventLevel.Error, xLogType.System, xResultType.Failed, "QCode Function execution failed for " + originalFunction, null, null, null, new { functionName, arguments }, ex);
 
                     if (SkipOnError)
                     {
@@ -643,7 +643,7 @@ namespace xLogic.Parser
                 xPrintFormat_html? printFormat = new xPrintFormat_htmlService(context).GetById(guid);
                 if (printFormat != null)
                 {
-                    var result = xPrintFormatHtmlTool.exportTo(printFormat, "pdf", arguments.Length < 3 ? "" : arguments[2], context, httpContext,isSelf:true).Result;
+                    var result = xPrintFormatHtmlTool.exportTo(printFormat, "pdf", arguments.Length < 3 ? "" : arguments[2], context, httpContext).Result;
 
                     if (!result.IsSucced)
                         throw new Exception(result.Description);
@@ -686,7 +686,7 @@ namespace xLogic.Parser
                 xPrintFormat_html? printFormat = new xPrintFormat_htmlService(context).GetById(guid);
                 if (printFormat != null)
                 {
-                    var result = xPrintFormatHtmlTool.exportTo(printFormat, "pdf", arguments.Length < 3 ? "" : arguments[2], context, httpContext,isSelf:true).Result;
+                    var result = xPrintFormatHtmlTool.exportTo(printFormat, "pdf", arguments.Length < 3 ? "" : arguments[2], context, httpContext).Result;
 
                     if (!result.IsSucced)
                         throw new Exception(result.Description);
@@ -714,7 +714,7 @@ namespace xLogic.Parser
                     Stimulsoft.Report.StiReport stiReport = new Stimulsoft.Report.StiReport();
                     stiReport.Load(printFormat.Data);
 
-                    var result = xPrintFormatTool.RegData(stiReport, arguments.Length < 3 ? null : arguments[2], context, httpContext, isSystem ? GetReportType.System : GetReportType.Service);
+                    var result = xPrintFormatTool.RegData(stiReport, arguments.Length < 3 ? null : arguments[2], context, httpContext, isSystem ? GetReportType.System : GetReportType.Parser);
 
                     if (!result.IsSucced)
                         throw new Exception(result.Description);
@@ -765,7 +765,7 @@ namespace xLogic.Parser
                     Stimulsoft.Report.StiReport stiReport = new Stimulsoft.Report.StiReport();
                     stiReport.Load(printFormat.Data);
 
-                    var result = xPrintFormatTool.RegData(stiReport, arguments.Length < 2 ? null : arguments[1], context, httpContext, isSystem ? GetReportType.System : GetReportType.Service);
+                    var result = xPrintFormatTool.RegData(stiReport, arguments.Length < 2 ? null : arguments[1], context, httpContext, isSystem ? GetReportType.System : GetReportType.Parser);
 
                     if (!result.IsSucced)
                         throw new Exception(result.Description);
@@ -797,7 +797,7 @@ namespace xLogic.Parser
                     Stimulsoft.Report.StiReport stiReport = new Stimulsoft.Report.StiReport();
                     stiReport.Load(printFormat.Data);
 
-                    var result = xPrintFormatTool.RegData(stiReport, arguments.Length < 3 ? null : arguments[2], context, httpContext, isSystem ? GetReportType.System : GetReportType.Service);
+                    var result = xPrintFormatTool.RegData(stiReport, arguments.Length < 3 ? null : arguments[2], context, httpContext, isSystem ? GetReportType.System : GetReportType.Parser);
 
                     if (!result.IsSucced)
                         throw new Exception(result.Description);
@@ -848,7 +848,7 @@ namespace xLogic.Parser
                     Stimulsoft.Report.StiReport stiReport = new Stimulsoft.Report.StiReport();
                     stiReport.Load(printFormat.Data);
 
-                    var result = xPrintFormatTool.RegData(stiReport, arguments.Length < 2 ? null : arguments[1], context, httpContext, isSystem ? GetReportType.System : GetReportType.Service);
+                    var result = xPrintFormatTool.RegData(stiReport, arguments.Length < 2 ? null : arguments[1], context, httpContext, isSystem ? GetReportType.System : GetReportType.Parser);
 
                     if (!result.IsSucced)
                         throw new Exception(result.Description);
@@ -1162,7 +1162,7 @@ namespace xLogic.Parser
                 }
             }
 
-            xResult result = xReportTool.GetReport(dateConvertor, context, reportId, isSystem ? GetReportType.System : GetReportType.Service, SFs, withAssignedColumns, where, "", 0, 0, reportVariables, httpContext);
+            xResult result = xReportTool.GetReport(dateConvertor, context, reportId, isSystem ? GetReportType.System : GetReportType.Parser, SFs, withAssignedColumns, where, "", 0, 0, reportVariables, httpContext);
 
             if (result.IsSucced)
             {
@@ -1182,6 +1182,17 @@ namespace xLogic.Parser
             }
             else
                 throw new Exception($"Get data from report \"{arguments[0]}\" failed: {result.Description}");
+        }
+        /// <summary>
+        /// Value of a column of the row that xSetModel stored; "" when xSetModel found no row
+        /// </summary>
+        /// <param name="arguments">arg1 = model name, arg2 = column name</param>
+        private static string xGetModel(string[] arguments, Dictionary<string, object> dicVar, xContext context, HttpContext httpContext)
+        {
+            if (!dicVar.TryGetValue(arguments[0], out object? model))
+                return "";
+
+            return ((DataRow)model)[arguments[1]].ToString() ?? "";
         }
 
         private static string xListFunction(string[] arguments, bool isSystem, xContext context, IDateConvertor dateConvertor, HttpContext httpContext)
@@ -1205,7 +1216,7 @@ namespace xLogic.Parser
                 }
             }
 
-            xReportServiceDataHelper ReportData = (xReportServiceDataHelper)xReportTool.GetReport(dateConvertor, context, reportId, isSystem ? GetReportType.System : GetReportType.Service, SFs, withAssignedColumns, where, orderby, pageNumber, pageSize, reportVariables, httpContext).Data!;
+            xReportServiceDataHelper ReportData = (xReportServiceDataHelper)xReportTool.GetReport(dateConvertor, context, reportId, isSystem ? GetReportType.System : GetReportType.Parser, SFs, withAssignedColumns, where, orderby, pageNumber, pageSize, reportVariables, httpContext).Data!;
             #endregion
 
             string ResultForEachRow = "";
@@ -1289,12 +1300,12 @@ namespace xLogic.Parser
                 .First();
 
             var ids = new HashSet<Guid>();
-            if (cover.Type == xCoverType.Person)
+            if (cover.Type == xCoverType.Personnal)
             {
                 return
                     new xInGroupService(context)
                         .Any(a => a.xGroup.Name == arguments[0] && a.IsEnable == true && a.xGroup.IsEnable == true &&
-                         (a.Type == xInGroupType.All || a.xId == cover.xPeopleId)
+                         (a.Type == xInGroupType.AllxPeople || a.xId == cover.xPeopleId)
                         ).ToString();
             }
             else
@@ -1334,7 +1345,7 @@ namespace xLogic.Parser
                 if (Guid.TryParse(argument, out peopleId))
                 {
                     result += result.IsNullOrEmpty() ? "" : ",";
-                    result += new xCoverService(context).FirstOrDefault(a => a.IsEnd == false && a.Type == xCoverType.Person && a.xPeopleId == peopleId)?.Id;
+                    result += new xCoverService(context).FirstOrDefault(a => a.IsEnd == false && a.Type == xCoverType.Personnal && a.xPeopleId == peopleId)?.Id;
                 }
             }
             return result;
@@ -1785,14 +1796,14 @@ namespace xLogic.Parser
             #endregion
 
             #region UploadFiles
-            var fileFields = new xFieldService(context).Where(a => a.xFormId == form.Id && a.DataType == xFieldTypeDataType.WebFile).ToList();
+            var fileFields = new xFieldService(context).Where(a => a.xFormId == form.Id && a.DataType == xFieldDataType.Indicator).ToList();
 
             if (fileFields.Count > 0)
             {
                 foreach (var file in fileFields)
                 {
                     string relation = file.IsDynamicRelation ? ProcessInput(file.DynamicRelation!, form.Id, entryId, context, dateConvertor, httpContext, isSystem: true, isSaveChange: false, SkipProcessParserFunctions: false) : file.Relation!;
-                    result = xIndicatorServiceTool.CreateNewById(context, Guid.Parse(relation), formEntryId, IndicatorType.Draft, false, null, dateConvertor);
+                    result = xIndicatorServiceTool.CreateNewById(context, Guid.Parse(relation), formEntryId, IndicatorType.Form, false, null, dateConvertor);
 
                     if (!result.IsSucced)
                     {

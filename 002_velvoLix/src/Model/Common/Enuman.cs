@@ -7,6 +7,7 @@ public enum IndicatorType
     [Display(Name = "فرایند")]Process = 0,
     [Display(Name = "فرم")]Form = 1,
     [Display(Name = "صورت‌حساب")]Finance = 2,
+    [Display(Name = "شماره‌گذار")]Indicator = 3,
 }
 
 

@@ -8,6 +8,7 @@ using velvoLix.Model.Infrastructure;
 using velvoLix.Service.Infrastructure;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Playwright;
+using Microsoft.IdentityModel.Tokens;
 
 namespace xLogic.ServiceTools.Common;
 
@@ -84,8 +85,8 @@ public static class xPrintFormatHtmlTool
             return new xResult()
             {
                 IsSucced = false,
-                Code = HttpStatusCode.BadRequest,
-                Message = "نوع خروجی نامعتبر است",
+                StatusCode = HttpStatusCode.BadRequest,
+                Description = "نوع خروجی نامعتبر است",
                 Data = null
             };
         }
@@ -93,8 +94,8 @@ public static class xPrintFormatHtmlTool
         return new xResult()
         {
             IsSucced = true,
-            Code = HttpStatusCode.OK,
-            Message = "عملیات با موفقیت انجام شد",
+            StatusCode = HttpStatusCode.OK,
+            Description = "عملیات با موفقیت انجام شد",
             Data = exportBytes
         };
     }

@@ -33,15 +33,15 @@ public static class xPrintFormatTool
             var result =
                 xReportTool.GetReport(new ShamsiDateConvertor(), _context, xReportID, reportType,
                 parameter, false, filter_str, "", 1, 1,parameters, httpContext);
-            if (!result.IsSucced || result.Data is null || result.Data.dataTable.Rows.Count == 0)
+            if (!result.IsSucced || result.Data is null || ((xReportServiceDataHelper)result.Data).dataTable.Rows.Count == 0)
                 return new xResult()
                 {
                     IsSucced = false,
-                    Code = HttpStatusCode.Forbidden,
-                    Message = "شما دسترسی به این اطلاعات ندارید.",
+                    StatusCode = HttpStatusCode.Forbidden,
+                    Description = "شما دسترسی به این اطلاعات ندارید.",
                     Data = null
                 };
-            report.RegData(report.DataSources[0].Name, result.Data.dataTable);
+            report.RegData(report.DataSources[0].Name, ((xReportServiceDataHelper)result.Data).dataTable);
         }
 
         //----------trans var--------
@@ -54,13 +54,13 @@ public static class xPrintFormatTool
                 value = value.Replace("{" + pair.Key + "}", pair.Value);
             }
             var data = Parser.xParser.ProcessInput(value,_context,new ShamsiDateConvertor(),httpContext,
-                isSystemMode:reportType == GetReportType.System,saveChange:false,useQueueJob:true);
+                isSystem:reportType == GetReportType.System,isSaveChange:false);
             report[variable.Name] = data;
             variable.ValueObject = data;
             variable.Value = data;
             dict.Add(variable.Name, data);
         }
         report.Render();
-        return new xResult(xResultDefaults.Success);
+        return new xResult(xResultDefaults.Succed);
     }
 }

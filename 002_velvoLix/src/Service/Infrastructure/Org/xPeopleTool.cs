@@ -25,5 +25,15 @@ namespace velvoLix.Service.Infrastructure.Org
             }
             return new xResult(xResultDefaults.Succed);
         }
+
+        /// <summary>
+        /// A password is accepted with at least 8 characters, among them a letter and a digit.
+        /// </summary>
+        public static xResult ValidatePassword(string password)
+        {
+            if (password == null || password.Length < 8 || !password.Any(char.IsLetter) || !password.Any(char.IsDigit))
+                return new xResult(false, System.Net.HttpStatusCode.BadRequest, "کلمه عبور باید دست‌کم ۸ نویسه و شامل حرف و عدد باشد.");
+            return new xResult(xResultDefaults.Succed);
+        }
     }
 }
