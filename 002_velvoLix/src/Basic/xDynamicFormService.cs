@@ -12,6 +12,7 @@ using xBasic.Tools;
 using velvoLix.Interface;
 using velvoLix.Model.Module.Form;
 using velvoLix.Service.Module.Form;
+using xLogic.ServiceTools.Module.Form;
 
 namespace velvoLix.Basic;
 

@@ -42,7 +42,7 @@ public class xImportMain
         var import = new xImportService(this.context).GetById(importId);
         if (import == null) 
             return;
-        import.State = ImportState.Proceeding;
+        import.State = ImportState.Importing;
         new xImportService(this.context).Update(import);
         bool IsImportCancellation = false;
         bool IsError = false;
@@ -56,14 +56,14 @@ public class xImportMain
         if (!columns.ContainsKey("Id"))
         {
             import.log_content = "ارور سرویس: ستون Id در تنظیمات یافت نشد.";
-            import.State = ImportState.Encountered_Error;
+            import.State = ImportState.FailedCanRetry;
             new xImportService(this.context).Update(import);
             return;
         }
         if (import.UploadFile_byte == null || import.UploadFile_byte.Length == 0)
         {
             import.log_content = "ارور سرویس: فایل اکسل معتبر نمی‌باشد";
-            import.State = ImportState.Encountered_Error;
+            import.State = ImportState.FailedCanRetry;
             new xImportService(this.context).Update(import);
             return;
         }
@@ -74,7 +74,7 @@ public class xImportMain
             if (dataTable == null || dataTable.Rows.Count == 0)
             {
                 import.log_content = "ارور سرویس: فایل اکسل دارای داده نمی‌باشد";
-                import.State = ImportState.Encountered_Error;
+                import.State = ImportState.FailedCanRetry;
                 new xImportService(this.context).Update(import);
                 return;
             }
@@ -82,7 +82,7 @@ public class xImportMain
         catch (Exception ex)
         {
             import.log_content = $"ارور سرویس: " + ex.Message;
-            import.State = ImportState.Encountered_Error;
+            import.State = ImportState.FailedCanRetry;
             new xImportService(this.context).Update(import);
             return;
         }
@@ -91,7 +91,7 @@ public class xImportMain
         if (Form == null)
         {
             import.log_content = "ارور سرویس: فرم مورد نظر یافت نشد";
-            import.State = ImportState.Encountered_Error;
+            import.State = ImportState.FailedCanRetry;
             new xImportService(this.context).Update(import);
             return;
         }
@@ -100,7 +100,7 @@ public class xImportMain
         if(!fields.Any())
         {
             import.log_content = "ارور سرویس: فرم مورد نظر دارای فیلد نیست";
-            import.State = ImportState.Encountered_Error;
+            import.State = ImportState.FailedCanRetry;
             new xImportService(this.context).Update(import);
             return;
         }
@@ -130,7 +130,7 @@ public class xImportMain
             if (!columns.ContainsKey(field.Name))
             {
                 import.log_content = $"ارور سرویس: ستون {field.Name} در تنظیمات یافت نشد.";
-                import.State = ImportState.Encountered_Error;
+                import.State = ImportState.FailedCanRetry;
                 new xImportService(this.context).Update(import);
                 return;
             }
@@ -156,7 +156,7 @@ public class xImportMain
             // The user cancels by setting the stored state to Import_Cancellation, so that state
             // is read again from the database before every row. The exception is caught below, and
             // IsImportCancellations keeps the cancelled row off the error sheet.
-            if (await new xImportService(this.context).AnyAsync(a => a.Id == importId && a.State == ImportState.Import_Cancellation))
+            if (await new xImportService(this.context).AnyAsync(a => a.Id == importId && a.State == ImportState.Canceled))
             {
                 IsImportCancellations = true;
                 throw new System.Threading.Tasks.TaskCanceledException("ادامه ایمپورت اکسل توسط کاربر کنسل شد");
@@ -241,7 +241,7 @@ public class xImportMain
 
                     // Form relations resolve each comma-separated title to a row Id. The lookup
                     // searches the related table's TitleField column.
-                    if (field.DataType == xFieldDataType.Form && !Guid.TryParse(field.Value.ToString(), out var _) && field.Value.ToString() != "")
+                    if (field.DataType == xFieldDataType.Parent && !Guid.TryParse(field.Value.ToString(), out var _) && field.Value.ToString() != "")
                     {
                         Func<string, xResult> getIdFromForm = (value) => {
                             xResult UserResult;
@@ -287,7 +287,7 @@ public class xImportMain
                     }
                     // View relations first turn the Relation id into a view name. An empty name
                     // rejects the value before any lookup runs.
-                    if (field.DataType == xFieldDataType.View && !Guid.TryParse(field.Value.ToString(), out var _) && field.Value.ToString() != "")
+                    if (field.DataType == xFieldDataType.Report && !Guid.TryParse(field.Value.ToString(), out var _) && field.Value.ToString() != "")
                     {
                         Func<string, xResult> getIdFromView = (value) => {
                             xResult UserResult;
@@ -376,7 +376,7 @@ public class xImportMain
                         }
                     }
 
-                    if (field.DataType == xFieldDataType.Toggle)
+                    if (field.DataType == xFieldDataType.Bool)
                     {
                         var trueValues = new HashSet<string> { "بله", "true", "1", "yes", "+"};
                         var falseValues = new HashSet<string> { "خیر", "false", "0", "no", "-"};
@@ -397,7 +397,7 @@ public class xImportMain
                             break;
                         }
                     }
-                    if (field.DataType == xFieldDataType.List || field.DataType == xFieldDataType.Form  || field.DataType == xFieldDataType.View)
+                    if (field.DataType == xFieldDataType.List || field.DataType == xFieldDataType.Parent  || field.DataType == xFieldDataType.Report)
                     {
                         // Relation fields get their DropDownList loaded before the save. The list
                         // is taken from the Defaults.Guid entry of the returned map, or is empty
@@ -415,7 +415,7 @@ public class xImportMain
                     // either creates the row or updates it.
                     if (EntryId == Defaults.Guid)
                     {
-                        result = xDynamicFormService.Insert(this.context, Form, fields, IsValidation: false);
+                        result = xDynamicFormService.Insert(this.context, Form, fields, isDraft: true);
                         IsError = result.IsSucced == false;
                         errorMessage = result.IsSucced == false ? result.Description : "";
                         if (result.IsSucced)
@@ -436,7 +436,7 @@ public class xImportMain
                             if (((DataTable)result.Data).Rows.Count == 0)
                             {
                                 result = xDynamicFormService.Insert(this.context, Form, fields, EntryId,
-                                    IsValidation: false);
+                                    isDraft: true);
                                 IsError = result.IsSucced == false;
                                 errorMessage = result.IsSucced == false ? result.Description : "";
                             }
@@ -445,7 +445,7 @@ public class xImportMain
                                 // Updating an existing row sets IsInsert to false, so no second
                                 // xFormEntry is created for it.
                                 result = xDynamicFormService.Update(this.context, Form, fields, EntryId,
-                                    IsValidation: false);
+                                    isDraft: true);
                                 IsError = result.IsSucced == false;
                                 errorMessage += result.IsSucced == false ? result.Description : "";
                                 IsInsert = false;
@@ -475,7 +475,7 @@ public class xImportMain
                 import.Proceeding = ((((float)indes + 1) / (float)dataTable.Rows.Count) * 100);
                 // A second check after the row's work stops a cancellation made during the row
                 // from being followed by saving that row.
-                if (await new xImportService(this.context).AnyAsync(a => a.Id == importId && a.State == ImportState.Import_Cancellation))
+                if (await new xImportService(this.context).AnyAsync(a => a.Id == importId && a.State == ImportState.Canceled))
                 {
                     IsImportCancellations = true;
                     throw new System.Threading.Tasks.TaskCanceledException("ادامه ایمپورت اکسل توسط کاربر کنسل شد");
@@ -549,7 +549,7 @@ public class xImportMain
             }
         }
 
-        import.State = (IsImportCancellations ? ImportState.Import_Cancellation : IsImportCancellation ? ImportState.Imported_with_error : ImportState.Completed);
+        import.State = (IsImportCancellations ? ImportState.Canceled : IsImportCancellation ? ImportState.FailedCantRetry : ImportState.Completed);
         import.Proceeding = IsImportCancellations ? import.Proceeding : 100;
         new xImportService(this.context).Update(import);
     }

@@ -101,14 +101,14 @@ public static class xIndicatorServiceTool
         Guid? xFormId = null;
 
         //تعیین ورودی
-        if (type == IndicatorType.Flow)
+        if (type == IndicatorType.Process)
         {
             var item = new xFlowService(context).Where(a => a.Id == requestedId).ToList(a => new
                 { EntryId = (Guid)a.EntryId, xFormId = (Guid)a.xProcessVersion.xFormId }).First();
             EntryId = item.EntryId;
             xFormId = item.xFormId;
         }
-        else if (type == IndicatorType.FormEntry)
+        else if (type == IndicatorType.Form)
         {
             var item = new xFormEntryService(context).Where(a => a.Id == requestedId).ToList(a => new
                 { EntryId = a.EntryId, xFormId = a.xFormId }).First();
@@ -120,7 +120,7 @@ public static class xIndicatorServiceTool
         var result = new xIndicatorDetailService(context).Insert(data, false, transaction:transaction);
         if (!result.IsSucced) return result;
         Value = Parser.xParser.ProcessInput(Value, xFormId, EntryId, context, dateConvertor, httpContext: null, isSaveChange: true,
-            AllowTransactionControl: false, transaction: transaction, dontUseDetailForEvalversionControl: true, useQueueJob: false);
+            transaction: transaction);
         xIndicator.LastNumber = ctr;
         xIndicator.LastFormat = Value;
         result = new xIndicatorService(context).Update(xIndicator, isSaveChange, transaction:transaction);
@@ -129,8 +129,8 @@ public static class xIndicatorServiceTool
         return new xResult()
         {
             IsSucced = true,
-            Code = System.Net.HttpStatusCode.OK,
-            Message = "اندیکاتور با موفقیت صادر شد",
+            StatusCode = System.Net.HttpStatusCode.OK,
+            Description = "اندیکاتور با موفقیت صادر شد",
             Data = Value
         };
     }

@@ -16,6 +16,7 @@ public enum xReportActionType
 
     [Display(Name = "قالب چاپی تکی")] PrintFormat = 5,
     [Display(Name = "قالب چاپی لیست")] PrintFormatList = 6,
+    [Display(Name = "اجرای مستقیم")] DoSelf = 7,
 }
 
 public enum xReportColumnType

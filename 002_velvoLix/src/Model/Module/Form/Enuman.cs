@@ -65,7 +65,7 @@ public enum xFieldAlign
 
 /// <summary>
 /// Numbers do not follow display order. MDate is 22 beside SDate (6), and Info is 35 beside
-/// Description (14). 31, 33, 34 and 44 upward are still free for new types.
+/// Description (14). 31, 33, 34 and 45 upward are still free for new types.
 /// </summary>
 public enum xFieldDataType
 {
@@ -120,7 +120,8 @@ public enum xFieldDataType
     [Display(Name = "ایکن")]Icon=39,
     [Display(Name = "وب‌سایت‌های سامانه")]Website=41,
     [Display(Name = "درگاه‌های پرداخت سامانه")]Gateways=42,
-    [Display(Name = "قالب‌های چاپی سامانه")]PrintFormat=43
+    [Display(Name = "قالب‌های چاپی سامانه")]PrintFormat=43,
+    [Display(Name = "کارپوشه‌های سامانه")]xCover=44
 }
 
 /// <summary>

@@ -132,7 +132,7 @@ namespace xLogic.ServiceTools.Module.Report
                             {
                                 dataHelper.insertAction = action;
                             }
-                            if (action.Type == xReportActionType.Print)
+                            if (action.Type == xReportActionType.PrintFormatList)
                             {
                                 dataHelper.PrintFormatLists.Add(action);
                             }
@@ -250,7 +250,7 @@ namespace xLogic.ServiceTools.Module.Report
                     AddParameter(item.Key, xParser.ProcessInput(item.Value, context, dateConvertor, httpContext, false, true, null, true), ref dataHelper.actionParameters);
                 }
 
-            var confidentialityLevel = reportType == GetReportType.System ? xConfidentialityLevel.LevelSystem : xSession.ConfidentialityLevel(httpContext);
+            var confidentialityLevel = reportType == GetReportType.System ? xConfidentialityLevel.WholeClassified : xSession.ConfidentialityLevel(httpContext);
             if (columns.IsNullOrEmpty())
             {
                 string queryColumns = "Id, ";
@@ -362,7 +362,7 @@ namespace xLogic.ServiceTools.Module.Report
                     {
                         if (action.Type != xReportActionType.Insert
                             && action.Type != xReportActionType.DoSelf
-                            && action.Type != xReportActionType.Print
+                            && action.Type != xReportActionType.PrintFormatList
                             && row[action.Title + "-actbtn"].ToString() == "1")
                         {
                             row["Tools"] += xBasic.Tools.xDatabaseTools.DataRowToString(row, xParser.ProcessInput(action.ActionLink.Replace("{thisformid}", dataHelper.report.xFormId.ToString()).Replace("{thisreportid}", dataHelper.report.Id.ToString()), context, dateConvertor, httpContext, (reportType == GetReportType.System ? true : false), false, null, true));
