@@ -73,6 +73,22 @@ namespace velvoLix.Basic
             modelBuilder.Entity<xProcess>().HasOne(a => a.xModule).WithMany(a => a.xProcesses).OnDelete(DeleteBehavior.NoAction);
             modelBuilder.Entity<xProcess>().HasOne(a => a.xPage).WithMany(a => a.xProcesses).OnDelete(DeleteBehavior.NoAction);
             modelBuilder.Entity<xPivotTableShare>().HasOne(a => a.xCover).WithMany(a => a.xPivotTableShares).OnDelete(DeleteBehavior.NoAction);
+
+            // The indexes the migrations made (AddIndexOnFlowStepAndFlow, AddIndexForLog). An index
+            // key cannot be nvarchar(max), so the tracking code is capped at 450 characters.
+            modelBuilder.Entity<xFlow>().Property(a => a.TrackingCode).HasMaxLength(450);
+            modelBuilder.Entity<xFlow>().HasIndex(a => a.TrackingCode).IsUnique();
+            modelBuilder.Entity<xFlow>().HasIndex(a => a.EntryId);
+            modelBuilder.Entity<xFlow>().HasIndex(a => a.IsDone);
+            modelBuilder.Entity<xFlow>().HasIndex(a => a.State);
+            modelBuilder.Entity<xFlowStep>().HasIndex(a => a.ParaphType);
+            modelBuilder.Entity<xFlowStep>().HasIndex(a => a.State);
+            modelBuilder.Entity<xLog>().HasIndex(a => new { a.ClientIP, a.CreatedOn });
+            modelBuilder.Entity<xLog>().HasIndex(a => a.CreatedOn);
+            modelBuilder.Entity<xLog>().HasIndex(a => new { a.CreatedOn, a.EventType });
+            modelBuilder.Entity<xLog>().HasIndex(a => new { a.CreatedOn, a.Level, a.Result });
+            modelBuilder.Entity<xLog>().HasIndex(a => new { a.Domain, a.CreatedOn });
+            modelBuilder.Entity<xLog>().HasIndex(a => new { a.xPeopleId, a.CreatedOn });
         }
 
         /// <summary>

@@ -9,29 +9,33 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
         {
-            // AddNationalIdRequired_20250513 added the flag as a nullable bit 27 minutes before;
-            // this makes it required.
-            migrationBuilder.AlterColumn<bool>(
-                name: "IsNationalIdRequired",
-                table: "tbl_prtl_xWebsite",
-                type: "bit",
+            // The name reads "alter NationalId required": xPeople maps NationalId as a string that
+            // starts empty and is never null, so the column becomes required (people without one
+            // hold '') and loses the 10-character cap of the 20240521 snapshot. The website flag
+            // that AddNationalIdRequired_20250513 added stays nullable, as xWebsite maps it.
+            migrationBuilder.AlterColumn<string>(
+                name: "NationalId",
+                table: "tbl_ifstr_xPeople",
+                type: "nvarchar(max)",
                 nullable: false,
-                defaultValue: false,
-                oldClrType: typeof(bool),
-                oldType: "bit",
+                defaultValue: "",
+                oldClrType: typeof(string),
+                oldType: "nvarchar(10)",
+                oldMaxLength: 10,
                 oldNullable: true);
         }
 
         /// <inheritdoc />
         protected override void Down(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
         {
-            migrationBuilder.AlterColumn<bool>(
-                name: "IsNationalIdRequired",
-                table: "tbl_prtl_xWebsite",
-                type: "bit",
+            migrationBuilder.AlterColumn<string>(
+                name: "NationalId",
+                table: "tbl_ifstr_xPeople",
+                type: "nvarchar(10)",
+                maxLength: 10,
                 nullable: true,
-                oldClrType: typeof(bool),
-                oldType: "bit");
+                oldClrType: typeof(string),
+                oldType: "nvarchar(max)");
         }
     }
 }

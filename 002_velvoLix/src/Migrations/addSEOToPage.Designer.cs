@@ -17,9 +17,15 @@ namespace velvoLix.Migrations
         protected override void Up(MigrationBuilder migrationBuilder)
         {
             // No id in the tree: AddSEOKeywords renames this column to SEOTitle, so it comes
-            // before it.
+            // before it. SEODesc, the page's SEO description, comes with it.
             migrationBuilder.AddColumn<string>(
                 name: "SEO",
+                table: "tbl_prtl_xViewPage",
+                type: "nvarchar(max)",
+                nullable: true);
+
+            migrationBuilder.AddColumn<string>(
+                name: "SEODesc",
                 table: "tbl_prtl_xViewPage",
                 type: "nvarchar(max)",
                 nullable: true);
@@ -28,6 +34,10 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.DropColumn(
+                name: "SEODesc",
+                table: "tbl_prtl_xViewPage");
+
             migrationBuilder.DropColumn(
                 name: "SEO",
                 table: "tbl_prtl_xViewPage");

@@ -15,8 +15,8 @@ namespace velvoLix.Migrations
         protected override void Up(MigrationBuilder migrationBuilder)
         {
             // The page side: xPage maps these columns nullable, the 20240521 snapshot has them
-            // required. What changed on the website side the tree does not show (the xWebsite
-            // entity is not in it).
+            // required. On the website side, xWebsite as the code uses it already matches what
+            // the migrations before this one made, so no website change is left to place here.
             migrationBuilder.AlterColumn<string>(
                 name: "Title",
                 table: "tbl_mdl_xPage",

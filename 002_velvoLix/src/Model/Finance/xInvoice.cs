@@ -43,9 +43,9 @@ namespace velvoLix.Model.Finance
         [Display(Name = "مبلغ قابل پرداخت")]
         public Double TotalAmount { get; set; }
         /// <summary>
-        /// A non-nullable string with no initialiser, so it is null until set.
+        /// Null until an expiry job is scheduled for the invoice.
         /// </summary>
-        public String ExpireJobId { get; set; }
+        public String? ExpireJobId { get; set; }
         public DateTime? DeadlineDate { get; set; }
         /// <summary>
         /// Defaults to zero, meaning no extension is added to DeadlineDate.

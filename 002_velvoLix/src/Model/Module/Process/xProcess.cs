@@ -50,7 +50,7 @@ namespace velvoLix.Model.Module.Process
 
         [ForeignKey("xForm")]
         [Display(Name = "فرم")]
-        public Guid xFormId { get; set; }
+        public Guid? xFormId { get; set; }
 
         [Display(Name = "نسخه")]
         public string? Version { get; set; }
@@ -76,7 +76,7 @@ namespace velvoLix.Model.Module.Process
         public virtual xProcess xProcess { get; set; }
 
         [InverseProperty("xProcessVersions")]
-        public virtual xForm xForm { get; set; }
+        public virtual xForm? xForm { get; set; }
 
         [ForeignKey("xProcessVersionId")]
         public virtual IEnumerable<xFlow> xFlows { get; set; }
