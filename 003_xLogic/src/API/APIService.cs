@@ -25,18 +25,11 @@ public class APIService
     {
         // A method name outside the standard verbs is still sent as given.
         using var request = new HttpRequestMessage(new HttpMethod(method), url);
-        if (!string.IsNullOrEmpty(headers))
-        {
-            var headersDict = JsonConvert.DeserializeObject<Dictionary<string, string>>(headers);
-            if (headersDict != null)
-                foreach (var header in headersDict)
-                    request.Headers.Add(header.Key, header.Value);
-        }
-
+        MultipartFormDataContent? multipartFormDataContent = null;
 
         if (files != null && files.Any())
         {
-            var multipartFormDataContent = new MultipartFormDataContent();
+            multipartFormDataContent = new MultipartFormDataContent();
 
             foreach (var item in files)
             {
@@ -53,16 +46,26 @@ public class APIService
             request.Content = multipartFormDataContent;
         }
 
-        // When both files and a body are given, this replaces the file content, so only the form
-        // fields are sent.
+        // When both files and a body are given, the form fields join the files in one multipart.
         if (!string.IsNullOrEmpty(body))
         {
-            var multipartFormDataContent = new MultipartFormDataContent();
+            multipartFormDataContent ??= new MultipartFormDataContent();
             var bodyDict = JsonConvert.DeserializeObject<Dictionary<string, string>>(body);
             if (bodyDict != null)
                 foreach (var item in bodyDict)
                     multipartFormDataContent.Add(new StringContent(item.Value), item.Key);
             request.Content = multipartFormDataContent;
+        }
+
+        // Content headers (Content-Language, ...) go on the content; the multipart keeps its own
+        // Content-Type.
+        if (!string.IsNullOrEmpty(headers))
+        {
+            var headersDict = JsonConvert.DeserializeObject<Dictionary<string, string>>(headers);
+            if (headersDict != null)
+                foreach (var header in headersDict)
+                    if (!request.Headers.TryAddWithoutValidation(header.Key, header.Value) && request.Content != null && !request.Content.Headers.Contains(header.Key))
+                        request.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
         }
 
 

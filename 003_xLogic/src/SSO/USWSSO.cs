@@ -63,14 +63,14 @@ namespace xLogic.SSO
         {
 
             // Runs before creating state; a failed check returns its result unchanged.
-            var SSLRes = xSSLChecker.IsSSLCertificateValidAsync("https://usw.msrt.ir").Result;
+            var SSLRes = xSSLChecker.IsSSLCertificateValidAsync(xAppSettings.USW_BaseAddress).Result;
             if (SSLRes.IsSucced == false) return SSLRes;
 
             // 32 hex characters; Verify compares the callback's state against this session copy.
             string Guidstring = Guid.NewGuid().ToString().Replace("-","");
             httpContext.Session.SetString("loginuswstate", Guidstring);
 
-            var authUri = $"https://usw.msrt.ir/oauth2/authorize?response_type=code&scope=openid profile&client_id={ClientId}&state={Guidstring}&redirect_uri={ReturnUri}";
+            var authUri = $"{xAppSettings.USW_BaseAddress}/oauth2/authorize?response_type=code&scope=openid profile&client_id={ClientId}&state={Guidstring}&redirect_uri={ReturnUri}";
 
             return new xResult(true, System.Net.HttpStatusCode.OK, "", authUri);
         }
@@ -80,7 +80,7 @@ namespace xLogic.SSO
             try
             {
 
-                var SSLRes = xSSLChecker.IsSSLCertificateValidAsync("https://usw.msrt.ir").Result;
+                var SSLRes = xSSLChecker.IsSSLCertificateValidAsync(xAppSettings.USW_BaseAddress).Result;
                 if (SSLRes.IsSucced == false) return SSLRes;
 
 
@@ -107,7 +107,7 @@ namespace xLogic.SSO
                     formdata.Add(new StringContent(ClientId, Encoding.UTF8, "text/plain"), "client_id");
                     formdata.Add(new StringContent(ClientSecret, Encoding.UTF8, "text/plain"), "client_secret");
 
-                    var res = client.PostAsync("https://usw.msrt.ir/oauth2/token", formdata).Result;
+                    var res = client.PostAsync(xAppSettings.USW_BaseAddress + "/oauth2/token", formdata).Result;
                     if (res.IsSuccessStatusCode)
                     {
 
@@ -117,7 +117,7 @@ namespace xLogic.SSO
                         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", tok.access_token);
                         // Only the status decides whether to continue; the body is read only on
                         // failure.
-                        var jwtsres = client.GetAsync("https://usw.msrt.ir/oauth2/jwks").Result;
+                        var jwtsres = client.GetAsync(xAppSettings.USW_BaseAddress + "/oauth2/jwks").Result;
 
 
                         if (jwtsres.IsSuccessStatusCode)
@@ -125,7 +125,7 @@ namespace xLogic.SSO
 
 
 
-                            var pres = client.GetAsync("https://usw.msrt.ir/api/v1/User/userinfo").Result;
+                            var pres = client.GetAsync(xAppSettings.USW_BaseAddress + "/api/v1/User/userinfo").Result;
 
 
                             if (pres.IsSuccessStatusCode)

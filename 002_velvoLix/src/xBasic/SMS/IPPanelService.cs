@@ -26,7 +26,7 @@ namespace xBasic.SMS
 
                 // If the certificate check fails, that result is returned as is, and the SMS
                 // fields and retry count are left untouched.
-                ret = xBasic.Web.xSSLChecker.IsSSLCertificateValidAsync("https://api2.ippanel.com").Result;
+                ret = xBasic.Web.xSSLChecker.IsSSLCertificateValidAsync(xAppSettings.IPPanel_BaseAddress).Result;
 
                 if (!ret.IsSucced)
                     return ret;
@@ -83,7 +83,7 @@ namespace xBasic.SMS
                 );
                 var httpResponse =
                     httpClient
-                    .PostAsync("https://api2.ippanel.com/api/v1/sms/send/webservice/single", content)
+                    .PostAsync(xAppSettings.IPPanel_BaseAddress + "/api/v1/sms/send/webservice/single", content)
                     .Result;
 
 
@@ -102,10 +102,11 @@ namespace xBasic.SMS
                 }
                 else
                 {
+                    // An empty reply is recorded with the HTTP status, so the try is counted once.
                     SMS.IsSend = false;
                     SMS.NumberOfTry++;
-                    SMS.Status = (int)_rsp.code;
-                    SMS.StatusDescription = (_rsp.status.ToString() + " - " + _rsp.errorMessage);
+                    SMS.Status = _rsp == null ? (int)httpResponse.StatusCode : (int)_rsp.code;
+                    SMS.StatusDescription = _rsp == null ? responseString : (_rsp.status.ToString() + " - " + _rsp.errorMessage);
                 }
 
                 // Send reports success even when the panel rejects the message, so callers must
@@ -139,7 +140,7 @@ namespace xBasic.SMS
             {
                 #region Check SSL
 
-                ret = xBasic.Web.xSSLChecker.IsSSLCertificateValidAsync("https://api2.ippanel.com").Result;
+                ret = xBasic.Web.xSSLChecker.IsSSLCertificateValidAsync(xAppSettings.IPPanel_BaseAddress).Result;
 
                 if (!ret.IsSucced)
                     return ret;
@@ -147,7 +148,7 @@ namespace xBasic.SMS
                 #endregion
 
                 // Asks for one recipient on the first page, so deliveries[0] is that recipient.
-                string apiUrl = $"https://api2.ippanel.com/api/v1/sms/message/show-recipient/message-id/{sMS.MessageId}?page=1&per_page=1";
+                string apiUrl = $"{xAppSettings.IPPanel_BaseAddress}/api/v1/sms/message/show-recipient/message-id/{sMS.MessageId}?page=1&per_page=1";
 
                 var httpClient = new System.Net.Http.HttpClient
                 {

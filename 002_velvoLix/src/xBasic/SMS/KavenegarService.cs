@@ -26,10 +26,11 @@ namespace xBasic.SMS {
             try {
                 // Blocks on the async check. If it fails, its result is returned unchanged, the
                 // gateway is never called and NumberOfTry stays the same.
-                xResult SSl = xSSLChecker.IsSSLCertificateValidAsync("https://api.kavenegar.com").Result;
+                xResult SSl = xSSLChecker.IsSSLCertificateValidAsync(xAppSettings.Kavenegar_BaseAddress).Result;
                 if (!SSl.IsSucced)
                     return SSl;
 
+                KavenegarApi.BaseAddress = xAppSettings.Kavenegar_BaseAddress;
                 KavenegarApi api = new(xAppSettings.SMSPanel_ApiKey);
                 Kavenegar.Models.SendResult result = null;
 
@@ -109,16 +110,17 @@ namespace xBasic.SMS {
         /// </summary>
         public xResult Status(xSMS sMS) {
             try {
-                xResult SSl = xSSLChecker.IsSSLCertificateValidAsync("https://api.kavenegar.com").Result;
+                xResult SSl = xSSLChecker.IsSSLCertificateValidAsync(xAppSettings.Kavenegar_BaseAddress).Result;
                 if (!SSl.IsSucced)
                     return SSl;
 
+                KavenegarApi.BaseAddress = xAppSettings.Kavenegar_BaseAddress;
                 KavenegarApi api = new(xAppSettings.SMSPanel_ApiKey);
                 var result = api.Status(sMS.MessageId);
 
                 sMS.DeliveryStateDescription = result.Statustext;
                 sMS.DeliveryState = result.Status.ToString();
-                sMS.Delivered = (int)result.Status > 5;
+                sMS.Delivered = result.Status == Kavenegar.Models.Enums.MessageStatus.Delivered;
 
                 return new xResult(xResultDefaults.Succed);
             } catch (Exception ex) {

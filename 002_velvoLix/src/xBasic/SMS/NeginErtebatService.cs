@@ -29,7 +29,7 @@ namespace xBasic.SMS
                 // The certificate is checked before the credentials are posted. If it fails, that
                 // result is returned as is, and the message is left untouched, with no retry
                 // counted.
-                var resultvalidationSSL = xSSLChecker.IsSSLCertificateValidAsync("https://sms.3300.ir").Result;
+                var resultvalidationSSL = xSSLChecker.IsSSLCertificateValidAsync(xAppSettings.NeginErtebat_BaseAddress).Result;
                 if (!resultvalidationSSL.IsSucced)
                     return resultvalidationSSL;
 
@@ -77,11 +77,11 @@ namespace xBasic.SMS
                 };
 
                 var content = new FormUrlEncodedContent(values);
-                var response = client.PostAsync("https://sms.3300.ir/api/wssend.ashx", content).Result;
+                var response = client.PostAsync(xAppSettings.NeginErtebat_BaseAddress + "/api/wssend.ashx", content).Result;
                 string jsonString = response.Content.ReadAsStringAsync().Result;
                 dynamic parsed = JsonConvert.DeserializeObject(jsonString);
-                // Only a reply whose msg is "success" marks the message as sent. Both failure
-                // paths add one to NumberOfTry.
+                // Only a reply whose msg is "success" marks the message as sent. A failure adds
+                // one to NumberOfTry.
                 if ((parsed?.msg ?? "failed") == "success")
                 {
                     SMS.IsSend = true;
@@ -94,10 +94,11 @@ namespace xBasic.SMS
                 }
                 else
                 {
+                    // An empty reply is recorded with the HTTP status, so the try is counted once.
                     SMS.IsSend = false;
                     SMS.NumberOfTry = SMS.NumberOfTry + 1;
-                    SMS.Status = parsed.status;
-                    SMS.StatusDescription = parsed.msg;
+                    SMS.Status = parsed == null ? (int)response.StatusCode : parsed.status;
+                    SMS.StatusDescription = parsed == null ? jsonString : parsed.msg;
                 }
                 // This is returned for gateway rejections too. Callers read the outcome from
                 // IsSend and Status on the message.
@@ -120,7 +121,7 @@ namespace xBasic.SMS
         {
             try
             {
-                var resultvalidationSSL = xSSLChecker.IsSSLCertificateValidAsync("https://sms.3300.ir").Result;
+                var resultvalidationSSL = xSSLChecker.IsSSLCertificateValidAsync(xAppSettings.NeginErtebat_BaseAddress).Result;
                 if (!resultvalidationSSL.IsSucced)
                     return resultvalidationSSL;
 
@@ -134,7 +135,7 @@ namespace xBasic.SMS
                 };
 
                 var content = new FormUrlEncodedContent(values);
-                var response = client.PostAsync("https://sms.3300.ir/api/wsStates.ashx", content).Result;
+                var response = client.PostAsync(xAppSettings.NeginErtebat_BaseAddress + "/api/wsStates.ashx", content).Result;
                 string jsonString = response.Content.ReadAsStringAsync().Result;
                 dynamic parsed = JsonConvert.DeserializeObject(jsonString);
                 // On a non-success reply, the gateway's msg becomes the error text, and the

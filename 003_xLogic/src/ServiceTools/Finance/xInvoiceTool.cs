@@ -26,16 +26,20 @@ namespace xLogic.ServiceTools.Finance
             var Link = "";
             var invoice = new xInvoiceService(context).GetById(invoiceId);
             var invoiceQuery = new xInvoiceService(context).Where(a => a.Id == invoiceId);
-            // Projects the linked flow step and the process version it belongs to. FirstOrDefault
-            // gives null for an unknown id, and the next line then throws.
-            var invoiceObj = invoiceQuery.ToList(a => new {flowStep = a.xFlowStep , processVersionId = a.xFlowStep.xNotation.xProcessVersionId}).FirstOrDefault();
+            // Projects the linked flow step and the process version it belongs to (null without a
+            // step). FirstOrDefault gives null for an unknown id, and the next line then throws.
+            var invoiceObj = invoiceQuery.ToList(a => new {flowStep = a.xFlowStep , processVersionId = (Guid?)a.xFlowStep.xNotation.xProcessVersionId}).FirstOrDefault();
             var flowStep = invoiceObj.flowStep;
 
             invoice.State = invoiceState;
 
             // Updates are staged with saving off; everything is persisted together by the single
             // SaveChanges below.
-            new xInvoiceService(context).Update(invoice, false, transaction);
+            var resInvoiceUpdate = new xInvoiceService(context).Update(invoice, false, transaction);
+            if (!resInvoiceUpdate.IsSucced)
+            {
+                return resInvoiceUpdate;
+            }
 
             if (invoiceState == InvoiceState.paid)
             {
@@ -59,7 +63,7 @@ namespace xLogic.ServiceTools.Finance
 
                     // A failure here returns early, before SaveChanges or any commit, leaving the
                     // staged changes unsaved by this method.
-                    var result = new BPMN(context, httpContext).ExecuteNextsOfFlowStep(flowStep,invoiceObj.processVersionId);
+                    var result = new BPMN(context, httpContext).ExecuteNextsOfFlowStep(flowStep,invoiceObj.processVersionId.Value);
                     if (!result.IsSucced)
                     {
                         return result;
@@ -96,7 +100,7 @@ namespace xLogic.ServiceTools.Finance
                         return resFlowStepUpdate;
                     }
 
-                    var result = new BPMN(context, httpContext).ExecuteNextsOfFlowStep(flowStep, invoiceObj.processVersionId);
+                    var result = new BPMN(context, httpContext).ExecuteNextsOfFlowStep(flowStep, invoiceObj.processVersionId.Value);
                     if (!result.IsSucced)
                     {
                         return result;
