@@ -34,5 +34,10 @@ namespace velvoLix.Basic
         /// </summary>
         public static string Upload_AllowedTypes { get; set; } = string.Empty;
         public static long Upload_MaxFileSizeMB { get; set; }
+
+        /// <summary>
+        /// The Chromium that prints HTML print formats to PDF; empty uses Playwright's own download.
+        /// </summary>
+        public static string Chromium_ExecutablePath { get; set; } = string.Empty;
     }
 }

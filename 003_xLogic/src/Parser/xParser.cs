@@ -240,7 +240,7 @@ namespace xLogic.Parser
 
             //start function parser
             if (!SkipProcessParserFunctions)
-                return ProcessInput(input, context, new ShamsiDateConvertor(), httpContext, isSystem, isSaveChange, transaction, SkipOnError);
+                return ProcessInput(input, context, dateConvertor, httpContext, isSystem, isSaveChange, transaction, SkipOnError);
             else
                 return input;
         }
@@ -271,7 +271,7 @@ namespace xLogic.Parser
         {
             if (!reports.ContainsKey(entryId))
             {
-                xResult result = xReportTool.GetReport(new ShamsiDateConvertor(), context, reportId, GetReportType.System, "*", false, "Id = @Id", "", 0, 0, new() { { "Id", entryId.ToString() } }, httpContext);
+                xResult result = xReportTool.GetReport(dateConvertor, context, reportId, GetReportType.System, "*", false, "Id = @Id", "", 0, 0, new() { { "Id", entryId.ToString() } }, httpContext);
                 xReportServiceDataHelper data = (xReportServiceDataHelper)result.Data!;
 
                 reports.Add(entryId, data.dataTable.Columns.OfType<DataColumn>().ToDictionary(col => col.ColumnName.ToLower(), c => data.dataTable.Rows[0][c].ToString() ?? ""));
@@ -669,7 +669,7 @@ namespace xLogic.Parser
                         return file.Id.ToString();
                     }
                     else
-                        throw new Exception(result.Description);
+                        throw new Exception(res.Description);
                 }
             }
             throw new Exception("قالب چاپی یافت نشد!");
@@ -686,7 +686,7 @@ namespace xLogic.Parser
                 xPrintFormat_html? printFormat = new xPrintFormat_htmlService(context).GetById(guid);
                 if (printFormat != null)
                 {
-                    var result = xPrintFormatHtmlTool.exportTo(printFormat, "pdf", arguments.Length < 3 ? "" : arguments[2], context, httpContext).Result;
+                    var result = xPrintFormatHtmlTool.exportTo(printFormat, "pdf", arguments.Length < 2 ? "" : arguments[1], context, httpContext).Result;
 
                     if (!result.IsSucced)
                         throw new Exception(result.Description);
@@ -745,7 +745,7 @@ namespace xLogic.Parser
                         return file.Id.ToString();
                     }
                     else
-                        throw new Exception(result.Description);
+                        throw new Exception(res.Description);
                 }
             }
             throw new Exception("قالب چاپی یافت نشد!");
@@ -828,7 +828,7 @@ namespace xLogic.Parser
                         return file.Id.ToString();
                     }
                     else
-                        throw new Exception(result.Description);
+                        throw new Exception(res.Description);
                 }
             }
             throw new Exception("قالب چاپی یافت نشد!");
@@ -908,7 +908,9 @@ namespace xLogic.Parser
                 Title = fileTitle
             };
 
-            new xModuleFileService(context).Insert(file,isSaveChange, transaction);
+            var res = new xModuleFileService(context).Insert(file,isSaveChange, transaction);
+            if (!res.IsSucced)
+                throw new Exception(res.Description);
 
             return file.Id.ToString();
         }
@@ -1565,8 +1567,8 @@ namespace xLogic.Parser
                     people.ProfileImage = Convert.FromBase64String(arguments[8]);
 
             if (arguments.Length >= 11)
-                if (!arguments[9].IsNullOrEmpty() && !arguments[10].IsNullOrEmpty())
-                    if (people.Password == null && arguments[9].IsNullOrEmpty() || xPassword.VerifyPassword(arguments[9], people.Password!, people.PasswordSalt!))
+                if (!arguments[10].IsNullOrEmpty())
+                    if (people.Password.IsNullOrEmpty() && arguments[9].IsNullOrEmpty() || xPassword.VerifyPassword(arguments[9], people.Password!, people.PasswordSalt!))
                     {
                         var vp = xPeopleTool.ValidatePassword(arguments[10]);
                         if (!vp.IsSucced)

@@ -46,6 +46,7 @@ public static class xPrintFormatHtmlTool
             using var playwright = await Playwright.CreateAsync();
             await using var browser = await playwright.Chromium.LaunchAsync(new BrowserTypeLaunchOptions
             {
+                ExecutablePath = xAppSettings.Chromium_ExecutablePath.IsNullOrEmpty() ? null : xAppSettings.Chromium_ExecutablePath,
                 Headless = true,
                 Args = new[]
                 {
