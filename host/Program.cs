@@ -1,9 +1,15 @@
+using Hangfire;
+using Hangfire.AspNetCore;
+using Hangfire.InMemory;
 using Microsoft.EntityFrameworkCore;
 using velvoLix.Basic;
+using velvoLix.Hangfire;
+using xLogic.BPM;
 
 // The start: builds its configuration from appsettings.json, registers xContext on the database
 // that Database:Provider names (SqlServer unless it says Sqlite), makes the schema and runs until
-// stopped.
+// stopped. It also starts the Hangfire job server on the same database choice (SQL Server storage,
+// or the in-memory storage stand-in beside SQLite); jobs get their xContext from a DI scope.
 var builder = WebApplication.CreateBuilder(args);
 builder.Configuration.AddJsonFile(Path.Combine(AppContext.BaseDirectory, "appsettings.json"), optional: true);
 
@@ -16,7 +22,7 @@ var connectionString = builder.Configuration.GetConnectionString("xContext");
 builder.Services.AddDbContext<xContext>(options =>
 {
     if (isSqlite)
-        options.UseSqlite(connectionString);
+        options.UseSqlite(connectionString).AddInterceptors(new Stubs.SqlServerOnSqlite());
     else
         options.UseSqlServer(connectionString);
 });
@@ -32,5 +38,14 @@ using (var scope = app.Services.CreateScope())
     else
         database.Migrate();
 }
+
+GlobalConfiguration.Configuration.UseLogProvider(new AspNetCoreLogProvider(app.Services.GetRequiredService<ILoggerFactory>()));
+GlobalJobFilters.Filters.Add(new MyJobController());
+if (isSqlite)
+    xHangfireManager.Init(new InMemoryStorage());
+else
+    xHangfireManager.Init(connectionString!);
+xHangfireManager.EnsureStarted(app.Services.GetRequiredService<IServiceScopeFactory>());
+app.Lifetime.ApplicationStopping.Register(xHangfireManager.Stop);
 
 app.Run();

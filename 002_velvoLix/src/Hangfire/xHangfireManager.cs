@@ -64,6 +64,21 @@ namespace velvoLix.Hangfire
             }
         }
 
+        /// <summary>
+        /// Takes a storage made elsewhere (the in-memory stand-in when the database is SQLite);
+        /// like Init(connectionString), only the first call takes effect.
+        /// </summary>
+        public static void Init(JobStorage storage)
+        {
+            lock (_lock)
+            {
+                if (_storage != null)
+                    return;
+                _storage = storage ?? throw new ArgumentNullException(nameof(storage));
+                JobStorage.Current = _storage;
+            }
+        }
+
         public static void EnsureStarted(IServiceScopeFactory scopeFactory)
         {
             if (scopeFactory == null) throw new ArgumentNullException(nameof(scopeFactory));

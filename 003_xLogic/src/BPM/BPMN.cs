@@ -766,14 +766,10 @@ namespace xLogic.BPM
                 // the next round of arrivals starts counting from zero again.
                 if (new xFlowStepService(context).Count(a => a.xFlowId == flowId && a.State == xFlowStepState.Doing && a.xNotation.NotationId == notation.NotationId) % GetPreviouseFlows(notation).Count != 0)
                     return new xResult(true, HttpStatusCode.OK, "", executeResult);
-                result = ExecuteGateway(notation, flow.Id, stepId, flow.xProcessVersionId, true);
-                if (!result.IsSucced)
-                    return result;
-                if (!((BPMNExecuteResult)result.Data)?.RedirectLink.IsNullOrEmpty() ?? false)
-                    executeResult = (BPMNExecuteResult)result.Data;
                 // Closing all waiting join steps is what resets the modulo count above. If this
                 // loop were skipped, later arrivals would be counted on top of the old ones and
-                // the join would fire at the wrong time.
+                // the join would fire at the wrong time. They are closed before the gateway goes
+                // on, so an end event reached from here finds no open step.
                 foreach (var item in new xFlowStepService(context).Where(a => a.xFlowId == flowId && a.State == xFlowStepState.Doing && a.xNotation.NotationId == notation.NotationId).ToList())
                 {
                     item.State = xFlowStepState.Done;
@@ -781,20 +777,20 @@ namespace xLogic.BPM
                     if (!result.IsSucced)
                         return result;
                 }
-            }
-            else if (notation.NotationType == xNotaionType.inclusiveGateway)
-            {
-                // Same join rule as the parallel gateway, e.g. 2 incoming flows need 2 Doing steps
-                // before continuing. The difference is that ExecuteGateway is called with
-                // checkCondition false, so every outgoing flow is taken regardless of its
-                // condition.
-                if (new xFlowStepService(context).Count(a => a.xFlowId == flowId && a.State == xFlowStepState.Doing && a.xNotation.NotationId == notation.NotationId) % GetPreviouseFlows(notation).Count != 0)
-                    return new xResult(true, HttpStatusCode.OK, "", executeResult);
                 result = ExecuteGateway(notation, flow.Id, stepId, flow.xProcessVersionId, true, false);
                 if (!result.IsSucced)
                     return result;
                 if (!((BPMNExecuteResult)result.Data)?.RedirectLink.IsNullOrEmpty() ?? false)
                     executeResult = (BPMNExecuteResult)result.Data;
+            }
+            else if (notation.NotationType == xNotaionType.inclusiveGateway)
+            {
+                // Same join rule as the parallel gateway, e.g. 2 incoming flows need 2 Doing steps
+                // before continuing. The difference is that ExecuteGateway checks conditions here,
+                // so only the outgoing flows whose condition is met (else the default) are taken;
+                // the parallel gateway takes every outgoing flow regardless of its condition.
+                if (new xFlowStepService(context).Count(a => a.xFlowId == flowId && a.State == xFlowStepState.Doing && a.xNotation.NotationId == notation.NotationId) % GetPreviouseFlows(notation).Count != 0)
+                    return new xResult(true, HttpStatusCode.OK, "", executeResult);
                 foreach (var item in new xFlowStepService(context).Where(a => a.xFlowId == flowId && a.State == xFlowStepState.Doing && a.xNotation.NotationId == notation.NotationId).ToList())
                 {
                     item.State = xFlowStepState.Done;
@@ -802,10 +798,15 @@ namespace xLogic.BPM
                     if (!result.IsSucced)
                         return result;
                 }
+                result = ExecuteGateway(notation, flow.Id, stepId, flow.xProcessVersionId, true);
+                if (!result.IsSucced)
+                    return result;
+                if (!((BPMNExecuteResult)result.Data)?.RedirectLink.IsNullOrEmpty() ?? false)
+                    executeResult = (BPMNExecuteResult)result.Data;
             }
             else if (notation.NotationType == xNotaionType.endEvent)
             {
-                // A cancel end event closes every open step of the flow and ends the flow. A plain
+                // A terminate end event closes every open step of the flow and ends the flow. A plain
                 // end event ends the flow only when no step is left open.
                 if (new xNotationService(context).Any(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.terminateEventDefinition))
                 {

@@ -196,6 +196,7 @@ namespace xLogic.BPM
                             a.Id,
                             a.Unit
                         });
+                        productsData = products.Select(id => productsData.First(a => a.Id == id)).ToList();
 
                         var description = inputs.ContainsKey("description") ? inputs["description"] : "";
                         var depositid = inputs.ContainsKey("depositid") ? inputs["depositid"] : "";
@@ -301,7 +302,7 @@ namespace xLogic.BPM
                             Row = i + 1,
                             xInvoiceId = invoice.Id,
                             xProductId = productsData[i].Id,
-                            ProductCode = productsData[i].Code,
+                            ProductCode = productsData[i].Code ?? "",
                             ProductTitle = productsData[i].Title,
                             Unit = productsData[i].Unit,
                             UnitPrice = Math.Round(amounts[i], 0),

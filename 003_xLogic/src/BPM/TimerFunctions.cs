@@ -145,10 +145,9 @@ namespace xLogic.BPM
                                 }
 
 
-                                // The estimated time is read from the start event's parent, so
-                                // xParentId must be set. A null parent throws here and is recorded
-                                // as this item's error.
-                                var result = bpmn.Instance(context, fid, flowProccessVersion, null,bpmn.GetExtensionProperty(startEvent.xParentId.Value, null, "EstimatedTime"), fields);
+                                // The estimated time is read from the start event, as CallMessage
+                                // reads it.
+                                var result = bpmn.Instance(context, fid, flowProccessVersion, null,bpmn.GetExtensionProperty(startEventGuid, null, "EstimatedTime"), fields);
 
                                 if (!result.IsSucced)
                                 {
@@ -193,16 +192,16 @@ namespace xLogic.BPM
 
               
                                 context.SaveChanges();
-                                // The initiator expression comes from the parent notation. If it
+                                // The initiator expression comes from the start event. If it
                                 // is not empty, it must parse as a Guid, and it replaces the
                                 // flow's cover id.
-                                var initiator = bpmn.UseParser(bpmn.ValueOfParam((Guid)startEvent.xParentId, "initiator").Replace("{item}", item.Trim()),flow.Id);
+                                var initiator = bpmn.UseParser(bpmn.ValueOfParam(startEventGuid, "initiator").Replace("{item}", item.Trim()),flow.Id);
                                 if (!initiator.IsNullOrEmpty())
                                 {
                                     flow.xCoverId = Guid.Parse(initiator);
                                     new xFlowService(context).Update(flow);
                                 }
-                                result = bpmn.InsertStep(flow.Id,startEvent.Id);
+                                result = bpmn.InsertStep(flow.Id,startEvent.Id, null, xFlowStepState.Done);
 
                                 if (!result.IsSucced)
                                 {

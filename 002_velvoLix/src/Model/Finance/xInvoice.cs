@@ -45,7 +45,7 @@ namespace velvoLix.Model.Finance
         /// <summary>
         /// A non-nullable string with no initialiser, so it is null until set.
         /// </summary>
-        public String ExpireJobId { get; set; }
+        public String ExpireJobId { get; set; } = string.Empty;
         public DateTime? DeadlineDate { get; set; }
         /// <summary>
         /// Defaults to zero, meaning no extension is added to DeadlineDate.

@@ -40,19 +40,19 @@ namespace velvoLix.Model.Module.Flow
         public DateTime StartOn { get; set; } = DateTime.UtcNow;
 
         [Display(Name = "فرایند")]
-        public string Title { get; set; }
+        public string Title { get; set; } = string.Empty;
 
         [Display(Name = "موضوع")]
-        public string Details { get; set; }
+        public string Details { get; set; } = string.Empty;
 
         public bool IsSetTitleOnFlow { get; set; }
         public bool IsSetDetailsOnFlow { get; set; }
 
         [Display(Name = "وضعیت")]
-        public string StateCode { get; set; }
+        public string StateCode { get; set; } = string.Empty;
 
         [Display(Name = "وضعیت")]
-        public string StateTitle { get; set; }
+        public string StateTitle { get; set; } = string.Empty;
 
         [Display(Name = "تاریخ تخمینی اتمام فرایند")]
         public DateTime? EstimatedTime { get; set; }

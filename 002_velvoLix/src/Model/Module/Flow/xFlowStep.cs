@@ -45,13 +45,13 @@ namespace velvoLix.Model.Module.Flow
         public DateTime? ParaphOn { get; set; }
 
         [Display(Name = "عنوان پاراف")]
-        public string ParaphTitle { get; set; }
+        public string ParaphTitle { get; set; } = string.Empty;
 
         [Display(Name = "آیکن پاراف")]
-        public string ParaphIcon { get; set; }
+        public string ParaphIcon { get; set; } = string.Empty;
 
         [Display(Name = "آیکن پاراف")]
-        public string ParaphColor { get; set; }
+        public string ParaphColor { get; set; } = string.Empty;
 
         /// <summary>
         /// This is set in UTC when the object is constructed.
@@ -111,7 +111,7 @@ namespace velvoLix.Model.Module.Flow
 
         [Display(Name = "موضوع")]
         [NotMapped]
-        public string Details { get; set; }
+        public string Details { get; set; } = string.Empty;
 
         [InverseProperty("xChildren")]
         public virtual xFlowStep xParent { get; set; }
