@@ -3,9 +3,12 @@ using System.Net.Sockets;
 using System.Security;
 using System.Xml.Linq;
 using Hangfire;
+using Hangfire.AspNetCore;
 using Hangfire.InMemory;
 using Hangfire.Storage;
+using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
 using velvoLix.Basic;
 using xBasic.Date;
 using velvoLix.Hangfire;
@@ -74,8 +77,14 @@ public class BpmTests
     static Guid Publish(xContext context, string definition, xForm? form = null) => Version(context, definition, form).Id;
 
     // A form of text fields whose table the form engine makes.
-    static xForm Form(xContext context, params string[] fields) =>
-        FormTests.Form(context, "f" + Guid.NewGuid().ToString("N")[..8], fields.Select(a => new xField { Name = a, Title = a }).ToArray());
+    static xForm Form(xContext context, params string[] fields)
+    {
+        var form = Db.Add(context, new xForm { xModuleId = Db.Module(context).Id, Prefix = "bpm", Name = "f" + Guid.NewGuid().ToString("N")[..8], CustomJSCode = "" });
+        foreach (var field in fields)
+            Db.Add(context, new xField { xFormId = form.Id, Name = field, Title = field });
+        Assert.True(xDynamicFormService.CreateTable(context, form).IsSucced);
+        return form;
+    }
 
     static object Entry(xContext context, xForm form, Guid? entryId, string field) =>
         xDynamicFormService.Model(context, form, [], new ShamsiDateConvertor(), entryId!.Value)![field];
@@ -139,13 +148,19 @@ public class BpmTests
     [Theory]
     [InlineData("true", "A")]
     [InlineData("false", "B")]
-    public void ExclusiveGatewayTakesTheTrueConditionElseItsDefault(string condition, string reached)
+    [InlineData("false", "")]
+    public void ExclusiveGatewayTakesTheTrueConditionElseItsDefaultElseRefuses(string condition, string reached)
     {
         using var context = Db.Create();
         var cover = Cover(context);
-        var pvid = Publish(context, Bpmn($"""<bpmn:startEvent id="S"/><bpmn:exclusiveGateway id="G" default="G_B"/><bpmn:userTask id="A" camunda:assignee="{cover.Id}"/><bpmn:userTask id="B" camunda:assignee="{cover.Id}"/>"""
+        var pvid = Publish(context, Bpmn($"""<bpmn:startEvent id="S"/><bpmn:exclusiveGateway id="G" default="{(reached == "" ? "" : "G_B")}"/><bpmn:userTask id="A" camunda:assignee="{cover.Id}"/><bpmn:userTask id="B" camunda:assignee="{cover.Id}"/>"""
             + F("S", "G") + F("G", "A", Condition(condition)) + F("G", "B")));
 
+        if (reached == "")
+        {
+            Assert.Equal("Gateway not support standard BPMN", Assert.Throws<Exception>(() => Run(context, pvid, cover.Id)).Message);
+            return;
+        }
         var flowId = Run(context, pvid, cover.Id);
 
         Assert.Equal(new[] { $"{reached}:NotSeen", "G:Done", "S:Done" }, States(context, flowId));
@@ -233,7 +248,7 @@ public class BpmTests
     }
 
     [Fact]
-    public void PaymentTaskMakesAnInvoiceInTheGivenProductOrderAndItsExpiryJobRejectsTheStep()
+    public void APaymentTaskReachedFromAMessageMakesAnInvoiceInTheGivenProductOrderAndItsExpiryJobRejectsTheStep()
     {
         using var context = Db.Create();
         var cover = Cover(context, "09122222222");
@@ -241,11 +256,12 @@ public class BpmTests
         Db.Add(context, new xFinanceSetting { xIndicatorId = indicator.Id });
         var pen = Db.Add(context, new xProduct { Id = Guid.Parse("ffffffff-0000-0000-0000-000000000000"), Code = "1", Title = "pen", Unit = "u", Price = 100 });
         var ink = Db.Add(context, new xProduct { Id = Guid.Parse("00000000-0000-0000-0000-00000000000f"), Title = "ink", Unit = "u", Price = 50 });
-        var pvid = Publish(context, Bpmn("""<bpmn:startEvent id="S"/>"""
+        var pvid = Publish(context, Bpmn("""<bpmn:startEvent id="S" camunda:initiator="${cover}"><bpmn:messageEventDefinition messageRef="M"/></bpmn:startEvent>"""
             + ServiceTask("Pay", "payment", ("cover", "{initiator}"), ("products", $"{pen.Id},{ink.Id}"), ("quantity", "1,2"), ("expiretime", "PT1H"))
-            + """<bpmn:endEvent id="E"/>""" + F("S", "Pay") + F("Pay", "E")));
+            + """<bpmn:endEvent id="E"/>""" + F("S", "Pay") + F("Pay", "E"), """<bpmn:message id="M" name="buy"/>"""), Form(context, "Note"));
 
-        var flowId = Run(context, pvid, cover.Id);
+        Assert.True(new BPMN(context).CallMessage("buy", new() { ["cover"] = cover.Id.ToString() }).IsSucced);
+        var flowId = context.Set<xFlow>().AsNoTracking().Single().Id;
 
         var invoice = context.Set<xInvoice>().AsNoTracking().Include(a => a.xInvoiceItems).Single();
         Assert.Equal(("INV-1", 200.0, InvoiceState.Doing), (invoice.SerialNumber, invoice.TotalAmount, invoice.State));
@@ -281,22 +297,67 @@ public class BpmTests
     }
 
     [Fact]
-    public void AnInterruptingBoundaryTimerEndsItsTaskAndTakesItsOwnFlow()
+    public void ABoundaryTimerIsCancelledWithItsTaskOrEndsItAndTakesItsOwnFlow()
     {
         using var context = Db.Create();
         var cover = Cover(context);
         var pvid = Publish(context, Bpmn($"""<bpmn:startEvent id="S"/><bpmn:userTask id="U" camunda:assignee="{cover.Id}"/><bpmn:boundaryEvent id="B" attachedToRef="U"><bpmn:timerEventDefinition><bpmn:timeDuration>P1D</bpmn:timeDuration></bpmn:timerEventDefinition></bpmn:boundaryEvent><bpmn:endEvent id="Late"/><bpmn:endEvent id="E"/>"""
             + F("S", "U") + F("U", "E") + F("B", "Late")));
 
-        var flowId = Run(context, pvid, cover.Id);
-        var timer = Step(context, flowId, "B");
-        Assert.Equal((xFlowStepState.Doing, Step(context, flowId, "U").Id), (timer.State, timer.xParentId));
+        var done = Run(context, pvid, cover.Id);
+        var cancelled = Step(context, done, "B");
+        Assert.True(new BPMN(context).DoneStepAndExcuteNexts(Step(context, done, "U").Id, pvid).IsSucced);
+        Assert.Equal(new[] { "B:Done", "E:Done", "S:Done", "U:Done" }, States(context, done));
+        Assert.True(Flow(context, done).IsDone);
+        Assert.Equal("Deleted", JobStorage.Current.GetConnection().GetJobData(cancelled.ParaphName).State);
 
+        var late = Run(context, pvid, cover.Id);
+        var timer = Step(context, late, "B");
+        Assert.Equal((xFlowStepState.Doing, Step(context, late, "U").Id), (timer.State, timer.xParentId));
         RunJob(context, timer.ParaphName);
+        Assert.Equal(new[] { "B:Done", "Late:Done", "S:Done", "U:Done" }, States(context, late));
+        Assert.Equal(ParaphType.System, Step(context, late, "U").ParaphType);
+        Assert.True(Flow(context, late).IsDone);
+    }
 
-        Assert.Equal(new[] { "B:Done", "Late:Done", "S:Done", "U:Done" }, States(context, flowId));
-        Assert.Equal(ParaphType.System, Step(context, flowId, "U").ParaphType);
+    [Fact]
+    public void ATerminateEndEventClosesTheOpenStepsAndTheirTimerNoLongerMovesTheFlow()
+    {
+        using var context = Db.Create();
+        var pvid = Publish(context, Bpmn("""<bpmn:startEvent id="S"/><bpmn:parallelGateway id="G"/><bpmn:intermediateCatchEvent id="T"><bpmn:timerEventDefinition><bpmn:timeDuration>PT1H</bpmn:timeDuration></bpmn:timerEventDefinition></bpmn:intermediateCatchEvent><bpmn:endEvent id="E"/><bpmn:endEvent id="X"><bpmn:terminateEventDefinition/></bpmn:endEvent>"""
+            + F("S", "G") + F("G", "T", Properties(("ExcutionOrder", "1"))) + F("G", "X", Properties(("ExcutionOrder", "2"))) + F("T", "E")));
+
+        var flowId = Run(context, pvid, null);
+        Assert.Equal(new[] { "G:Done", "S:Done", "T:Done", "X:Done" }, States(context, flowId));
+        Assert.Equal(ParaphType.System, Step(context, flowId, "T").ParaphType);
         Assert.True(Flow(context, flowId).IsDone);
+
+        RunJob(context, JobStorage.Current.GetMonitoringApi().ScheduledJobs(0, 1000).Single(a => a.Value.Job.Args.Contains(Step(context, flowId, "T").Id)).Key);
+        Assert.Equal(new[] { "G:Done", "S:Done", "T:Done", "X:Done" }, States(context, flowId));
+    }
+
+    [Fact]
+    public async Task TheJobServerBuildsTimerFunctionsWithAContextFromDIAndRunsATimerThatIsDue()
+    {
+        var file = Path.Combine(Path.GetTempPath(), $"bpm-{Guid.NewGuid():N}.db");
+        var services = new ServiceCollection().AddDbContext<xContext>(a => a.UseSqlite($"Data Source={file}")).BuildServiceProvider();
+        using (var scope = services.CreateScope())
+        {
+            var context = scope.ServiceProvider.GetRequiredService<xContext>();
+            context.Database.EnsureCreated();
+            var pvid = Publish(context, Bpmn("""<bpmn:startEvent id="S"/><bpmn:intermediateCatchEvent id="T"><bpmn:timerEventDefinition><bpmn:timeDate>2000-01-01T00:00:00Z</bpmn:timeDate></bpmn:timerEventDefinition></bpmn:intermediateCatchEvent><bpmn:endEvent id="E"/>"""
+                + F("S", "T") + F("T", "E")));
+            var flowId = Run(context, pvid, null);
+
+            using (new BackgroundJobServer(new BackgroundJobServerOptions { Queues = ["timer"], Activator = new AspNetCoreJobActivator(services.GetRequiredService<IServiceScopeFactory>()) }, JobStorage.Current))
+                for (var i = 0; i < 100 && !Flow(context, flowId).IsDone; i++)
+                    await Task.Delay(100);
+
+            Assert.Equal(new[] { "E:Done", "S:Done", "T:Done" }, States(context, flowId));
+        }
+        services.Dispose();
+        SqliteConnection.ClearAllPools();
+        File.Delete(file);
     }
 
     [Fact]

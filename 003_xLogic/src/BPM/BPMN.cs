@@ -147,7 +147,8 @@ namespace xLogic.BPM
             return new xResult(true, HttpStatusCode.OK, "", step);
         }
         /// <summary>
-        /// Marks the step Done and continues from it. The step must exist, or this throws.
+        /// Marks the step Done, cancels the timers attached to it and continues from it. The step
+        /// must exist, or this throws.
         /// </summary>
         public xResult DoneStepAndExcuteNexts(Guid flowStepId, Guid pvid)
         {
@@ -162,6 +163,7 @@ namespace xLogic.BPM
             var result = new xFlowStepService(context).Update(flowStep);
             if (!result.IsSucced)
                 return result;
+            RemoveAttachTimers(flowStepId);
             return ExecuteNextsOfFlowStep(flowStep, pvid);
         }
         public void RemoveAttachTimers(Guid flowStepId)
@@ -622,7 +624,7 @@ namespace xLogic.BPM
             result = ExecuteNextsOfFlowStep(step, startMessage.xProcessVersionId);
             if (!result.IsSucced)
                 return result;
-            var RedirectLink = ((BPMNExecuteResult)result.Data).RedirectLink;
+            var RedirectLink = ((BPMNExecuteResult)result.Data)?.RedirectLink;
             if (needData)
             {
                 Dictionary<string, object> form = new();
@@ -976,7 +978,10 @@ namespace xLogic.BPM
                 throw new Exception("notation (id = " + id + ") notFound");
             return FindNexts(notation);
         }
-        public xNotation FindById(Guid pvid, string id) => new xNotationService(context).FirstOrDefault(a => a.NotationId == id && a.xProcessVersionId == pvid);
+        /// <summary>
+        /// Elements without an id are stored with an empty NotationId, so an empty id finds nothing.
+        /// </summary>
+        public xNotation FindById(Guid pvid, string id) => id == "" ? null : new xNotationService(context).FirstOrDefault(a => a.NotationId == id && a.xProcessVersionId == pvid);
         /// <summary>
         /// The plain start event is the one with no timer, message or signal definition under it.
         /// </summary>

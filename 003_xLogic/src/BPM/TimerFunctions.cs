@@ -426,7 +426,8 @@ namespace xLogic.BPM
             try
             {
                 var IntermediateTimer = new xNotationService(context).GetById(IntermediateTimerId);
-                if (IntermediateTimer == null)
+                // A step already closed (e.g. by a terminate end event) is not moved on again.
+                if (IntermediateTimer == null || new xFlowStepService(context).GetById(flowStepId)?.State == xFlowStepState.Done)
                 {
                     SetOrUpdateTimerFunctions.RemoveIfExistTimer(bpmn, MyJobController.JobId);
                     return Task.CompletedTask;
