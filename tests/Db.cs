@@ -1,5 +1,6 @@
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
+using Stubs;
 using velvoLix.Basic;
 using velvoLix.Model.Infrastructure.Org;
 using velvoLix.Model.Module.Basic;
@@ -19,7 +20,7 @@ public static class Db
     {
         var connection = new SqliteConnection("DataSource=:memory:");
         connection.Open();
-        var context = new xContext(new DbContextOptionsBuilder<xContext>().UseSqlite(connection).Options);
+        var context = new xContext(new DbContextOptionsBuilder<xContext>().UseSqlite(connection).AddInterceptors(new SqlServerOnSqlite()).Options);
         context.Database.EnsureCreated();
         return context;
     }

@@ -130,7 +130,7 @@ public class xDynamicFormService
         List<xField> fileds = convertFields(context, form.Id,xFields);
 
         Dictionary<Guid,xResult> results = new();
-        foreach (DataRow row in result)
+        foreach (DataRow row in (System.Collections.IEnumerable?)result ?? Array.Empty<DataRow>())
         {
             Guid id = (Guid)row["Id"];
             results.Add(id,Update(context, form, fileds, id, isDraft, isSaveChange, transaction, eventLevel));
@@ -143,10 +143,11 @@ public class xDynamicFormService
     public static xResult Delete(xContext context, xForm form, Guid id, bool isSaveChange = true, IDbContextTransaction? transaction = null, LogEventLevel eventLevel = LogEventLevel.Verbose) => GetEngine(context).Delete(form, id, isSaveChange, transaction, eventLevel);
     public static DataRow? Model(xContext context, xForm form, IList<xField> fields, IDateConvertor convertor, Guid id, LogEventLevel eventLevel = LogEventLevel.Verbose)
     {
-        xResult result = Find(context, form, fields, convertor, [
+        xResult result = GetEngine(context).Find(form, [
+            new(){PropertyName = nameof(xForm.Id),PropertyValue = id},
             new(){PropertyName = nameof(xForm.IsRemoved),PropertyValue = false},
             ], eventLevel);
-        if (!result.IsSucced) return null;
+        if (!result.IsSucced || ((DataTable)result.Data).Rows.Count == 0) return null;
         return ((DataTable)result.Data).Rows[0];
     }
     public static xResult Find(xContext context, xForm form, IList<xField> fields, IDateConvertor convertor, List<xFilterOption> xFilterOptions, LogEventLevel eventLevel = LogEventLevel.Verbose)

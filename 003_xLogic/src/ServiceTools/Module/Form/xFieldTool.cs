@@ -215,7 +215,7 @@ namespace xLogic.ServiceTools.Module.Form
                             }
                             else if (xfield.DataType == xFieldDataType.List)
                             {
-                                titleColumn = $"(Select [tbl_mdl_xList].[Title] from [tbl_mdl_xList] where [tbl_mdl_xList].Id = {titleColumn})";
+                                titleColumn = $"(Select [tbl_mdl_xListItem].[Title] from [tbl_mdl_xListItem] where [tbl_mdl_xListItem].Id = {titleColumn})";
                             }
                             else if (xfield.DataType == xFieldDataType.Org)
                             {
@@ -231,7 +231,7 @@ namespace xLogic.ServiceTools.Module.Form
                             }
                             else if (xfield.DataType == xFieldDataType.PrintFormat)
                             {
-                                titleColumn = $"(Select [tbl_cmn_xPrintFormat].[Title] from [tbl_cmn_xPrintFormat] where [tbl_cmn_xPrintFormat].Id = {titleColumn})";
+                                titleColumn = $"(Select [tbl_cmn_xPrintFormat].[Title] from [tbl_cmn_xPrintFormat] where [tbl_cmn_xPrintFormat].Id = {titleColumn} union all Select [tbl_cmn_xPrintFormatHtml].[Title] from [tbl_cmn_xPrintFormatHtml] where [tbl_cmn_xPrintFormatHtml].Id = {titleColumn})";
                             }
                             else if (xfield.DataType == xFieldDataType.Website)
                             {

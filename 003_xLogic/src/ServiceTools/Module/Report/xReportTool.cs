@@ -363,7 +363,7 @@ namespace xLogic.ServiceTools.Module.Report
                         if (action.Type != xReportActionType.Insert
                             && action.Type != xReportActionType.DoSelf
                             && action.Type != xReportActionType.PrintFormatList
-                            && row[action.Title + "-actbtn"].ToString() == "1")
+                            && (!row.Table.Columns.Contains(action.Title + "-actbtn") || row[action.Title + "-actbtn"].ToString() == "1"))
                         {
                             row["Tools"] += xBasic.Tools.xDatabaseTools.DataRowToString(row, xParser.ProcessInput(action.ActionLink.Replace("{thisformid}", dataHelper.report.xFormId.ToString()).Replace("{thisreportid}", dataHelper.report.Id.ToString()), context, dateConvertor, httpContext, (reportType == GetReportType.System ? true : false), false, null, true));
                         }
