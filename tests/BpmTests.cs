@@ -49,7 +49,7 @@ public class BpmTests
         return doc.ToString();
     }
 
-    static string F(string from, string to, string inner = "", string name = "") =>
+    static string Sequence(string from, string to, string inner = "", string name = "") =>
         $"""<bpmn:sequenceFlow id="{from}_{to}" name="{name}" sourceRef="{from}" targetRef="{to}">{inner}</bpmn:sequenceFlow>""";
 
     static string Condition(string text) => $"<bpmn:conditionExpression>{text}</bpmn:conditionExpression>";
@@ -128,7 +128,7 @@ public class BpmTests
         var cover = Cover(context);
         var group = Db.Add(context, new xGroup { Title = "Clerks", Name = "clerks" });
         var pvid = Publish(context, Bpmn("""<bpmn:startEvent id="S"/><bpmn:userTask id="U1" camunda:assignee="{initiator}"/><bpmn:userTask id="U2" camunda:candidateGroups="clerks"/><bpmn:endEvent id="E"/>"""
-            + F("S", "U1") + F("U1", "U2") + F("U2", "E")));
+            + Sequence("S", "U1") + Sequence("U1", "U2") + Sequence("U2", "E")));
         var bpmn = new BPMN(context);
 
         var flowId = Run(context, pvid, cover.Id);
@@ -154,7 +154,7 @@ public class BpmTests
         using var context = Db.Create();
         var cover = Cover(context);
         var pvid = Publish(context, Bpmn($"""<bpmn:startEvent id="S"/><bpmn:exclusiveGateway id="G" default="{(reached == "" ? "" : "G_B")}"/><bpmn:userTask id="A" camunda:assignee="{cover.Id}"/><bpmn:userTask id="B" camunda:assignee="{cover.Id}"/>"""
-            + F("S", "G") + F("G", "A", Condition(condition)) + F("G", "B")));
+            + Sequence("S", "G") + Sequence("G", "A", Condition(condition)) + Sequence("G", "B")));
 
         if (reached == "")
         {
@@ -172,7 +172,7 @@ public class BpmTests
         using var context = Db.Create();
         var cover = Cover(context);
         var pvid = Publish(context, Bpmn($"""<bpmn:startEvent id="S"/><bpmn:parallelGateway id="G1"/><bpmn:userTask id="A" camunda:assignee="{cover.Id}"/><bpmn:userTask id="B" camunda:assignee="{cover.Id}"/><bpmn:parallelGateway id="G2"/><bpmn:endEvent id="E"/>"""
-            + F("S", "G1") + F("G1", "A") + F("G1", "B") + F("A", "G2") + F("B", "G2") + F("G2", "E")));
+            + Sequence("S", "G1") + Sequence("G1", "A") + Sequence("G1", "B") + Sequence("A", "G2") + Sequence("B", "G2") + Sequence("G2", "E")));
         var bpmn = new BPMN(context);
 
         var flowId = Run(context, pvid, cover.Id);
@@ -192,7 +192,7 @@ public class BpmTests
         using var context = Db.Create();
         var cover = Cover(context);
         var pvid = Publish(context, Bpmn($"""<bpmn:startEvent id="S"/><bpmn:userTask id="U" camunda:assignee="{cover.Id}"/><bpmn:endEvent id="Ok"/><bpmn:endEvent id="No"/>"""
-            + F("S", "U") + F("U", "Ok", Properties(("Type", "Accept")) + Condition("yes"), "Approve") + F("U", "No", Properties(("Type", "Reject")) + Condition("no"), "Refuse")));
+            + Sequence("S", "U") + Sequence("U", "Ok", Properties(("Type", "Accept")) + Condition("yes"), "Approve") + Sequence("U", "No", Properties(("Type", "Reject")) + Condition("no"), "Refuse")));
         var bpmn = new BPMN(context);
         var flowId = Run(context, pvid, cover.Id);
         var task = Step(context, flowId, "U");
@@ -232,7 +232,7 @@ public class BpmTests
             + ServiceTask("Sms", "sms", ("mobile", "09121111111"), ("text", "hello"))
             + ServiceTask("Api", "api", ("url", $"http://127.0.0.1:{port}/orders"), ("method", "POST"), ("body", """{"item":"${Item}"}""")).Replace("</camunda:inputOutput>", Output("Reply", "${Content.id}"))
             + $"""<bpmn:userTask id="U" camunda:assignee="{cover.Id}"/>"""
-            + F("S", "Parse") + F("Parse", "Sms") + F("Sms", "Api") + F("Api", "U")), form);
+            + Sequence("S", "Parse") + Sequence("Parse", "Sms") + Sequence("Sms", "Api") + Sequence("Api", "U")), form);
 
         var flowId = Run(context, pvid, cover.Id, form, ("Item", "book"));
 
@@ -258,7 +258,7 @@ public class BpmTests
         var ink = Db.Add(context, new xProduct { Id = Guid.Parse("00000000-0000-0000-0000-00000000000f"), Title = "ink", Unit = "u", Price = 50 });
         var pvid = Publish(context, Bpmn("""<bpmn:startEvent id="S" camunda:initiator="${cover}"><bpmn:messageEventDefinition messageRef="M"/></bpmn:startEvent>"""
             + ServiceTask("Pay", "payment", ("cover", "{initiator}"), ("products", $"{pen.Id},{ink.Id}"), ("quantity", "1,2"), ("expiretime", "PT1H"))
-            + """<bpmn:endEvent id="E"/>""" + F("S", "Pay") + F("Pay", "E"), """<bpmn:message id="M" name="buy"/>"""), Form(context, "Note"));
+            + """<bpmn:endEvent id="E"/>""" + Sequence("S", "Pay") + Sequence("Pay", "E"), """<bpmn:message id="M" name="buy"/>"""), Form(context, "Note"));
 
         Assert.True(new BPMN(context).CallMessage("buy", new() { ["cover"] = cover.Id.ToString() }).IsSucced);
         var flowId = context.Set<xFlow>().AsNoTracking().Single().Id;
@@ -282,7 +282,7 @@ public class BpmTests
     {
         using var context = Db.Create();
         var pvid = Publish(context, Bpmn("""<bpmn:startEvent id="S"/><bpmn:intermediateCatchEvent id="T"><bpmn:timerEventDefinition><bpmn:timeDuration>PT1H</bpmn:timeDuration></bpmn:timerEventDefinition></bpmn:intermediateCatchEvent><bpmn:endEvent id="E"/>"""
-            + F("S", "T") + F("T", "E")));
+            + Sequence("S", "T") + Sequence("T", "E")));
 
         var flowId = Run(context, pvid, null);
         var timer = Step(context, flowId, "T");
@@ -302,7 +302,7 @@ public class BpmTests
         using var context = Db.Create();
         var cover = Cover(context);
         var pvid = Publish(context, Bpmn($"""<bpmn:startEvent id="S"/><bpmn:userTask id="U" camunda:assignee="{cover.Id}"/><bpmn:boundaryEvent id="B" attachedToRef="U"><bpmn:timerEventDefinition><bpmn:timeDuration>P1D</bpmn:timeDuration></bpmn:timerEventDefinition></bpmn:boundaryEvent><bpmn:endEvent id="Late"/><bpmn:endEvent id="E"/>"""
-            + F("S", "U") + F("U", "E") + F("B", "Late")));
+            + Sequence("S", "U") + Sequence("U", "E") + Sequence("B", "Late")));
 
         var done = Run(context, pvid, cover.Id);
         var cancelled = Step(context, done, "B");
@@ -325,7 +325,7 @@ public class BpmTests
     {
         using var context = Db.Create();
         var pvid = Publish(context, Bpmn("""<bpmn:startEvent id="S"/><bpmn:parallelGateway id="G"/><bpmn:intermediateCatchEvent id="T"><bpmn:timerEventDefinition><bpmn:timeDuration>PT1H</bpmn:timeDuration></bpmn:timerEventDefinition></bpmn:intermediateCatchEvent><bpmn:endEvent id="E"/><bpmn:endEvent id="X"><bpmn:terminateEventDefinition/></bpmn:endEvent>"""
-            + F("S", "G") + F("G", "T", Properties(("ExcutionOrder", "1"))) + F("G", "X", Properties(("ExcutionOrder", "2"))) + F("T", "E")));
+            + Sequence("S", "G") + Sequence("G", "T", Properties(("ExcutionOrder", "1"))) + Sequence("G", "X", Properties(("ExcutionOrder", "2"))) + Sequence("T", "E")));
 
         var flowId = Run(context, pvid, null);
         Assert.Equal(new[] { "G:Done", "S:Done", "T:Done", "X:Done" }, States(context, flowId));
@@ -346,7 +346,7 @@ public class BpmTests
             var context = scope.ServiceProvider.GetRequiredService<xContext>();
             context.Database.EnsureCreated();
             var pvid = Publish(context, Bpmn("""<bpmn:startEvent id="S"/><bpmn:intermediateCatchEvent id="T"><bpmn:timerEventDefinition><bpmn:timeDate>2000-01-01T00:00:00Z</bpmn:timeDate></bpmn:timerEventDefinition></bpmn:intermediateCatchEvent><bpmn:endEvent id="E"/>"""
-                + F("S", "T") + F("T", "E")));
+                + Sequence("S", "T") + Sequence("T", "E")));
             var flowId = Run(context, pvid, null);
 
             using (new BackgroundJobServer(new BackgroundJobServerOptions { Queues = ["timer"], Activator = new AspNetCoreJobActivator(services.GetRequiredService<IServiceScopeFactory>()) }, JobStorage.Current))
@@ -368,7 +368,7 @@ public class BpmTests
         var person = cover.xPeopleId;
         var pvid = Publish(context, Bpmn(Properties(("Title", "Request {thisflow.TrackingCode}"), ("States", """{"new":"New","ok":"Approved"}"""))
             + $"""<bpmn:startEvent id="S"/><bpmn:userTask id="U" camunda:assignee="{cover.Id}">{Properties(("HistoryAccess", "initiator,managers"), ("ProfileAccess", "none"))}</bpmn:userTask><bpmn:endEvent id="E"/>"""
-            + F("S", "U") + F("U", "E", Properties(("SetProcessTitle", "Approved request"), ("SetProcessState", "ok")))));
+            + Sequence("S", "U") + Sequence("U", "E", Properties(("SetProcessTitle", "Approved request"), ("SetProcessState", "ok")))));
         var bpmn = new BPMN(context);
 
         var flowId = Run(context, pvid, cover.Id);
@@ -396,7 +396,7 @@ public class BpmTests
         using var context = Db.Create();
         var cover = Cover(context);
         var pvid = Publish(context, Bpmn($"""<bpmn:startEvent id="S"/><bpmn:inclusiveGateway id="G"/><bpmn:userTask id="A" camunda:assignee="{cover.Id}"/><bpmn:userTask id="B" camunda:assignee="{cover.Id}"/><bpmn:userTask id="C" camunda:assignee="{cover.Id}"/>"""
-            + F("S", "G") + F("G", "A", Condition("true")) + F("G", "B", Condition("false")) + F("G", "C", Condition("true"))));
+            + Sequence("S", "G") + Sequence("G", "A", Condition("true")) + Sequence("G", "B", Condition("false")) + Sequence("G", "C", Condition("true"))));
 
         var flowId = Run(context, pvid, cover.Id);
 
@@ -410,7 +410,7 @@ public class BpmTests
         var cover = Cover(context);
         var form = Form(context, "Amount", "Total");
         var pvid = Publish(context, Bpmn($$"""<bpmn:startEvent id="S"/><bpmn:scriptTask id="Sc" scriptFormat="x" camunda:resultVariable="Total"><bpmn:script>xSum(${Amount},3)</bpmn:script></bpmn:scriptTask><bpmn:userTask id="U" camunda:assignee="{{cover.Id}}"/>"""
-            + F("S", "Sc") + F("Sc", "U")), form);
+            + Sequence("S", "Sc") + Sequence("Sc", "U")), form);
 
         var flowId = Run(context, pvid, cover.Id, form, ("Amount", "2"));
 
@@ -427,8 +427,8 @@ public class BpmTests
         var form = Form(context, "Subject");
         var message = """<bpmn:message id="M" name="order"/>""";
         var receiver = Publish(context, Bpmn($"""<bpmn:startEvent id="MS"><bpmn:messageEventDefinition messageRef="M"/>{Properties(("set:Subject", "${subject}"))}</bpmn:startEvent><bpmn:userTask id="U" camunda:assignee="{cover.Id}"/>"""
-            + F("MS", "U"), message), form);
-        var sender = Publish(context, Bpmn("""<bpmn:startEvent id="S"/><bpmn:endEvent id="E"><bpmn:messageEventDefinition messageRef="M"/>""" + Inputs(("subject", "toner")) + "</bpmn:endEvent>" + F("S", "E"), message));
+            + Sequence("MS", "U"), message), form);
+        var sender = Publish(context, Bpmn("""<bpmn:startEvent id="S"/><bpmn:endEvent id="E"><bpmn:messageEventDefinition messageRef="M"/>""" + Inputs(("subject", "toner")) + "</bpmn:endEvent>" + Sequence("S", "E"), message));
 
         Assert.True(new BPMN(context).CallMessage("order", new() { ["subject"] = "printer" }).IsSucced);
         var senderFlow = Run(context, sender, null);
@@ -446,7 +446,7 @@ public class BpmTests
         var first = Cover(context);
         var second = Cover(context, "09123333333");
         var version = Version(context, Bpmn($$"""<bpmn:startEvent id="TS" camunda:initiator="{item}"><bpmn:timerEventDefinition><bpmn:timeCycle>0 8 * * *</bpmn:timeCycle></bpmn:timerEventDefinition>{{Properties(("StartListItem", $"{first.Id},{second.Id}"), ("EstimatedTime", "PT2H"))}}</bpmn:startEvent><bpmn:endEvent id="E"/>"""
-            + F("TS", "E")), Form(context, "Subject"), PublishType.Test);
+            + Sequence("TS", "E")), Form(context, "Subject"), PublishType.Test);
 
         version.Type = PublishType.Published;
         Assert.True(version.Update(context, null!).IsSucced);
