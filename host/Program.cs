@@ -4,6 +4,7 @@ using Hangfire.InMemory;
 using Microsoft.EntityFrameworkCore;
 using velvoLix.Basic;
 using velvoLix.Hangfire;
+using xBasic.SMS;
 using xLogic.BPM;
 
 // The start: builds its configuration from appsettings.json, registers xContext on the database
@@ -46,6 +47,8 @@ if (isSqlite)
 else
     xHangfireManager.Init(connectionString!);
 xHangfireManager.EnsureStarted(app.Services.GetRequiredService<IServiceScopeFactory>());
+// The queued SMS rows go out through the panel the settings name, every minute.
+xSMSSender.Register();
 app.Lifetime.ApplicationStopping.Register(xHangfireManager.Stop);
 
 app.Run();
