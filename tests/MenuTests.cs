@@ -8,6 +8,7 @@ using velvoLix.Service.Module.Menu;
 
 namespace tests;
 
+[Collection("xApp")]
 public class MenuTests
 {
     [Fact]
