@@ -153,13 +153,13 @@ public class xImportMain
         {
             IsError = false;
             errorMessage = "";
-            // The user cancels by setting the stored state to Import_Cancellation, so that state
-            // is read again from the database before every row. The exception is caught below, and
-            // IsImportCancellations keeps the cancelled row off the error sheet.
+            // The user cancels by setting the stored state to Canceled, so that state is read again
+            // from the database before every row. A cancel ends the loop, and IsImportCancellations
+            // gives the final state.
             if (await new xImportService(this.context).AnyAsync(a => a.Id == importId && a.State == ImportState.Canceled))
             {
                 IsImportCancellations = true;
-                throw new System.Threading.Tasks.TaskCanceledException("ادامه ایمپورت اکسل توسط کاربر کنسل شد");
+                break;
             }
             try
             {
@@ -339,9 +339,9 @@ public class xImportMain
                     if (field.DataType == xFieldDataType.File &&  (import.RaRFile_byte?.Length ??0) >0
                         && !Guid.TryParse(field.Value.ToString(), out var _) && field.Value.ToString() != "")
                     {
-                        // The path is normalised to backslashes with the outer separators trimmed,
-                        // so "/docs/a.pdf" becomes "docs\a.pdf".
-                        var fileName = field.Value?.ToString()?.Replace("/", "\\").Trim().Trim('\\').Trim() ?? "";
+                        // The path is normalised to the forward slashes of the archive's entry keys,
+                        // with the outer separators trimmed, so "\docs\a.pdf" becomes "docs/a.pdf".
+                        var fileName = field.Value?.ToString()?.Replace("\\", "/").Trim().Trim('/').Trim() ?? "";
                         if (fileName != "")
                         {
                             FileInfo fileInfo = await xBasic.xFile.FileExtractor.ExtractFileAsync(
@@ -415,7 +415,7 @@ public class xImportMain
                     // either creates the row or updates it.
                     if (EntryId == Defaults.Guid)
                     {
-                        result = xDynamicFormService.Insert(this.context, Form, fields, isDraft: true);
+                        result = xDynamicFormService.Insert(this.context, Form, fields, isDraft: true, isSaveChange: false);
                         IsError = result.IsSucced == false;
                         errorMessage = result.IsSucced == false ? result.Description : "";
                         if (result.IsSucced)
@@ -436,7 +436,7 @@ public class xImportMain
                             if (((DataTable)result.Data).Rows.Count == 0)
                             {
                                 result = xDynamicFormService.Insert(this.context, Form, fields, EntryId,
-                                    isDraft: true);
+                                    isDraft: true, isSaveChange: false);
                                 IsError = result.IsSucced == false;
                                 errorMessage = result.IsSucced == false ? result.Description : "";
                             }
@@ -445,7 +445,7 @@ public class xImportMain
                                 // Updating an existing row sets IsInsert to false, so no second
                                 // xFormEntry is created for it.
                                 result = xDynamicFormService.Update(this.context, Form, fields, EntryId,
-                                    isDraft: true);
+                                    isDraft: true, isSaveChange: false);
                                 IsError = result.IsSucced == false;
                                 errorMessage += result.IsSucced == false ? result.Description : "";
                                 IsInsert = false;

@@ -119,10 +119,12 @@ public static class xIndicatorServiceTool
 
         var result = new xIndicatorDetailService(context).Insert(data, false, transaction:transaction);
         if (!result.IsSucced) return result;
-        Value = Parser.xParser.ProcessInput(Value, xFormId, EntryId, context, dateConvertor, httpContext: null, isSaveChange: true,
+        // LastFormat keeps the number as the format made it, before the parser, so that the next
+        // issue compares like with like; the caller's transaction is left to the caller.
+        xIndicator.LastFormat = Value;
+        Value = Parser.xParser.ProcessInput(Value, xFormId, EntryId, context, dateConvertor, httpContext: null, isSaveChange: false,
             transaction: transaction);
         xIndicator.LastNumber = ctr;
-        xIndicator.LastFormat = Value;
         result = new xIndicatorService(context).Update(xIndicator, isSaveChange, transaction:transaction);
         if (!result.IsSucced) return result;
         //معتبر است Result
