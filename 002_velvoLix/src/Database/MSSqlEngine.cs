@@ -45,7 +45,7 @@ public class MSSqlEngine : IDatabaseEngine
             case xFieldDataType.Guid: return "uniqueidentifier";
             case xFieldDataType.Int: return "int";
             case xFieldDataType.Decimal:
-            case xFieldDataType.Currency: return "decimal(18, 4)";
+            case xFieldDataType.Currency: return "decimal(18, 2)";
             case xFieldDataType.SDate:
             case xFieldDataType.MDate: return "datetime2";
             case xFieldDataType.Time: return "time";
