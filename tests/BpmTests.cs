@@ -460,4 +460,22 @@ public class BpmTests
         Assert.Equal(new[] { first.Id, second.Id }.Order(), flows.Select(a => a.xCoverId!.Value).Order());
         Assert.All(flows, a => Assert.True(a.IsDone && a.EstimatedTime > DateTime.UtcNow.AddHours(1)));
     }
+
+    [Fact]
+    public void PublishingAVersionUnpublishesTheOthersAndMovesTheirTimerStarts()
+    {
+        using var context = Db.Create();
+        var timer = Bpmn("""<bpmn:startEvent id="TS"><bpmn:timerEventDefinition><bpmn:timeCycle>0 9 * * *</bpmn:timeCycle></bpmn:timerEventDefinition></bpmn:startEvent><bpmn:endEvent id="E"/>""" + Sequence("TS", "E"));
+        var old = Version(context, timer, type: PublishType.Test);
+        old.Type = PublishType.Published;
+        Assert.True(old.Update(context, null!).IsSucced);
+        var next = new xProcessVersion { xProcessId = old.xProcessId, xFormId = old.xFormId, Type = PublishType.Test, ProcessDefinition = timer };
+        Assert.True(new xProcessVersionService(context).Insert(next).IsSucced);
+        next.Type = PublishType.Published;
+        Assert.True(next.Update(context, null!).IsSucced);
+
+        var starts = new[] { old, next }.Select(v => new xNotationService(context).First(a => a.xProcessVersionId == v.Id && a.NotationId == "TS").Id.ToString());
+        Assert.Equal([true, false], JobStorage.Current.GetConnection().GetRecurringJobs(starts).Select(a => a.Removed));
+        Assert.Equal(PublishType.Draft, context.Set<xProcessVersion>().AsNoTracking().Single(a => a.Id == old.Id).Type);
+    }
 }

@@ -1,9 +1,4 @@
-using System.Data;
-using System.Net;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.EntityFrameworkCore.Diagnostics;
-using Microsoft.EntityFrameworkCore.Infrastructure;
-using Microsoft.EntityFrameworkCore.Storage;
 using Serilog.Events;
 using xBasic.Common;
 using velvoLix.Model.Cartable;
@@ -96,30 +91,7 @@ namespace velvoLix.Basic
         /// parameter is passed as @Key. The command joins the current transaction and goes through
         /// the context's interceptors.
         /// </summary>
-        public xResult SelectSql(string sql, Dictionary<string, string> parameters, LogEventLevel eventLevel = LogEventLevel.Verbose)
-        {
-            try
-            {
-                var command = this.GetService<IRelationalCommandBuilderFactory>().Create().Append(sql);
-                var mapping = this.GetService<IRelationalTypeMappingSource>().FindMapping(typeof(string))!;
-                foreach (var parameter in parameters)
-                    command.AddParameter(parameter.Key, "@" + parameter.Key, mapping, true);
-
-                using var reader = command.Build().ExecuteReader(new RelationalCommandParameterObject(
-                    this.GetService<IRelationalConnection>(),
-                    parameters.ToDictionary(a => a.Key, a => (object?)a.Value),
-                    null, this, this.GetService<IRelationalCommandDiagnosticsLogger>()));
-                var table = new DataTable();
-                table.Load(reader.DbDataReader);
-
-                xLoger.Log(eventLevel, xLogType.Data, xResultType.Success, "Select query succeeded", description: sql);
-                return new xResult(xResultDefaults.Succed) { Data = table };
-            }
-            catch (Exception ex)
-            {
-                xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "Select query failed", description: sql, exception: ex);
-                return new xResult(false, HttpStatusCode.InternalServerError, ex.Message);
-            }
-        }
+        public xResult SelectSql(string sql, Dictionary<string, string> parameters, LogEventLevel eventLevel = LogEventLevel.Verbose) =>
+            new velvoLix.Database.MSSqlEngine(this).Read(sql, parameters.ToDictionary(a => a.Key, a => (object?)a.Value), eventLevel);
     }
 }

@@ -124,7 +124,7 @@ public class MSSqlEngine : IDatabaseEngine
         }
     }
 
-    private xResult Read(string sql, Dictionary<string, object?> parameters, LogEventLevel eventLevel)
+    internal xResult Read(string sql, Dictionary<string, object?> parameters, LogEventLevel eventLevel)
     {
         try
         {
@@ -329,9 +329,9 @@ public class MSSqlEngine : IDatabaseEngine
     #endregion
 
     #region SQL Query
-    public xResult SelectSql(string sql, LogEventLevel eventLevel = LogEventLevel.Verbose) => context.SelectSql(sql, new Dictionary<string, string>(), eventLevel);
+    public xResult SelectSql(string sql, LogEventLevel eventLevel = LogEventLevel.Verbose) => Read(sql, new(), eventLevel);
 
-    public xResult SelectSql(string sql, Dictionary<string, string>? parameters = null, LogEventLevel eventLevel = LogEventLevel.Verbose) => context.SelectSql(sql, parameters ?? new Dictionary<string, string>(), eventLevel);
+    public xResult SelectSql(string sql, Dictionary<string, string>? parameters = null, LogEventLevel eventLevel = LogEventLevel.Verbose) => Read(sql, ToObjects(parameters), eventLevel);
 
     public xResult ExcSql(string sql, bool isSaveChange = true, IDbContextTransaction? transaction = null, LogEventLevel eventLevel = LogEventLevel.Verbose) =>
         Write(sql, new(), isSaveChange, transaction, eventLevel, "Execute query");
