@@ -17,6 +17,8 @@ builder.Configuration.AddJsonFile(Path.Combine(AppContext.BaseDirectory, "appset
 foreach (var property in typeof(xAppSettings).GetProperties())
     if (builder.Configuration[$"xAppSettings:{property.Name}"] is string value)
         property.SetValue(null, Convert.ChangeType(value, property.PropertyType));
+// The Kavenegar SDK stand-in takes its address here; the real SDK has its own.
+Kavenegar.KavenegarApi.BaseAddress = xAppSettings.Kavenegar_BaseAddress;
 
 var isSqlite = builder.Configuration["Database:Provider"] == "Sqlite";
 var connectionString = builder.Configuration.GetConnectionString("xContext");

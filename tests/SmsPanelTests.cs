@@ -15,7 +15,7 @@ public class SmsPanelTests
     static OutsideServers Servers()
     {
         var servers = new OutsideServers().Start();
-        xAppSettings.IPPanel_BaseAddress = xAppSettings.NeginErtebat_BaseAddress = xAppSettings.Kavenegar_BaseAddress = servers.BaseAddress;
+        xAppSettings.IPPanel_BaseAddress = xAppSettings.NeginErtebat_BaseAddress = xAppSettings.Kavenegar_BaseAddress = Kavenegar.KavenegarApi.BaseAddress = servers.BaseAddress;
         (xAppSettings.SMSPanel_ApiKey, xAppSettings.SMSPanel_UserName, xAppSettings.SMSPanel_Password, xAppSettings.SMSPanel_LineNumber) = ("key", "user", "pass", "3000");
         xAppSettings.SMSPanel_Template_LoginCode = "code @token1 for @token2";
         return servers;

@@ -92,6 +92,6 @@ namespace velvoLix.Basic
         /// the context's interceptors.
         /// </summary>
         public xResult SelectSql(string sql, Dictionary<string, string> parameters, LogEventLevel eventLevel = LogEventLevel.Verbose) =>
-            new velvoLix.Database.MSSqlEngine(this).Read(sql, parameters.ToDictionary(a => a.Key, a => (object?)a.Value), eventLevel);
+            new velvoLix.Database.MSSqlEngine(this).SelectSql(sql, parameters, eventLevel);
     }
 }

@@ -42,7 +42,6 @@ public class MSSqlEngine : IDatabaseEngine
     {
         switch (xField.DataType)
         {
-            case xFieldDataType.Guid: return "uniqueidentifier";
             case xFieldDataType.Int: return "int";
             case xFieldDataType.Decimal:
             case xFieldDataType.Currency: return "decimal(18, 2)";
@@ -50,6 +49,7 @@ public class MSSqlEngine : IDatabaseEngine
             case xFieldDataType.MDate: return "datetime2";
             case xFieldDataType.Time: return "time";
             case xFieldDataType.Bool: return "bit";
+            case xFieldDataType.Guid:
             case xFieldDataType.xPeople:
             case xFieldDataType.xOrgPost:
             case xFieldDataType.xOrgUnit:
@@ -124,7 +124,7 @@ public class MSSqlEngine : IDatabaseEngine
         }
     }
 
-    internal xResult Read(string sql, Dictionary<string, object?> parameters, LogEventLevel eventLevel)
+    private xResult Read(string sql, Dictionary<string, object?> parameters, LogEventLevel eventLevel)
     {
         try
         {
@@ -348,7 +348,7 @@ public class MSSqlEngine : IDatabaseEngine
     /// </summary>
     public xResult GetDataProcedure(string procedureName, Dictionary<string, string> inputs, LogEventLevel eventLevel = LogEventLevel.Verbose)
     {
-        var result = context.SelectSql(ProcedureCall(procedureName, inputs), inputs, eventLevel);
+        var result = SelectSql(ProcedureCall(procedureName, inputs), inputs, eventLevel);
         if (!result.IsSucced)
             return result;
         var text = new StringBuilder();

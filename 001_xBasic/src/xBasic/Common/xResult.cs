@@ -15,13 +15,13 @@ namespace xBasic.Common
         public Guid? xLogId { get; set; } = logId;
         public object? Data { get; set; } = data;
 
+        public xResult() : this(xResultDefaults.Succed) { }
+
         /// <summary>
         /// This chains with StatusCode 0 and a null Description, and the switch then overwrites
         /// them. An enum value not listed below keeps IsSucced false, StatusCode 0 and Description
         /// null.
         /// </summary>
-        public xResult() : this(xResultDefaults.Succed) { }
-
         public xResult(xResultDefaults oPResultDefaults) : this(false, default, null!)
         {
 

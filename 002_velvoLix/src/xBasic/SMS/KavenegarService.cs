@@ -30,7 +30,6 @@ namespace xBasic.SMS {
                 if (!SSl.IsSucced)
                     return SSl;
 
-                KavenegarApi.BaseAddress = xAppSettings.Kavenegar_BaseAddress;
                 KavenegarApi api = new(xAppSettings.SMSPanel_ApiKey);
                 Kavenegar.Models.SendResult result = null;
 
@@ -92,7 +91,7 @@ namespace xBasic.SMS {
                     SMS.StatusDescription = result.StatusText;
                 }
 
-                // Both status branches return DataSaved.
+                // Both status branches return Succed.
                 return new xResult(xResultDefaults.Succed);
             } catch (Exception ex) {
                 // Every exception counts as one more try.
@@ -114,7 +113,6 @@ namespace xBasic.SMS {
                 if (!SSl.IsSucced)
                     return SSl;
 
-                KavenegarApi.BaseAddress = xAppSettings.Kavenegar_BaseAddress;
                 KavenegarApi api = new(xAppSettings.SMSPanel_ApiKey);
                 var result = api.Status(sMS.MessageId);
 

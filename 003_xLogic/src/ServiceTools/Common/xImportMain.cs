@@ -503,7 +503,7 @@ public class xImportMain
                     this.context.Database.CurrentTransaction.Rollback();
             }
             // IsImportCancellation, without the final s, records only that some row failed, and it
-            // sets the final state to Imported_with_error. IsImportCancellations records the
+            // sets the final state to FailedCantRetry. IsImportCancellations records the
             // user's cancel.
             if (IsError && !IsImportCancellations)
             {

@@ -15,7 +15,7 @@ namespace velvoLix.Service.Infrastructure.Org
         {
             var now = DateTime.UtcNow;
             var loginService = new xLoginService(context);
-            foreach (var login in await new xLoginService(context).Where(a => a.xPeopleId == peopleId && a.ExpireDate > now).ToListAsync())
+            foreach (var login in await loginService.Where(a => a.xPeopleId == peopleId && a.ExpireDate > now).ToListAsync())
             {
                 login.ExpireDate = now;
                 login.LogoutType = xLogoutType.Security;
