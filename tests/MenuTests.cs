@@ -4,6 +4,8 @@ using velvoLix.Model.Module.Basic;
 using velvoLix.Model.Module.Data;
 using velvoLix.Model.Module.Form;
 using velvoLix.Model.Module.Menu;
+using velvoLix.Model.Module.Process;
+using velvoLix.Service.Module.Proccess;
 using velvoLix.Service.Module.Menu;
 
 namespace tests;
@@ -58,5 +60,12 @@ public class MenuTests
         Assert.True(item.HasAccess(new() { report.Id }, new() { group.Id }, context));
         Assert.False(item.HasAccess(new() { report.Id }, new(), context));
         Assert.False(item.HasAccess(new(), new() { group.Id }, context));
+
+        // A process shows once a version is published the way the engine runs it.
+        var process = Db.Add(context, new xProcess { xModuleId = module.Id, Title = "p", IsEnable = true });
+        Db.Add(context, new xProcessPermission { xProcessId = process.Id, xGroupId = group.Id, PermissionType = xProcessPermissionType.User, IsEnable = true });
+        var start = new xMenuItem { xMenuId = menu.Id, ItemType = xMenuItemType.Process, RelatedId = process.Id };
+        Assert.True(new xProcessVersionService(context).Insert(new xProcessVersion { xProcessId = process.Id, Type = PublishType.Published, ProcessDefinition = "<definitions/>" }).IsSucced);
+        Assert.True(start.HasAccess(new() { process.Id }, new() { group.Id }, context));
     }
 }

@@ -211,10 +211,10 @@ namespace velvoLix.Model.Module.Menu
             if (ItemType == xMenuItemType.Process)
             {
                 // RelatedId must be in permissions. The process must also be enabled, have an
-                // active published version, and hold an enabled User-type permission for one of
+                // published version, and hold an enabled User-type permission for one of
                 // the user's groups.
                 if (permissions.Contains(RelatedId))
-                    return new xProcessService(context).Any(a => a.IsEnable && a.Id == this.RelatedId && a.xProcessVersions.Any(v => v.Type == PublishType.ActivePublished) && a.xProcessPermissions.Any(b => b.PermissionType == xProcessPermissionType.User && groupsId.Contains(b.xGroupId) && b.IsEnable));
+                    return new xProcessService(context).Any(a => a.IsEnable && a.Id == this.RelatedId && a.xProcessVersions.Any(v => v.Type == PublishType.Published) && a.xProcessPermissions.Any(b => b.PermissionType == xProcessPermissionType.User && groupsId.Contains(b.xGroupId) && b.IsEnable));
                 return false;
             }
             if (ItemType == xMenuItemType.Report)
