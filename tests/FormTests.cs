@@ -99,18 +99,19 @@ public class FormTests
     {
         using var context = Db.Create();
         var city = Form(context, "city", new xField { Name = "Name", Title = "n" });
-        var member = Form(context, "member", new xField { Name = "Title", Title = "t" }, new xField { Name = "City", Title = "c", DataType = xFieldDataType.Parent, Relation = city.TableName });
+        var member = Form(context, "member", new xField { Name = "Title", Title = "t" }, new xField { Name = "City", Title = "c", DataType = xFieldDataType.Parent, Relation = city.TableName }, new xField { Name = "Town", Title = "w", DataType = xFieldDataType.Parent, Relation = city.Id.ToString() });
         foreach (var form in new[] { city, member })
             Db.Add(context, new xReport { xModuleId = form.xModuleId, xFormId = form.Id, IsDefault = true, SqlScript = (string)xDynamicFormService.CreateReport(context, form).Data! });
         var tehran = (Guid)xDynamicFormService.Insert(context, city, new Dictionary<string, string> { { "Name", "Tehran" } }).Data!;
         var cover = Db.Add(context, new xCover { xPeopleId = Db.Person(context, "09120000000").Id });
         string Run(string input, Guid? entryId = null) => xParser.ProcessInput(input, member.Id, entryId, context, new ShamsiDateConvertor(), new DefaultHttpContext());
 
-        var entryId = Guid.Parse(Run($"xInsertForm(t_member, {cover.Id}, Title, Ali, City, {tehran})"));
+        var entryId = Guid.Parse(Run($"xInsertForm(t_member, {cover.Id}, Title, Ali, City, {tehran}, Town, {tehran})"));
         Assert.Equal(cover.Id, context.Set<velvoLix.Model.Module.Flow.xFormEntry>().Single(a => a.EntryId == entryId).xCoverId);
-        Assert.Equal("Ali of Tehran (Tehran, Ali)", Run("${Title} of ${City.Name} (${City.formReport.Name}, ${thisFormReport.Title})", entryId));
+        Assert.Equal("Ali of Tehran (Tehran, Ali, Tehran)", Run("${Title} of ${City.Name} (${City.formReport.Name}, ${thisFormReport.Title}, ${Town.formReport.Name})", entryId));
 
         Run($"xUpdateForm(t_member, {cover.Id}, Title, Reza, where, Title = @t, t, Ali)");
+        Assert.Equal("لطفا c را به درستی وارد کنید.", Assert.Throws<Exception>(() => xParser.ProcessInput($"xUpdateForm(t_member, {cover.Id}, City, Shiraz, where, Title = @t, t, Reza)", context, new ShamsiDateConvertor(), new DefaultHttpContext(), SkipOnError: false)).Message);
         Assert.Equal("Reza", Run("${Title}", entryId));
     }
 

@@ -1,5 +1,7 @@
 using System.Globalization;
 using System.Text;
+using System.Text.Json;
+using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Http;
 using velvoLix.Basic;
 using velvoLix.Model.Cartable;
@@ -155,7 +157,7 @@ public class ParserTests
         var id = Guid.Parse(Run(context, "xInsertPeople(Ali, Sadeghi, m, 0011111111, 09123333333, a@b.c, ali, secret123)"));
         var people = Db.Person(context, "09124444444");
         Run(context, $"xUpdatePeople({people.Id}, Reza, Karimi, male, 0022222222, 09124444444, r@b.c, reza, , , first123)");
-        Assert.Equal(id, Guid.Parse(Run(context, "xInsertOrUpdatePeople(mobile, 09123333333, firstname, Aliakbar)")));
+        Assert.Equal(id, Guid.Parse(Run(context, "xInsertOrUpdatePeople(username, Mobile, mobile, 09123333333, firstname, Aliakbar)")));
         var postId = Run(context, $"xInsertPost(clerk, Mr clerk, {unit.Id}, {category.Id}, {id})");
         Run(context, $"xUpdatePost({postId}, , Mr head clerk, , , )");
         Assert.Equal(postId, Run(context, $"xInsertOrUpdatePost(code, 10200000, orgunitid, {unit.Id}, ismanager, true)"));
@@ -164,7 +166,7 @@ public class ParserTests
         var written = context.Set<xPeople>().Single(a => a.Id == id);
         var updated = context.Set<xPeople>().Single(a => a.Id == people.Id);
         var post = context.Set<xOrgPost>().Single(a => a.Id == Guid.Parse(postId));
-        Assert.Equal(("Aliakbar", true), (written.FirstName, "secret123".VerifyPassword(written.Password!, written.PasswordSalt!)));
+        Assert.Equal(("Aliakbar", "Mobile", true), (written.FirstName, written.Username, "secret123".VerifyPassword(written.Password!, written.PasswordSalt!)));
         Assert.Equal(("Reza", xPeopleGender.Male, true), (updated.FirstName, updated.Gender, "first123".VerifyPassword(updated.Password!, updated.PasswordSalt!)));
         Assert.Equal(("10200000", "clerk", "Mr head clerk", true), (post.Code, post.OrganizationalTitle, post.RespectfulTitle, post.IsManager));
     }
@@ -184,6 +186,31 @@ public class ParserTests
 
         Assert.Equal("True|True|False", Run(context, input, SessionTests.Request(context, "code")));
         Assert.Equal("False|False|False", Run(context, input, SessionTests.Request(context)));
+    }
+
+    [Fact]
+    public void ReportDataFillsListsModelsTablesAndTheInsertLinkWithTheRowsTheUserMaySee()
+    {
+        using var context = Db.Create();
+        var report = ReportTests.Report(context, out var request);
+        context.Set<xReportPermission>().Single().IsAllowUseParser = true;
+        context.SaveChanges();
+        string Id(string title) => Run(context, $"xSetModel(m, {report.Id}, Title, false, \"Title = @t\", t, {title})xGetModel(m, Id)", request);
+        var insertLink = $"/jupyter/form/create?fid={report.xFormId}&p=1";
+
+        Assert.Equal("", Id("e"));
+        Assert.Equal("cb 4", Run(context, $"xSetModel(m, {report.Id}, \"Title Price\", false, \"Price = @p\", p, 4, )xGetModel(m, Title) xGetModel(m, Price)", request));
+        Assert.Equal($"[0 cb 4 <a href='/e/{Id("cb")}'>cb</a>][1 bb 3 <a href='/e/{Id("bb")}'>bb</a>]",
+            Run(context, $"xList({report.Id}, \"Title Price\", true, \"[{{__i__}} {{title}} {{price}} {{tools}}]\", \"Price < @max\", \"[Price] DESC\", 2, 1, max, 5)", request));
+        Assert.Equal(insertLink, Run(context, $"xInsertLinkReport({report.Id})", request));
+        Assert.Contains($"<table id=\"table-data-report{report.Id}\"", Run(context, $"xTable.HTML({report.Id})", request));
+
+        var script = Run(context, $"xTable.JS({report.xFormId}, {report.Id}, \"\", true, \"\", \"[Price] ASC\")", request);
+        var table = JsonDocument.Parse(Regex.Match(script, @"datatable_load_data\((.*), false, false, false\)").Groups[1].Value).RootElement;
+        Assert.Equal(insertLink, table.GetProperty("insertLink").GetString());
+        Assert.Equal(new[] { "Title", "Price", "Secret", "Tools" }, table.GetProperty("columns").EnumerateArray().Select(a => a.GetProperty("data").GetString()));
+        Assert.Equal(new[] { "b 2 ****", "bb 3 ****", "cb 4 ****" }, table.GetProperty("data").EnumerateArray().Select(a => $"{a.GetProperty("Title")} {a.GetProperty("Price")} {a.GetProperty("Secret")}"));
+        Assert.Equal($"<a href='/e/{Id("b")}'>b</a>", table.GetProperty("data")[0].GetProperty("Tools").GetString());
     }
 
     [Fact]

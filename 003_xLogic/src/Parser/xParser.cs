@@ -186,7 +186,8 @@ namespace xLogic.Parser
                                 if ((forms?[entryTemp]?[seq[i - 1].ToLower()]).IsNullOrEmpty())
                                     break;
                                 entryTemp = Guid.Parse(forms![entryTemp][seq[i - 1].ToLower()]);
-                                formTemp = new xReportService(context).FirstOrDefault(a => a.IsDefault == true && ("tbl_cf_" + a.xForm.Prefix + "_" + a.xForm.Name) == formsCol[formTemp][seq[i - 1].ToLower()].relation)!.Id;
+                                Guid.TryParse(formsCol[formTemp][seq[i - 1].ToLower()].relation, out Guid relationFormId);
+                                formTemp = new xReportService(context).FirstOrDefault(a => a.IsDefault == true && (("tbl_cf_" + a.xForm.Prefix + "_" + a.xForm.Name) == formsCol[formTemp][seq[i - 1].ToLower()].relation || a.xFormId == relationFormId))!.Id;
                                 type = "report";
                                 i++;
                             }
@@ -1158,7 +1159,7 @@ namespace xLogic.Parser
             Dictionary<string, string> reportVariables = new();
             if (arguments.Length > 4)
             {
-                for (int i = 5; i < arguments.Length; i += 2)
+                for (int i = 5; i < arguments.Length - 1; i += 2)
                 {
                     reportVariables.Add(arguments[i], arguments[i + 1]);
                 }
@@ -1596,9 +1597,10 @@ namespace xLogic.Parser
         }
         private static string xInsertOrUpdatePeople(string[] arguments, xContext context, bool isSaveChange, IDbContextTransaction? transaction)
         {
-            var argumentsToLowerList = arguments.Select(a => a.ToLower()).ToList();
+            var argumentsToLowerList = arguments.Select((a, i) => i % 2 == 0 ? a.ToLower() : null).ToList();
+            int mobileIndex = argumentsToLowerList.IndexOf("mobile"), nationalIdIndex = argumentsToLowerList.IndexOf("nationalid");
 
-            var people = new xPeopleService(context).Where(a => a.Mobile == arguments[argumentsToLowerList.IndexOf("mobile") + 1] || a.NationalId == arguments[argumentsToLowerList.IndexOf("nationalid") + 1]).FirstOrDefault();
+            var people = new xPeopleService(context).Where(a => (mobileIndex != -1 && a.Mobile == arguments[mobileIndex + 1]) || (nationalIdIndex != -1 && a.NationalId == arguments[nationalIdIndex + 1])).FirstOrDefault();
 
             bool isNew = false;
             if (people == null)
@@ -1707,9 +1709,10 @@ namespace xLogic.Parser
         }
         private static string xInsertOrUpdatePost(string[] arguments, xContext context, bool isSaveChange, IDbContextTransaction? transaction)
         {
-            var argumentsToLowerList = arguments.Select(a => a.ToLower()).ToList();
+            var argumentsToLowerList = arguments.Select((a, i) => i % 2 == 0 ? a.ToLower() : null).ToList();
+            int codeIndex = argumentsToLowerList.IndexOf("code"), unitIndex = argumentsToLowerList.IndexOf("orgunitid");
 
-            var post = new xOrgPostService(context).Where(a => a.Code == arguments[argumentsToLowerList.IndexOf("code") + 1] && a.xOrgUnitId == Guid.Parse(arguments[argumentsToLowerList.IndexOf("orgunitid") + 1])).FirstOrDefault();
+            var post = codeIndex == -1 || unitIndex == -1 ? null : new xOrgPostService(context).Where(a => a.Code == arguments[codeIndex + 1] && a.xOrgUnitId == Guid.Parse(arguments[unitIndex + 1])).FirstOrDefault();
 
             bool isNew = false;
             if (post == null)
@@ -1846,7 +1849,9 @@ namespace xLogic.Parser
                 args.Add(arguments[i], arguments[i + 1]);
             }
 
-            xDynamicFormService.Update(context, form, cols, relation, args,false, isSaveChange, transaction);
+            var failed = xDynamicFormService.Update(context, form, cols, relation, args,false, isSaveChange, transaction).Values.FirstOrDefault(a => !a.IsSucced);
+            if (failed != null)
+                throw new Exception(failed.Description);
 
             return "";
         }
