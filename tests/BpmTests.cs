@@ -211,26 +211,12 @@ public class BpmTests
     {
         using var context = Db.Create();
         var cover = Cover(context);
-        var free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        var port = ((IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
-        using var listener = new HttpListener();
-        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-        listener.Start();
-        var request = Task.Run(() =>
-        {
-            var call = listener.GetContext();
-            var body = new StreamReader(call.Request.InputStream).ReadToEnd();
-            call.Response.OutputStream.Write("{\"id\":7}"u8);
-            call.Response.Close();
-            return $"{call.Request.HttpMethod} {call.Request.Url!.AbsolutePath} {body}";
-        });
+        var (address, request) = Db.Listen(200, "{\"id\":7}");
         var form = Form(context, "Item", "Path", "Reply");
         var pvid = Publish(context, Bpmn("""<bpmn:startEvent id="S"/>"""
             + ServiceTask("Parse", "parserexcution", ("pattern", "Item")).Replace("</camunda:inputOutput>", Output("Path", "${path}"))
             + ServiceTask("Sms", "sms", ("mobile", "09121111111"), ("text", "hello"))
-            + ServiceTask("Api", "api", ("url", $"http://127.0.0.1:{port}/orders"), ("method", "POST"), ("body", """{"item":"${Item}"}""")).Replace("</camunda:inputOutput>", Output("Reply", "${Content.id}"))
+            + ServiceTask("Api", "api", ("url", address + "orders"), ("method", "POST"), ("body", """{"item":"${Item}"}""")).Replace("</camunda:inputOutput>", Output("Reply", "${Content.id}"))
             + $"""<bpmn:userTask id="U" camunda:assignee="{cover.Id}"/>"""
             + Sequence("S", "Parse") + Sequence("Parse", "Sms") + Sequence("Sms", "Api") + Sequence("Api", "U")), form);
 
@@ -240,8 +226,8 @@ public class BpmTests
         var sms = context.Set<xSMS>().AsNoTracking().Single();
         Assert.Equal(("09121111111", "hello", SMSType.SMS), (sms.To, sms.Text, sms.Type));
         var received = await request.WaitAsync(TimeSpan.FromSeconds(10));
-        Assert.StartsWith("POST /orders ", received);
-        Assert.Contains("book", received);
+        Assert.Equal(("POST", "/orders"), (received.Method, received.Path));
+        Assert.Contains("book", received.Body);
         Assert.Equal("Accept", Step(context, flowId, "Api").ParaphName);
         var entryId = Flow(context, flowId).EntryId;
         Assert.Equal(("book", "7"), (Entry(context, form, entryId, "Path"), Entry(context, form, entryId, "Reply")));

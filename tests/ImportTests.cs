@@ -36,15 +36,6 @@ public class ImportTests
         }
     }
 
-    static xContext Context(params IInterceptor[] interceptors)
-    {
-        var connection = new SqliteConnection("DataSource=:memory:");
-        connection.Open();
-        var context = new xContext(new DbContextOptionsBuilder<xContext>().UseSqlite(connection).AddInterceptors([new SqlServerOnSqlite(), .. interceptors]).Options);
-        context.Database.EnsureCreated();
-        return context;
-    }
-
     static byte[] Workbook(params string[][] rows)
     {
         ExcelPackage.LicenseContext = LicenseContext.Commercial;
@@ -67,7 +58,7 @@ public class ImportTests
     [Fact]
     public async Task RowsAreInsertedOrUpdatedByIdWithTitlesTogglesAndFilesAndFailedRowsGoToTheErrorWorkbook()
     {
-        using var context = Context();
+        using var context = Db.Create();
         var report = ReportTests.Report(context, out _);
         var list = Db.Add(context, new xList { xModuleId = report.xModuleId, Title = "colours" });
         var red = Db.Add(context, new xListItem { xListId = list.Id, Title = "red" });
@@ -116,7 +107,7 @@ public class ImportTests
     public async Task ACancelStopsTheImportAfterTheRowInHand()
     {
         var cancel = new CancelAfterFirstRow();
-        using var context = Context(cancel);
+        using var context = Db.Create(cancel);
         Db.Person(context, "09120000000");
         var form = FormTests.Form(context, "note", new xField { Name = "Title", Title = "t" });
         var import = Import(context, form, Workbook(["Title"], ["a"], ["b"], ["c"], ["d"]), new() { { "Id", -1 }, { "Title", 0 } });

@@ -23,7 +23,7 @@ namespace xLogic.Session;
 /// inside the engine) and then answers as for a request with no user. The login is looked up once
 /// per request and kept in HttpContext.Items; xContext comes from HttpContext.RequestServices.
 /// </summary>
-public static partial class xSession
+public static class xSession
 {
     public const string CookieName = "xLogin";
     private const string ItemsKey = "xSession.";
@@ -120,15 +120,19 @@ public static partial class xSession
             return new List<xGroup>();
         var ids = new HashSet<Guid> { peopleId };
         foreach (var post in GetEnablexOrgPosts(httpContext))
-        {
-            ids.Add(post.Id);
-            ids.Add(post.xOrgUnitId);
-            if (post.xOrgCategoryId != null) ids.Add(post.xOrgCategoryId.Value);
-            if (post.xOrgUnit != null) ids.Add(post.xOrgUnit.xOrgId);
-        }
+            AddIdsOf(post, ids);
         return Cached(httpContext!, nameof(GetxGroups), context => context.xInGroups
             .Where(a => a.IsEnable && !a.IsRemoved && a.xGroup.IsEnable && !a.xGroup.IsRemoved && (a.Type == xInGroupType.AllxPeople || ids.Contains(a.xId)))
             .Select(a => a.xGroup).ToList().DistinctBy(a => a.Id).ToList(), new List<xGroup>());
+    }
+
+    // A post is a member through itself, its unit, its category and its unit's organisation.
+    private static void AddIdsOf(xOrgPost post, HashSet<Guid> ids)
+    {
+        ids.Add(post.Id);
+        ids.Add(post.xOrgUnitId);
+        if (post.xOrgCategoryId != null) ids.Add(post.xOrgCategoryId.Value);
+        if (post.xOrgUnit != null) ids.Add(post.xOrgUnit.xOrgId);
     }
 
     public static HashSet<Guid> GetxGroupsId(this HttpContext? httpContext) => GetxGroups(httpContext).Select(a => a.Id).ToHashSet();
@@ -186,12 +190,7 @@ public static partial class xSession
             if (cover.Type == xCoverType.Personnal)
                 ids.Add(cover.xPeopleId);
             else if (cover.xOrgPost != null)
-            {
-                ids.Add(cover.xOrgPost.Id);
-                ids.Add(cover.xOrgPost.xOrgUnitId);
-                if (cover.xOrgPost.xOrgCategoryId != null) ids.Add(cover.xOrgPost.xOrgCategoryId.Value);
-                if (cover.xOrgPost.xOrgUnit != null) ids.Add(cover.xOrgPost.xOrgUnit.xOrgId);
-            }
+                AddIdsOf(cover.xOrgPost, ids);
             var groupsId = groupsOf.Where(a => (a.Type == xInGroupType.AllxPeople && cover.Type == xCoverType.Personnal) || ids.Contains(a.xId)).Select(a => a.xGroupId).ToHashSet();
             if (permissions.Any(p => groupsId.Contains(p.xGroupId) && inserts.Any(i => (i.xReportId == null || i.xReportId == p.xReportId) && (p.ActionLink?.Contains(i.Title) ?? false))))
                 result.Add(cover);
