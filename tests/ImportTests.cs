@@ -1,12 +1,10 @@
 using System.Data;
 using System.Data.Common;
 using System.IO.Compression;
-using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Newtonsoft.Json;
 using OfficeOpenXml;
-using Stubs;
 using velvoLix.Basic;
 using velvoLix.Model.Cartable;
 using velvoLix.Model.Module.Basic;
