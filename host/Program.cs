@@ -35,11 +35,15 @@ var app = builder.Build();
 // SQL Server gets its schema from the migrations; the SQLite stand-in is made from the model.
 using (var scope = app.Services.CreateScope())
 {
-    var database = scope.ServiceProvider.GetRequiredService<xContext>().Database;
+    var context = scope.ServiceProvider.GetRequiredService<xContext>();
     if (isSqlite)
-        database.EnsureCreated();
+        context.Database.EnsureCreated();
     else
-        database.Migrate();
+        context.Database.Migrate();
+    // The website being served is the xWebsite row whose Domain the settings name; unset until it exists.
+    var domain = builder.Configuration["Website:Domain"];
+    xApp.currentxWebsite = new velvoLix.Service.Portal.xWebsiteService(context).FirstOrDefault(a => a.Domain == domain);
+    app.Logger.LogInformation("Website served: {Title}", xApp.currentxWebsite?.Title ?? $"none (no xWebsite row with Domain '{domain}')");
 }
 
 GlobalConfiguration.Configuration.UseLogProvider(new AspNetCoreLogProvider(app.Services.GetRequiredService<ILoggerFactory>()));

@@ -1,7 +1,7 @@
 // Stand-in for SQL Server where only SQLite can run: an EF Core command interceptor that the
 // xContext options get only when the SQLite setting is chosen. It rewrites the T-SQL forms that
 // the project's own raw SQL sends (velvoLix.Database.MSSqlEngine, xFilterOptionExtensions,
-// xFieldTool, xReportTool) so that they run on SQLite, writes GUID text upper-case as EF's SQLite
+// xFieldTool, xReportTool) so that they run on SQLite, writes a value that is a whole GUID upper-case as EF's SQLite
 // provider stores it, and reads the columns back with the types SQL Server gives them. EF's own
 // commands (LINQ, SaveChanges, schema) pass untouched. What only SQL Server can run (a stored
 // procedure or scalar function a user writes) is not imitated.
@@ -74,7 +74,7 @@ public class SqlServerOnSqlite : DbCommandInterceptor
             foreach (Match match in guidCast.Matches(command.CommandText))
                 foreach (DbParameter parameter in command.Parameters)
                     if (parameter.ParameterName == match.Groups[1].Value + match.Groups[2].Value && parameter.Value is string text)
-                        parameter.Value = guidText.Replace(text, a => a.Value.ToUpperInvariant());
+                        parameter.Value = WholeGuidUpper(text);
             return;
         }
 
@@ -86,7 +86,7 @@ public class SqlServerOnSqlite : DbCommandInterceptor
                 parameter.Value = guid.ToString().ToUpperInvariant();
             }
             else if (parameter.Value is string text)
-                parameter.Value = guidText.Replace(text, a => a.Value.ToUpperInvariant());
+                parameter.Value = WholeGuidUpper(text);
         }
 
         // EXEC sp_rename @object, @newName, 'COLUMN' with @object = [dbo].[table].[column]
@@ -101,6 +101,9 @@ public class SqlServerOnSqlite : DbCommandInterceptor
 
         command.CommandText = ToSqlite(command.CommandText);
     }
+
+    // Only a value that is a whole GUID (an id to look up) is written as stored; other text stays as posted.
+    private static string WholeGuidUpper(string text) => Guid.TryParseExact(text, "D", out _) ? text.ToUpperInvariant() : text;
 
     private static object ParameterValue(DbCommand command, string name) =>
         command.Parameters.Cast<DbParameter>().First(a => a.ParameterName.TrimStart('@') == name).Value!;

@@ -1,7 +1,6 @@
 using System.Security;
 using System.Xml.Linq;
 using Hangfire;
-using Hangfire.AspNetCore;
 using Hangfire.InMemory;
 using Hangfire.Storage;
 using Microsoft.Data.Sqlite;
@@ -321,7 +320,7 @@ public class BpmTests
     }
 
     [Fact]
-    public async Task TheJobServerBuildsTimerFunctionsWithAContextFromDIAndRunsATimerThatIsDue()
+    public async Task TheStartsJobServerRunsADueTimerAndARecurringTimerOfAClosedStepRemovesItself()
     {
         var file = Path.Combine(Path.GetTempPath(), $"bpm-{Guid.NewGuid():N}.db");
         var services = new ServiceCollection().AddDbContext<xContext>(a => a.UseSqlite($"Data Source={file}")).BuildServiceProvider();
@@ -329,15 +328,31 @@ public class BpmTests
         {
             var context = scope.ServiceProvider.GetRequiredService<xContext>();
             context.Database.EnsureCreated();
-            var pvid = Publish(context, Bpmn("""<bpmn:startEvent id="S"/><bpmn:intermediateCatchEvent id="T"><bpmn:timerEventDefinition><bpmn:timeDate>2000-01-01T00:00:00Z</bpmn:timeDate></bpmn:timerEventDefinition></bpmn:intermediateCatchEvent><bpmn:endEvent id="E"/>"""
-                + Sequence("S", "T") + Sequence("T", "E")));
-            var flowId = Run(context, pvid, null);
+            var cover = Cover(context);
+            var pvid = Publish(context, Bpmn($"""<bpmn:startEvent id="S"/><bpmn:intermediateCatchEvent id="T"><bpmn:timerEventDefinition><bpmn:timeDate>2000-01-01T00:00:00Z</bpmn:timeDate></bpmn:timerEventDefinition></bpmn:intermediateCatchEvent><bpmn:userTask id="U" camunda:assignee="{cover.Id}"/><bpmn:boundaryEvent id="B" attachedToRef="U"><bpmn:timerEventDefinition><bpmn:timeCycle>0 0 1 1 *</bpmn:timeCycle></bpmn:timerEventDefinition></bpmn:boundaryEvent><bpmn:endEvent id="E"/><bpmn:endEvent id="Late"/>"""
+                + Sequence("S", "T") + Sequence("T", "U") + Sequence("U", "E") + Sequence("B", "Late")));
+            var flowId = Run(context, pvid, cover.Id);
 
-            using (new BackgroundJobServer(new BackgroundJobServerOptions { Queues = ["timer"], Activator = new AspNetCoreJobActivator(services.GetRequiredService<IServiceScopeFactory>()) }, JobStorage.Current))
-                for (var i = 0; i < 100 && !Flow(context, flowId).IsDone; i++)
+            xHangfireManager.EnsureStarted(services.GetRequiredService<IServiceScopeFactory>());
+            try
+            {
+                for (var i = 0; i < 100 && !Steps(context, flowId).Any(a => a.xNotation.NotationId == "B" && !string.IsNullOrEmpty(a.ParaphName)); i++)
                     await Task.Delay(100);
+                Assert.Equal(new[] { "B:Doing", "S:Done", "T:Done", "U:NotSeen" }, States(context, flowId));
 
-            Assert.Equal(new[] { "E:Done", "S:Done", "T:Done" }, States(context, flowId));
+                // The boundary step is closed outside its task (as a terminate end does); its next run removes its job.
+                var timer = Step(context, flowId, "B");
+                context.Set<xFlowStep>().Where(a => a.Id == timer.Id).ExecuteUpdate(a => a.SetProperty(b => b.State, xFlowStepState.Done));
+                var jobId = RecurringJob.TriggerJob(timer.ParaphName);
+                for (var i = 0; i < 100 && JobStorage.Current.GetConnection().GetJobData(jobId).State != "Succeeded"; i++)
+                    await Task.Delay(100);
+                Assert.Equal("Succeeded", JobStorage.Current.GetConnection().GetJobData(jobId).State);
+                Assert.True(JobStorage.Current.GetConnection().GetRecurringJobs([timer.ParaphName]).Single().Removed);
+            }
+            finally
+            {
+                xHangfireManager.Stop();
+            }
         }
         services.Dispose();
         SqliteConnection.ClearAllPools();

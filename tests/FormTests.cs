@@ -66,6 +66,10 @@ public class FormTests
         Assert.Equal((5, "1403/02/01"), ((int)Row(context, form, id)["Amount"], (string)Row(context, form, other)["Day"]));
         Assert.Empty(xDynamicFormService.Update(context, form, new Dictionary<string, string> { { "Amount", "5" } }, "Missing = 1", new()));
         Assert.Equal(id, xDynamicFormService.Model(context, form, [], new ShamsiDateConvertor(), id)!["Id"]);
+        // Text holding a GUID is kept as posted; a look-up by an id's lower-case text still finds its row.
+        var note = $"پیگیری {Guid.NewGuid()}";
+        var noted = (Guid)xDynamicFormService.Insert(context, form, new Dictionary<string, string> { { "Title", note } }).Data!;
+        Assert.Equal(note, First(new xFilterOption { PropertyName = "Id", PropertyValue = noted.ToString() })["Title"]);
 
         Assert.True(xDynamicFormService.Delete(context, form, id).IsSucced);
         Assert.Null(xDynamicFormService.Model(context, form, [], new ShamsiDateConvertor(), id));

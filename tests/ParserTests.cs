@@ -219,9 +219,9 @@ public class ParserTests
         using var context = Db.Create();
         var field = FieldAndReport(context).field;
 
-        var id = Run(context, $"xUploadFormFile(note.txt, hello, {field.Id})");
+        var id = Run(context, $"xUploadFormFile(یادداشت.txt, مرخصی سارا تایید شد, {field.Id})");
         var copy = Run(context, $"xCopyFormFile({id})");
-        Assert.Equal("hello|note.txt", Run(context, $"xGetFormFile({copy})|xGetFormFileName({copy})"));
+        Assert.Equal("مرخصی سارا تایید شد|یادداشت.txt", Run(context, $"xGetFormFile({copy})|xGetFormFileName({copy})"));
         Assert.NotEqual(id, copy);
         Assert.Equal("", Run(context, $"xUploadFormFile(note.txt, hello, {Guid.NewGuid()})"));
     }

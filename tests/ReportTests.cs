@@ -79,10 +79,13 @@ public class ReportTests
         using var context = Db.Create();
         var report = Report(context, out var request);
 
-        var excel = (xReportServiceDataHelper)xReportTool.GetExcelOf(new ShamsiDateConvertor(), context, report.Id, "Title", orders: "[Price] ASC", httpContext: request).Data!;
-        using var package = new ExcelPackage(excel.stream);
+        var exported = xReportTool.GetExcelOf(new ShamsiDateConvertor(), context, report.Id, orders: "[Price] ASC", httpContext: request);
+        Assert.True(exported.IsSucced, exported.Description);
+        using var package = new ExcelPackage(((xReportServiceDataHelper)exported.Data!).stream);
         var sheet = package.Workbook.Worksheets["items"];
-        Assert.Equal(("شناسه", "_Title", "b", 4), (sheet.Cells["A1"].Text, sheet.Cells["B1"].Text, sheet.Cells["B2"].Text, sheet.Dimension.End.Row));
+        Assert.Equal(new[] { "شناسه", "_Title", "_Price", "_Secret", "b", "2", "****" }, new[] { "A1", "B1", "C1", "D1", "B2", "C2", "D2" }.Select(a => sheet.Cells[a].Text));
+        Assert.Equal(4, sheet.Dimension.End.Row);
+        Assert.All(new[] { 2, 3 }, a => Assert.InRange(sheet.Column(a).Width, 10, 50));
         Assert.True(sheet.View.RightToLeft);
 
         var json = (xReportServiceDataHelper)xReportTool.GetJsonOf(new ShamsiDateConvertor(), context, report.Id, "Title", orders: "[Price] ASC", httpContext: request).Data!;

@@ -1,4 +1,8 @@
+using System.Net;
+using Microsoft.Data.Sqlite;
+using Microsoft.EntityFrameworkCore;
 using Serilog;
+using velvoLix.Basic;
 using Serilog.Core;
 using Serilog.Events;
 using velvoLix.Model.Finance;
@@ -33,6 +37,30 @@ public class StoreTests
         var removed = new xAccountService(context).GetById(account.Id);
         Assert.True(removed.IsRemoved);
         Assert.NotNull(removed.RemovedOn);
+    }
+
+    [Fact]
+    public void AFailedWriteOrAMissingDeleteLeavesTheContextAndTheDatabaseWritable()
+    {
+        var file = Path.Combine(Path.GetTempPath(), $"store-{Guid.NewGuid():N}.db");
+        xContext Open() => new(new DbContextOptionsBuilder<xContext>().UseSqlite($"Data Source={file};Default Timeout=2").Options);
+        using (var first = Open())
+        using (var second = Open())
+        {
+            first.Database.EnsureCreated();
+            var service = new xAccountService(first);
+            Assert.False(service.Insert(new xAccount { Title = "a", xPeopleId = Guid.NewGuid() }).IsSucced);
+            var account = new xAccount { Title = "b" };
+            Assert.True(service.Insert(account).IsSucced);
+            Assert.False(service.Update(new xAccount { Id = account.Id, Title = "c", xPeopleId = Guid.NewGuid() }).IsSucced);
+            Assert.True(service.Update(new xAccount { Id = account.Id, Title = "d" }).IsSucced);
+
+            Assert.Equal(HttpStatusCode.NotFound, new xAccountService(first).DeleteById(Guid.NewGuid()).StatusCode);
+            Assert.True(new xAccountService(second).Insert(new xAccount { Title = "e" }).IsSucced);
+            Assert.Equal(new[] { "d", "e" }, new xAccountService(second).OrderBy(a => a.Title).ToList().Select(a => a.Title));
+        }
+        SqliteConnection.ClearAllPools();
+        File.Delete(file);
     }
 
     [Fact]

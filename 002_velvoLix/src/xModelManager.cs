@@ -105,6 +105,7 @@ namespace velvoLix
                     {
                         transaction.Rollback();
                     }
+                    this.Detach(t);
                     this.SaveTrackData(LogEventLevel.Error, xResultType.Failed, "Insert operation failed for {Entity}", OnInsertResult.Description);
                     return OnInsertResult;
                 }
@@ -125,6 +126,7 @@ namespace velvoLix
                 {
                     transaction.Rollback();
                 }
+                this.Detach(t);
                 xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "Insert operation failed for {Entity}", typeof(T), exception: ex);
 
                 // Exceptions do not propagate from here. The caller gets a 500 result carrying the
@@ -176,6 +178,7 @@ namespace velvoLix
                     {
                         await transaction.RollbackAsync();
                     }
+                    this.Detach(t);
                     this.SaveTrackData(LogEventLevel.Error, xResultType.Failed, "Insert operation failed for {Entity}", OnInsertResult.Description);
 
                     return OnInsertResult;
@@ -199,6 +202,7 @@ namespace velvoLix
                     await transaction.RollbackAsync();
 
                 }
+                this.Detach(t);
                 xLoger.Log(LogEventLevel.Error, xLogType.Data, xResultType.Exception, "Insert operation failed for {Entity}", typeof(T), exception: ex);
                 return new xResult(false, HttpStatusCode.InternalServerError, ex.Message);
             }
@@ -301,6 +305,7 @@ namespace velvoLix
                     {
                         transaction.Rollback();
                     }
+                    this.Detach(t);
                     this.SaveTrackData(LogEventLevel.Error, xResultType.Failed, $"Update operation failed for {typeof(T).Name} (ID: {{EntityId}})", OnUpdateResult.Description, entityId: t.Id);
 
                     return OnUpdateResult;
@@ -320,6 +325,7 @@ namespace velvoLix
                 {
                     transaction.Rollback();
                 }
+                this.Detach(t);
                 xLoger.Log(LogEventLevel.Error, xLogType.Error, xResultType.Exception, $"Update operation failed for {typeof(T).Name} (ID: {{EntityId}})", typeof(T), entityId: t.Id, exception: ex);
                 return new xResult(false, HttpStatusCode.InternalServerError, ex.Message);
             }
@@ -382,6 +388,7 @@ namespace velvoLix
                     {
                         await transaction.RollbackAsync();
                     }
+                    this.Detach(t);
                     this.SaveTrackData(LogEventLevel.Error, xResultType.Failed, $"Update operation failed for {typeof(T).Name} (ID: {{EntityId}})", OnUpdateResult.Description, entityId: t.Id);
 
                     return OnUpdateResult;
@@ -401,6 +408,7 @@ namespace velvoLix
                 {
                     await transaction.RollbackAsync();
                 }
+                this.Detach(t);
                 xLoger.Log(LogEventLevel.Error, xLogType.Error, xResultType.Exception, $"Update operation failed for {typeof(T).Name} (ID: {{EntityId}})", typeof(T), entityId: t.Id, exception: ex);
                 return new xResult(false, HttpStatusCode.InternalServerError, ex.Message);
             }
@@ -561,14 +569,28 @@ namespace velvoLix
             }
         }
 
+        /// <summary>
+        /// A write that failed or was refused leaves no copy of t tracked, so later saves on this
+        /// context do not try it again.
+        /// </summary>
+        private void Detach(T t)
+        {
+            var tracked = this.context.Set<T>().Local.FirstOrDefault(e => e.Id == t.Id);
+            if (tracked != null)
+                this.context.Entry(tracked).State = EntityState.Detached;
+        }
+
         public xResult DeleteById(Guid id, bool isSaveChange = true, IDbContextTransaction? transaction = null, LogEventLevel eventLevel = LogEventLevel.Verbose)
         {
+            // Only a transaction this method opens itself is ended here when the record is missing.
+            var isOwnTransaction = transaction == null && context.Database.CurrentTransaction == null;
             transaction ??= context.Database.CurrentTransaction ?? context.Database.BeginTransaction();
 
             if (transaction.GetDbTransaction().Connection == null)
             {
                 transaction.Dispose();
                 transaction = context.Database.BeginTransaction();
+                isOwnTransaction = true;
             }
 
             // The lookup goes through Table, so any Where or Top still chained on this manager
@@ -578,6 +600,11 @@ namespace velvoLix
 
             if (Object == null)
             {
+                if (isOwnTransaction)
+                {
+                    transaction.Rollback();
+                    transaction.Dispose();
+                }
                 this.SaveTrackData(LogEventLevel.Error, xResultType.NotFound, "Delete operation failed for {Entity}: no record found with ID {EntityId}", entityId: id);
 
                 return new xResult(false, HttpStatusCode.NotFound, "Not Found");
@@ -590,12 +617,15 @@ namespace velvoLix
 
         public async Task<xResult> DeleteByIdAsync(Guid id, bool isSaveChange = true, IDbContextTransaction? transaction = null, LogEventLevel eventLevel = LogEventLevel.Verbose)
         {
+            // Only a transaction this method opens itself is ended here when the record is missing.
+            var isOwnTransaction = transaction == null && context.Database.CurrentTransaction == null;
             transaction ??= context.Database.CurrentTransaction ?? await context.Database.BeginTransactionAsync();
 
             if (transaction.GetDbTransaction().Connection == null)
             {
                 transaction.Dispose();
                 transaction = context.Database.BeginTransaction();
+                isOwnTransaction = true;
             }
 
             // Goes through the chained Table as well, so current filters can turn an existing
@@ -604,6 +634,11 @@ namespace velvoLix
 
             if (result == null)
             {
+                if (isOwnTransaction)
+                {
+                    await transaction.RollbackAsync();
+                    await transaction.DisposeAsync();
+                }
                 this.SaveTrackData(LogEventLevel.Error, xResultType.NotFound, "Delete operation failed for {Entity}: no record found with ID {EntityId}", entityId: id);
 
                 return new xResult(false, HttpStatusCode.NotFound, "Not Found");

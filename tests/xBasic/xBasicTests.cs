@@ -54,6 +54,9 @@ public class xBasicTests
 
         p.Clear();
         Assert.Equal("[Age] >= @Age_0", "Age>= 18".FilterToQuery(p));
+        p.Clear();
+        Assert.Equal("[FirstName] = @FirstName_0 AND [Website] = @Website_1", "FirstName|eq|Malikeh,Website|eq|https://shop.example.ir/?ref=12".FilterToQuery(p));
+        Assert.Equal(["Malikeh", "https://shop.example.ir/?ref=12"], p.Values);
         Assert.Equal("(Age > 3) AND Name LIKE '%a''b%'", "(Age|gt|3) AND Name:a'b".FilterToTextQuery());
     }
 

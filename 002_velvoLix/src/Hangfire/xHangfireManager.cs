@@ -103,7 +103,9 @@ namespace velvoLix.Hangfire
                     ServerCheckInterval = TimeSpan.FromSeconds(30),
                     SchedulePollingInterval = TimeSpan.FromSeconds(15),
 
-                    WorkerCount = 1
+                    WorkerCount = 1,
+                    // Job bodies run on the worker thread, where MyJobController's [ThreadStatic] JobId is set.
+                    TaskScheduler = null
                 };
 
                 _server = new BackgroundJobServer(options, _storage);

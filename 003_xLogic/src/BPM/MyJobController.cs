@@ -36,12 +36,13 @@ public class MyJobController : JobFilterAttribute, IClientFilter, IServerFilter,
     }
 
     /// <summary>
-    /// Runs on the worker thread just before the job body, so job code can read JobId. The value
-    /// stays set after the job ends until the next job on that thread.
+    /// Runs on the worker thread just before the job body, so job code can read JobId: the id of
+    /// the recurring job that made this run, else this job's own. The value stays set after the
+    /// job ends until the next job on that thread.
     /// </summary>
     public void OnPerforming(PerformingContext filterContext)
     {
-        _jobId = filterContext.BackgroundJob.Id;
+        _jobId = filterContext.GetJobParameter<string>("RecurringJobId") ?? filterContext.BackgroundJob.Id;
     }
 
     public void OnStateApplied(ApplyStateContext context, IWriteOnlyTransaction transaction)

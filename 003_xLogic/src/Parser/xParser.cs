@@ -875,7 +875,7 @@ namespace xLogic.Parser
         {
             Guid fileId = Guid.Parse(arguments[0]);
 
-            return new string((new xModuleFileService(context).GetById(fileId))!.Data.Select(a=>(char)a).ToArray());
+            return Encoding.UTF8.GetString((new xModuleFileService(context).GetById(fileId))!.Data);
         }
         /// <summary>
         /// Get String Name File
@@ -900,9 +900,9 @@ namespace xLogic.Parser
             Guid fieldId = Guid.Parse(arguments[2]);
             xModuleFile file = new xModuleFile()
             {
-                Data = fileContent.Select(x=>(byte)x).ToArray(),
+                Data = Encoding.UTF8.GetBytes(fileContent),
                 xFieldId = fieldId,
-                FileSize = fileContent.Length,
+                FileSize = Encoding.UTF8.GetByteCount(fileContent),
                 OrginalFileName = fileTitle,
                 SystemFileName = fileTitle,
                 Extenstion = fileTitle.Split('.').Last(),

@@ -468,7 +468,7 @@ namespace xBasic.Tools
 
             var match = Regex.Match(
                 expression.Trim(),
-                @"^(?<field>[^\s<>=]+)\s*(?<op>=|<>|>=|<=|>|<|like)\s*(?<value>.+)$",
+                @"^(?<field>[^\s<>=|:]+)\s*(?<op>=|<>|>=|<=|>|<|like)\s*(?<value>.+)$",
                 RegexOptions.IgnoreCase
             );
 

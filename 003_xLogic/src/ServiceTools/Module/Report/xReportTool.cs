@@ -425,7 +425,8 @@ namespace xLogic.ServiceTools.Module.Report
                     worksheet.Cells[worksheet.Dimension.Address].AutoFilter = true;
                     for (var index = 2; index <= worksheet.Dimension.End.Column - 1; index++)
                     {
-                        worksheet.Column(index).AutoFit(10, 50);
+                        // AutoFit's text measurer cannot load with the EPPlus packages served here, so each column is fitted to its longest text.
+                        worksheet.Column(index).Width = Math.Clamp(Enumerable.Range(1, worksheet.Dimension.End.Row).Max(row => worksheet.Cells[row, index].Text.Length), 10, 50);
                     }
 
                     worksheet.View.RightToLeft = true;
