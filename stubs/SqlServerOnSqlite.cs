@@ -1,10 +1,10 @@
 // Stand-in for SQL Server where only SQLite can run: an EF Core command interceptor that the
 // xContext options get only when the SQLite setting is chosen. It rewrites the T-SQL forms that
 // the project's own raw SQL sends (velvoLix.Database.MSSqlEngine, xFilterOptionExtensions,
-// xFieldTool, xReportTool) so that they run on SQLite, writes a value that is a whole GUID upper-case as EF's SQLite
-// provider stores it, and reads the columns back with the types SQL Server gives them. EF's own
-// commands (LINQ, SaveChanges, schema) pass untouched. What only SQL Server can run (a stored
-// procedure or scalar function a user writes) is not imitated.
+// xFieldTool, xReportTool) so that they run on SQLite, writes a value that is a whole GUID
+// upper-case as EF's SQLite provider stores it, and reads the columns back with the types SQL
+// Server gives them. EF's own commands (LINQ, SaveChanges, schema) pass untouched. What only SQL
+// Server can run (a stored procedure or scalar function a user writes) is not imitated.
 using System.Collections;
 using System.Data;
 using System.Data.Common;

@@ -2,9 +2,9 @@ using System.Net;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Serilog;
-using velvoLix.Basic;
 using Serilog.Core;
 using Serilog.Events;
+using velvoLix.Basic;
 using velvoLix.Model.Finance;
 using velvoLix.Service.Finance;
 
