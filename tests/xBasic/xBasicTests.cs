@@ -57,7 +57,15 @@ public class xBasicTests
         p.Clear();
         Assert.Equal("[FirstName] = @FirstName_0 AND [Website] = @Website_1", "FirstName|eq|Malikeh,Website|eq|https://shop.example.ir/?ref=12".FilterToQuery(p));
         Assert.Equal(["Malikeh", "https://shop.example.ir/?ref=12"], p.Values);
-        Assert.Equal("(Age > 3) AND Name LIKE '%a''b%'", "(Age|gt|3) AND Name:a'b".FilterToTextQuery());
+        Assert.Equal("([Age] > 3) AND [Name] LIKE '%a''b%'", "(Age|gt|3) AND Name:a'b".FilterToTextQuery());
+        Assert.Equal("[Name] = 'O''Brien'", "Name|eq|'O'Brien'".FilterToTextQuery());
+
+        p.Clear();
+        Assert.Equal("[Age] > @Age_0 AND [Name] = @Name_1", "Age>3,Name = 'ali'".FilterToQuery(p));
+        Assert.Equal(["3", "ali"], p.Values);
+        p.Clear();
+        Assert.Equal("[Unit] LIKE '%' + @Unit_0 + '%' OR ([Title] = @Title_1)", "Unit:Research and Development OR (Title|eq|Tom (Jr))".FilterToQuery(p));
+        Assert.Equal(["Research and Development", "Tom (Jr)"], p.Values);
     }
 
     [Fact]
@@ -67,6 +75,7 @@ public class xBasicTests
         Assert.Throws<FormatException>(() => "[{bad json".FilterToQuery(p));
         Assert.Throws<FormatException>(() => "(Age|gt|3".FilterToQuery(p));
         Assert.Throws<NotSupportedException>(() => "Age|around|3".FilterToQuery(p));
+        Assert.Throws<FormatException>(() => "Title IS NOT NULL".FilterToQuery(p));
         Assert.Equal("", "".FilterToQuery(p));
     }
 
@@ -88,7 +97,9 @@ public class xBasicTests
         Assert.Equal(TimeSpan.FromMinutes(30), TimeSpanConvert.ParseIso8601Duration("PT30M"));
         Assert.Equal(TimeSpan.Zero, TimeSpanConvert.ParseIso8601Duration(""));
         Assert.Throws<FormatException>(() => TimeSpanConvert.ParseIso8601Duration("30 minutes"));
+        Assert.Throws<FormatException>(() => TimeSpanConvert.ParseIso8601Duration("P1W"));
         Assert.False(TimeSpanConvert.ParseIso8601DurationTest("soon").IsSucced);
+        Assert.False(TimeSpanConvert.ParseIso8601DurationTest("P1W").IsSucced);
         Assert.Equal("2 روز 3 ساعت  بعد", TimeSpanConvert.ParseIso8601DurationTest("P2DT3H").Description);
     }
 

@@ -13,7 +13,7 @@ namespace xBasic.Convert
             if (isoDuration == "")
                 return TimeSpan.Zero;
 
-            var regex = new Regex(@"P(?:(\d+)Y)?(?:(\d+)M)?(?:(\d+)D)?(?:T(?:(\d+)H)?(?:(\d+)M)?(?:(\d+)S)?)?",
+            var regex = new Regex(@"^P(?:(\d+)Y)?(?:(\d+)M)?(?:(\d+)D)?(?:T(?:(\d+)H)?(?:(\d+)M)?(?:(\d+)S)?)?$",
                                   RegexOptions.IgnoreCase);
 
             var match = regex.Match(isoDuration);
@@ -33,10 +33,10 @@ namespace xBasic.Convert
 
         public static xResult ParseIso8601DurationTest(string? isoDuration)
         {
-            var regex = new Regex(@"P(?:(\d+)Y)?(?:(\d+)M)?(?:(\d+)D)?(?:T(?:(\d+)H)?(?:(\d+)M)?(?:(\d+)S)?)?",
+            var regex = new Regex(@"^P(?:(\d+)Y)?(?:(\d+)M)?(?:(\d+)D)?(?:T(?:(\d+)H)?(?:(\d+)M)?(?:(\d+)S)?)?$",
                                   RegexOptions.IgnoreCase);
 
-            var match = regex.Match(isoDuration);
+            var match = regex.Match(isoDuration ?? "");
 
             if (!match.Success)
                 return new xResult(false, HttpStatusCode.InternalServerError, "فرمت ورودی ISO 8601 نامعتبر است.");

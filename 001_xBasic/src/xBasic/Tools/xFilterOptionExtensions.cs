@@ -42,7 +42,7 @@ namespace xBasic.Tools
             filter = filter.Trim();
 
             if (!LooksLikeStructuredFilter(filter))
-                return NormalizeFreeformFilter(filter);
+                throw new FormatException("Unsupported filter format.");
 
             var fragments = ParseFilterExpression(filter);
 
@@ -93,7 +93,7 @@ namespace xBasic.Tools
 
             if (textOnly)
             {
-                return BuildTextCondition(filterOperator, safeField, filter);
+                return BuildTextCondition(filterOperator, $"[{safeField.Replace("]", "]]")}]", filter);
             }
 
             var columnName = safeField.Replace("]", "]]");
@@ -200,7 +200,7 @@ namespace xBasic.Tools
             if (parameters.ContainsKey(key))
                 key = $"{key}_{parameters.Count}";
 
-            parameters.Add(key, value);
+            parameters.Add(key, IsQuoted(value) ? value[1..^1] : value);
         }
 
         private static string FormatLiteralForText(string value)
@@ -208,8 +208,8 @@ namespace xBasic.Tools
             if (value.IsNullOrEmpty())
                 return "''";
 
-            if ((value.StartsWith("'") && value.EndsWith("'")) || (value.StartsWith("\"") && value.EndsWith("\"")))
-                return value;
+            if (IsQuoted(value))
+                return $"'{EscapeSingleQuotes(value[1..^1])}'";
 
             if (decimal.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out _))
                 return value;
@@ -221,6 +221,11 @@ namespace xBasic.Tools
                 return value;
 
             return $"'{EscapeSingleQuotes(value)}'";
+        }
+
+        private static bool IsQuoted(string value)
+        {
+            return value.Length > 1 && (value[0] == '\'' || value[0] == '"') && value[^1] == value[0];
         }
 
         private static string EscapeSingleQuotes(string value)
@@ -276,6 +281,9 @@ namespace xBasic.Tools
             }
         }
 
+        // AND/OR only where a condition (or a group) follows, "(" only where a condition may start, ")" unless it closes a "(" of the value.
+        private const string ConnectorPattern = @"(?i)(\b(?:AND|OR)\b(?=[\s(]*[^\s|:()<>=,]+\s*(?:[|:=<>]|like\b))|(?<=(?:^|\(|\b(?:AND|OR))\s*)\(|(?<!(?<!(?:^|\(|\b(?:AND|OR))\s*)\([^()]*)\))";
+
         private static List<FilterElement> ParseFilterExpression(string rawFilter)
         {
             rawFilter = rawFilter.Trim();
@@ -293,7 +301,7 @@ namespace xBasic.Tools
             }
 
             var filterElements = new List<FilterElement>();
-            var parts = Regex.Split(rawFilter, @"(?i)(\bAND\b|\bOR\b|\(|\))");
+            var parts = Regex.Split(rawFilter, ConnectorPattern);
             var pendingOpenParens = 0;
 
             foreach (var part in parts)
@@ -366,7 +374,7 @@ namespace xBasic.Tools
             if (rawFilter.Contains(":") || rawFilter.Contains("|"))
                 return true;
 
-            var parts = Regex.Split(rawFilter, @"(?i)(\bAND\b|\bOR\b|\(|\))");
+            var parts = Regex.Split(rawFilter, ConnectorPattern);
 
             foreach (var part in parts)
             {
@@ -383,7 +391,7 @@ namespace xBasic.Tools
                 foreach (var fragment in fragments)
                 {
                     var expression = fragment.Trim();
-                    var isSimple = Regex.IsMatch(expression, @"^(?i)[^\s]+\s*(=|<>|>=|<=|>|<|like)\s+.+$");
+                    var isSimple = Regex.IsMatch(expression, @"^(?i)[^\s]+\s*(=|<>|>=|<=|>|<|like)\s*.+$");
                     if (!isSimple)
                         return false;
                 }
