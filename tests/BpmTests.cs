@@ -366,7 +366,7 @@ public class BpmTests
         var cover = Cover(context);
         var person = cover.xPeopleId;
         var pvid = Publish(context, Bpmn(Properties(("Title", "Request {thisflow.TrackingCode}"), ("States", """{"new":"New","ok":"Approved"}"""))
-            + $"""<bpmn:startEvent id="S"/><bpmn:userTask id="U" camunda:assignee="{cover.Id}">{Properties(("HistoryAccess", "initiator,managers"), ("ProfileAccess", "none"))}</bpmn:userTask><bpmn:endEvent id="E"/>"""
+            + $"""<bpmn:startEvent id="S">{Properties(("ProfileAccess", "none"))}</bpmn:startEvent><bpmn:userTask id="U" camunda:assignee="{cover.Id}">{Properties(("HistoryAccess", "initiator,managers"), ("ProfileAccess", "initiator,managers"))}</bpmn:userTask><bpmn:endEvent id="E"/>"""
             + Sequence("S", "U") + Sequence("U", "E", Properties(("SetProcessTitle", "Approved request"), ("SetProcessState", "ok")))));
         var bpmn = new BPMN(context);
 
@@ -382,7 +382,15 @@ public class BpmTests
             bpmn.HAHistory(task, person, other, new() { "managers" }),
             bpmn.HAHistory(Step(context, flowId, "S"), person, other, new()),
         });
-        Assert.False(bpmn.HAProfile(task, person, person, new()));
+        Assert.False(bpmn.HAProfile(Step(context, flowId, "S"), person, person, new()));
+        // Without "self" in the list, the step's own person is let in only as initiator or group member.
+        Assert.Equal(new[] { false, true, true, false }, new[]
+        {
+            bpmn.HAProfile(task, other, person, new()),
+            bpmn.HAProfile(task, other, person, new() { "managers" }),
+            bpmn.HAProfile(task, person, person, new()),
+            bpmn.HAProfile(task.xNotationId, flowId, person, other, person, new()),
+        });
 
         Assert.True(bpmn.DoneStepAndExcuteNexts(task.Id, pvid).IsSucced);
         var flow = Flow(context, flowId);

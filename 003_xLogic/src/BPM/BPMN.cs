@@ -280,11 +280,10 @@ namespace xLogic.BPM
                 return true;
             if (ProfileAccess.Split(',').Any(a => a.ToLower() == "none"))
                 return false;
-            // An empty ProfileAccess allows access, and any "none" entry denies it. Because of how
-            // the check is grouped, the assignee-person match applies for every entry, not only
-            // for "self". So the step's own person is allowed whenever the list has at least one
-            // entry.
-            return ProfileAccess.Split(',').Any(a => (a.ToLower() == "all") || ((Step.xCover?.xPeopleId ?? Guid.Empty) == UserGUID || (a.ToLower() == "initiator" && (initiatorPeopleId ?? Guid.Empty) == UserGUID) || groupsName.Contains(a.ToLower())));
+            // An empty ProfileAccess allows access, and any "none" entry denies it. Otherwise, as
+            // for HistoryAccess, "self" matches the step's assignee person, "initiator" the flow's
+            // initiator, and any other entry is looked up as a lowercase group name.
+            return ProfileAccess.Split(',').Any(a => (a.ToLower() == "all") || ((a.ToLower() == "self" && (Step.xCover?.xPeopleId ?? Guid.Empty) == UserGUID) || (a.ToLower() == "initiator" && (initiatorPeopleId ?? Guid.Empty) == UserGUID) || groupsName.Contains(a.ToLower())));
         }
         public bool HAProfile(Guid xNotationId, Guid xFlowId, Guid? StepPeopleId, Guid? initiatorPeopleId, Guid UserGUID, HashSet<string> groupsName)
         {
@@ -295,7 +294,7 @@ namespace xLogic.BPM
                 return false;
             // Same rule as the overload above, but it takes the step's person id directly, so the
             // step entity does not have to be loaded.
-            return ProfileAccess.Split(',').Any(a => (a.ToLower() == "all") || (((StepPeopleId ?? Guid.Empty) == UserGUID) || (a.ToLower() == "initiator" && (initiatorPeopleId ?? Guid.Empty) == UserGUID) || groupsName.Contains(a.ToLower())));
+            return ProfileAccess.Split(',').Any(a => (a.ToLower() == "all") || ((a.ToLower() == "self" && (StepPeopleId ?? Guid.Empty) == UserGUID) || (a.ToLower() == "initiator" && (initiatorPeopleId ?? Guid.Empty) == UserGUID) || groupsName.Contains(a.ToLower())));
         }
 
         /// <summary>
