@@ -469,6 +469,21 @@ public class BpmTests
     }
 
     [Fact]
+    public void ARetryOfTheTimerStartRunsOnlyTheItemsThatFailed()
+    {
+        using var context = Db.Create();
+        var first = Cover(context);
+        var version = Version(context, Bpmn($$"""<bpmn:startEvent id="TS" camunda:initiator="{item}"><bpmn:timerEventDefinition><bpmn:timeCycle>0 8 * * *</bpmn:timeCycle></bpmn:timerEventDefinition>{{Properties(("StartListItem", $"{first.Id},nobody"), ("RetryCycle", "R3/PT1H"))}}</bpmn:startEvent><bpmn:endEvent id="E"/>"""
+            + Sequence("TS", "E")), Form(context, "Subject"));
+        var start = new xNotationService(context).First(a => a.xProcessVersionId == version.Id && a.NotationId == "TS");
+
+        // "nobody" is no cover id, so that item fails and a retry is scheduled; the retry leaves the committed item alone.
+        new TimerFunctions(context).CheckTimerStartEvent(start.Id, "R3/PT1H");
+        RunJob(context, JobStorage.Current.GetMonitoringApi().ScheduledJobs(0, int.MaxValue).Single(a => a.Value.Job?.Args[0] is Guid id && id == start.Id).Key);
+        Assert.Equal(1, context.Set<xFlow>().Count(a => a.xProcessVersionId == version.Id && a.xCoverId == first.Id));
+    }
+
+    [Fact]
     public void PublishingAVersionUnpublishesTheOthersAndMovesTheirTimerStarts()
     {
         using var context = Db.Create();

@@ -18,7 +18,7 @@ public static class SetOrUpdateTimerFunctions
         // The recurring job id is the start event id, so calling again replaces the existing
         // schedule instead of adding a second one.
         RecurringJob.AddOrUpdate<TimerFunctions>(startNotationId.ToString(), a =>
-           a.CheckTimerStartEvent(startNotationId, RetryCycle, 0), TimeCycle, queue: "timer");
+           a.CheckTimerStartEvent(startNotationId, RetryCycle, 0, null), TimeCycle, queue: "timer");
     }
 
     public static string AddOrUpdateAttachTimer(this BPMN bpmn, Guid AttachTimerId, Guid flowStepId)

@@ -66,8 +66,10 @@ namespace xLogic.BPM
             }
         }
 
-        public  Task CheckTimerStartEvent(Guid startEventGuid,string retryCycle = "",int repeated = 0)
+        public  Task CheckTimerStartEvent(Guid startEventGuid,string retryCycle = "",int repeated = 0, string? items = null)
         {
+            // A retry is handed the items that failed; the first run (items null) takes the whole list.
+            var retryItems = items;
             try
             {
                 BPMN bpmn = new BPMN(context);
@@ -99,7 +101,8 @@ namespace xLogic.BPM
 
                     bool IsError = false;
                     string Error = "";
-                    foreach (var item in StartListItem.Split(","))
+                    var failedItems = new List<string>();
+                    foreach (var item in (items ?? StartListItem).Split(","))
                     {
 
                         // Once any earlier item has failed, the ambient transaction is rolled back
@@ -152,6 +155,7 @@ namespace xLogic.BPM
                                 if (!result.IsSucced)
                                 {
                                     Error += result.Description + "\n---\n";
+                                    failedItems.Add(item);
                                     IsError = true;
                                     continue;
 
@@ -206,6 +210,7 @@ namespace xLogic.BPM
                                 if (!result.IsSucced)
                                 {
                                     Error += result.Description + "\n---\n";
+                                    failedItems.Add(item);
                                     IsError = true;
                                     continue;
 
@@ -220,18 +225,17 @@ namespace xLogic.BPM
 
                          
 
-                                // Downstream steps run before the InsertFlowStepData result is
-                                // checked, so a failed data insert still leaves the next steps
-                                // executed in the same unit of work.
-                                bpmn.ExecuteNextsOfFlowStep(xFlowStep,startEvent.xProcessVersionId);
-
+                                // A failed data insert fails the item before its next steps run.
                                 if (!result.IsSucced)
                                 {
                                     Error += result.Description + "\n---\n";
+                                    failedItems.Add(item);
                                     IsError = true;
                                     continue;
 
                                 }
+
+                                bpmn.ExecuteNextsOfFlowStep(xFlowStep,startEvent.xProcessVersionId);
 
                                 // Each item is saved and committed on its own. Items that
                                 // succeeded stay committed even when a later item fails.
@@ -244,6 +248,7 @@ namespace xLogic.BPM
                                 catch (Exception ex)
                                 {
                                     Error += ex.Message + "\n---\n";
+                                    failedItems.Add(item);
                                     IsError = true;
 
                                 }
@@ -253,6 +258,7 @@ namespace xLogic.BPM
                             catch (Exception ex)
                             {
                                 Error += ex.Message + "\n---\n";
+                                failedItems.Add(item);
                                 IsError = true;
                             }
 
@@ -261,7 +267,9 @@ namespace xLogic.BPM
                     }
 
                     // All item errors are joined with "---" separators and thrown together. This
-                    // sends the run through the shared logging and retry path below.
+                    // sends the run through the shared logging and retry path below, which retries
+                    // only the failed items.
+                    retryItems = string.Join(",", failedItems);
                     if (Error != "")
                         throw new Exception(Error);
                 }
@@ -294,9 +302,9 @@ namespace xLogic.BPM
                         if (retryCycle[1] == '/' || repeated < Convert.ToInt16(retryCycle.Split('/')[0].Substring(1)))//Repeat infinity Or Repeat in Range
                         {
                             // The retry carries the same cycle string forward with repeated
-                            // increased by one. That count is the only thing that stops a limited
-                            // cycle.
-                            BackgroundJob.Schedule<TimerFunctions>("retry-timer", (a) => a.CheckTimerStartEvent(startEventGuid, retryCycle, repeated + 1), TimeSpanConvert.ParseIso8601Duration(retryCycle.Split('/')[1]));
+                            // increased by one, and the items still to start. That count is the
+                            // only thing that stops a limited cycle.
+                            BackgroundJob.Schedule<TimerFunctions>("retry-timer", (a) => a.CheckTimerStartEvent(startEventGuid, retryCycle, repeated + 1, retryItems), TimeSpanConvert.ParseIso8601Duration(retryCycle.Split('/')[1]));
                         }
                     }
                 }
