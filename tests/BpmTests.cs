@@ -366,7 +366,7 @@ public class BpmTests
         var cover = Cover(context);
         var person = cover.xPeopleId;
         var pvid = Publish(context, Bpmn(Properties(("Title", "Request {thisflow.TrackingCode}"), ("States", """{"new":"New","ok":"Approved"}"""))
-            + $"""<bpmn:startEvent id="S"/><bpmn:userTask id="U" camunda:assignee="{cover.Id}">{Properties(("HistoryAccess", "initiator,managers"), ("ProfileAccess", "none"))}</bpmn:userTask><bpmn:endEvent id="E"/>"""
+            + $"""<bpmn:startEvent id="S">{Properties(("ProfileAccess", "none"))}</bpmn:startEvent><bpmn:userTask id="U" camunda:assignee="{cover.Id}">{Properties(("HistoryAccess", "initiator,managers"), ("ProfileAccess", "initiator,managers"))}</bpmn:userTask><bpmn:endEvent id="E"/>"""
             + Sequence("S", "U") + Sequence("U", "E", Properties(("SetProcessTitle", "Approved request"), ("SetProcessState", "ok")))));
         var bpmn = new BPMN(context);
 
@@ -382,7 +382,15 @@ public class BpmTests
             bpmn.HAHistory(task, person, other, new() { "managers" }),
             bpmn.HAHistory(Step(context, flowId, "S"), person, other, new()),
         });
-        Assert.False(bpmn.HAProfile(task, person, person, new()));
+        Assert.False(bpmn.HAProfile(Step(context, flowId, "S"), person, person, new()));
+        // Without "self" in the list, the step's own person is let in only as initiator or group member.
+        Assert.Equal(new[] { false, true, true, false }, new[]
+        {
+            bpmn.HAProfile(task, other, person, new()),
+            bpmn.HAProfile(task, other, person, new() { "managers" }),
+            bpmn.HAProfile(task, person, person, new()),
+            bpmn.HAProfile(task.xNotationId, flowId, person, other, person, new()),
+        });
 
         Assert.True(bpmn.DoneStepAndExcuteNexts(task.Id, pvid).IsSucced);
         var flow = Flow(context, flowId);
@@ -458,6 +466,21 @@ public class BpmTests
         var flows = context.Set<xFlow>().AsNoTracking().Where(a => a.xProcessVersionId == version.Id).ToList();
         Assert.Equal(new[] { first.Id, second.Id }.Order(), flows.Select(a => a.xCoverId!.Value).Order());
         Assert.All(flows, a => Assert.True(a.IsDone && a.EstimatedTime > DateTime.UtcNow.AddHours(1)));
+    }
+
+    [Fact]
+    public void ARetryOfTheTimerStartRunsOnlyTheItemsThatFailed()
+    {
+        using var context = Db.Create();
+        var first = Cover(context);
+        var version = Version(context, Bpmn($$"""<bpmn:startEvent id="TS" camunda:initiator="{item}"><bpmn:timerEventDefinition><bpmn:timeCycle>0 8 * * *</bpmn:timeCycle></bpmn:timerEventDefinition>{{Properties(("StartListItem", $"{first.Id},nobody"), ("RetryCycle", "R3/PT1H"))}}</bpmn:startEvent><bpmn:endEvent id="E"/>"""
+            + Sequence("TS", "E")), Form(context, "Subject"));
+        var start = new xNotationService(context).First(a => a.xProcessVersionId == version.Id && a.NotationId == "TS");
+
+        // "nobody" is no cover id, so that item fails and a retry is scheduled; the retry leaves the committed item alone.
+        new TimerFunctions(context).CheckTimerStartEvent(start.Id, "R3/PT1H");
+        RunJob(context, JobStorage.Current.GetMonitoringApi().ScheduledJobs(0, int.MaxValue).Single(a => a.Value.Job?.Args[0] is Guid id && id == start.Id).Key);
+        Assert.Equal(1, context.Set<xFlow>().Count(a => a.xProcessVersionId == version.Id && a.xCoverId == first.Id));
     }
 
     [Fact]
