@@ -47,6 +47,7 @@ public class ParserTests
         Assert.Equal("Total: 15", Run(context, "xSetVar(n, 5)Total: xSum(xGetVar(n), 10)"));
         Assert.Equal("1.5|aXc|x", Run(context, "xDevide(xMultiply(3, 4), 8)|xReplace(abc, b, X)|xTrim(--x--, -)"));
         Assert.Equal("<p>a,b(c)</p><p></p>", Run(context, "<p>xConcat(\"a,b\", \"(c)\")</p><p>xFoo(1)</p>"));
+        Assert.Equal("list.indexOf(b) = 3", Run(context, "list.indexOf(b) = xSum(1, 2)"));
         Assert.Equal("big / 2 / true", Run(context, "xIf(3 > 2, big, small) / xSwitch(b, a, 1, b, 2, other) / xAnd(1 == 1, xNot(false))"));
         Assert.Equal("green", Run(context, "xSetArray(arr, red, green, blue)xGetArray(arr, 1)"));
         Assert.Equal("88aab3ede8d3adf94d26ab90d3bafd4a2083070c3bcce9c014ee04a443847c0b", Run(context, "xComputeHmacSha256(hello, secret)"));
@@ -82,16 +83,16 @@ public class ParserTests
         var master = Db.Add(context, new xMasterPage { xWebsiteId = website.Id, Title = "master", HtmlScript = "<title>[page-title]</title>[page-body]|[site-title]|[qs-q]|[rp-slug]" });
         var page = new xViewPage
         {
-            xViewTemplateId = master.Id, Title = "home", HtmlScript = "xGet(userislogin) xGet(userfirstname) xGetModel(model, Mobile)",
+            xViewTemplateId = master.Id, Title = "home", HtmlScript = "xGet(userislogin) xGet(userfirstname) xGetModel(model, Mobile) xQS(q) xQS(q, none)",
             xModelId = FieldAndReport(context).report.Id, ModelColumns = "Mobile", ModelCondition = "Id = @Id", ModelConditionValue = "Id=xQS(id)",
             QueryStrings = { ["q"] = "xSum(1,2)" }, RouteParams = { ["slug"] = "a%20b" }
         };
         var user = SessionTests.Request(context, "code");
         var none = SessionTests.Request(context);
-        user.Request.QueryString = none.Request.QueryString = new QueryString("?id=" + person.Id);
+        user.Request.QueryString = none.Request.QueryString = new QueryString("?q=a%3Cb%20xSum(1%2C2)&id=" + person.Id);
 
-        Assert.Equal("<title>home</title>True Ali 09121111111|site|xSum&#40;1,2&#41;|a b", xParser.ToHtml(page, context, new ShamsiDateConvertor(), user));
-        Assert.Equal("<title>home</title>False  09121111111|site|xSum&#40;1,2&#41;|a b", xParser.ToHtml(page, context, new ShamsiDateConvertor(), none));
+        Assert.Equal("<title>home</title>True Ali 09121111111 a&lt;b xSum&#40;1,2&#41; a&lt;b xSum&#40;1,2&#41;|site|xSum&#40;1,2&#41;|a b", xParser.ToHtml(page, context, new ShamsiDateConvertor(), user));
+        Assert.Equal("<title>home</title>False  09121111111 a&lt;b xSum&#40;1,2&#41; a&lt;b xSum&#40;1,2&#41;|site|xSum&#40;1,2&#41;|a b", xParser.ToHtml(page, context, new ShamsiDateConvertor(), none));
     }
 
     /// <summary>

@@ -280,7 +280,7 @@ namespace xLogic.Parser
         }
         public static string ProcessInput(string input, xContext context, IDateConvertor dateConvertor, HttpContext httpContext, bool isSystem = false, bool isSaveChange = true, IDbContextTransaction? transaction = null, bool SkipOnError = true)
         {
-            Regex regex = new Regex(@"x(\w+|\w+\.\w+)\(((?:[^()""]|""(?:\\.|[^""\\])*"")*?)\)");
+            Regex regex = new Regex(@"\bx(\w+|\w+\.\w+)\(((?:[^()""]|""(?:\\.|[^""\\])*"")*?)\)");
             Dictionary<string, object> variables = new();
 
             while (!input.IsNullOrEmpty())
@@ -968,7 +968,7 @@ namespace xLogic.Parser
             if (arguments.Length == 1)
             {
                 var v = httpContext.Request.Query[arguments[0].Trim('"')];
-                return v.ToString();
+                return EncodeRequestValue(v.ToString());
             }
             else if (arguments.Length == 2)
             {
@@ -976,7 +976,7 @@ namespace xLogic.Parser
                 try
                 {
                     var strval = httpContext.Request.Query[arguments[0].Trim('"')];
-                    value = strval.Count > 0 ? strval.ToString() : arguments[1].Trim('"');
+                    value = strval.Count > 0 ? EncodeRequestValue(strval.ToString()) : arguments[1].Trim('"');
                 }
                 catch (Exception)
                 {
