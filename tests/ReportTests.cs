@@ -87,9 +87,16 @@ public class ReportTests
         Assert.Equal(4, sheet.Dimension.End.Row);
         Assert.All(new[] { 2, 3 }, a => Assert.InRange(sheet.Column(a).Width, 10, 50));
         Assert.True(sheet.View.RightToLeft);
+        var listed = xReportTool.GetExcelOf(new ShamsiDateConvertor(), context, report.Id, "Title, CreatedOn", orders: "[Price] ASC", httpContext: request);
+        Assert.True(listed.IsSucced, listed.Description);
+        using var chosenSheets = new ExcelPackage(((xReportServiceDataHelper)listed.Data!).stream);
+        Assert.Equal(new[] { "_Title", "CreatedOn" }, new[] { "B1", "C1" }.Select(a => chosenSheets.Workbook.Worksheets["items"].Cells[a].Text));
 
         var json = (xReportServiceDataHelper)xReportTool.GetJsonOf(new ShamsiDateConvertor(), context, report.Id, "Title", orders: "[Price] ASC", httpContext: request).Data!;
         var rows = JsonDocument.Parse(json.stream).RootElement;
         Assert.Equal(new[] { "b", "bb", "cb" }, rows.EnumerateArray().Select(a => a.GetProperty("_Title").GetString()));
+        var chosen = (xReportServiceDataHelper)xReportTool.GetJsonOf(new ShamsiDateConvertor(), context, report.Id, "Title, Secret, CreatedOn", orders: "[Price] ASC", httpContext: request).Data!;
+        var first = JsonDocument.Parse(chosen.stream).RootElement[0];
+        Assert.Equal(("b", "****", true), (first.GetProperty("_Title").GetString(), first.GetProperty("_Secret").GetString(), first.TryGetProperty("CreatedOn", out _)));
     }
 }

@@ -262,7 +262,19 @@ namespace xLogic.ServiceTools.Module.Report
                 dataHelper.SqlQuery = $"SELECT {queryColumns.TrimEnd(',')} ";
             }
             else
-                dataHelper.SqlQuery = $"SELECT Id, {columns} ";
+            {
+                // the caller's names are quoted and masked as above; * only where no report column is above the user's level
+                string queryColumns = "Id, ";
+                foreach (var name in columns.Split(',', StringSplitOptions.RemoveEmptyEntries).Select(a => a.Trim().TrimStart('[').TrimEnd(']')))
+                {
+                    if (name == "*" && dataHelper.columns.All(a => (int)a.ConfidentialityLevel <= (int)confidentialityLevel))
+                        queryColumns += "*,";
+                    else
+                        queryColumns += ((int)(dataHelper.columns.FirstOrDefault(a => a.Name.Equals(name, StringComparison.OrdinalIgnoreCase))?.ConfidentialityLevel ?? xConfidentialityLevel.Normal) <= (int)confidentialityLevel ? "[" : "'****' As [") + name.Replace("]", "]]") + "],";
+                }
+
+                dataHelper.SqlQuery = $"SELECT {queryColumns.TrimEnd(',')} ";
+            }
 
             if (dataHelper.conditionalColumns.Count > 0)
             {
@@ -405,7 +417,7 @@ namespace xLogic.ServiceTools.Module.Report
                         }
                         else
                         {
-                            item.ColumnName = dataHelper.columns.Where(a => a.Name == item.ColumnName).FirstOrDefault().DisplayTitle;
+                            item.ColumnName = dataHelper.columns.Where(a => a.Name == item.ColumnName).FirstOrDefault()?.DisplayTitle ?? item.ColumnName;
                         }
                     }
 
@@ -464,7 +476,7 @@ namespace xLogic.ServiceTools.Module.Report
                     }
                     else
                     {
-                        item.ColumnName = dataHelper.columns.Where(a => a.Name == item.ColumnName).FirstOrDefault().DisplayTitle;
+                        item.ColumnName = dataHelper.columns.Where(a => a.Name == item.ColumnName).FirstOrDefault()?.DisplayTitle ?? item.ColumnName;
                     }
                 }
                 // تبدیل DataTable به IEnumerable<Dictionary<string, object>>
