@@ -35,5 +35,5 @@ public enum xWebsiteLoginType
     /// دامین
     /// </summary>
     [Display(Name = "دامین")]
-    Domain = 2,
+    Domain = 4,
 }

@@ -27,7 +27,7 @@ namespace velvoLix.Model.Cartable.Message
         /// Null for the first message of a thread; otherwise points at the previous message.
         /// </summary>
         [Display(Name = "پیام قبلی")]
-        [ForeignKey(nameof(xMessage))]
+        [ForeignKey(nameof(xParent))]
         public Guid? xParentId { get; set; }
 
 
@@ -35,7 +35,7 @@ namespace velvoLix.Model.Cartable.Message
         /// Column order 101 sets this column's position when the table is created.
         /// </summary>
         [Display(Name = "ارسال کننده")]
-        [ForeignKey(nameof(xCover))]
+        [ForeignKey(nameof(FromxCover))]
         [Column(Order = 101)]
         public Guid FromxCoverId { get; set; }
 

@@ -14,10 +14,10 @@ namespace velvoLix.Model.Cartable.Message
     {
         #region Properties
 
-        [ForeignKey(nameof(xGroup))]
+        [ForeignKey(nameof(FromxGroup))]
         public Guid FromxGroupId { get; set; }
 
-        [ForeignKey(nameof(xGroup))]
+        [ForeignKey(nameof(ToxGroup))]
         public Guid ToxGroupId { get; set; }
 
 

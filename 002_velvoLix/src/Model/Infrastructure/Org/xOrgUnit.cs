@@ -19,7 +19,7 @@ namespace velvoLix.Model.Infrastructure.Org
         /// Null marks a top-level unit. xParent and xChildren are the two sides of this key.
         /// </summary>
         [Display(Name = "واحد بالادست", Order = 101)]
-        [Schema.ForeignKey("xOrgUnit")]
+        [Schema.ForeignKey("xParent")]
         public Guid? xParentId { get; set; }
 
         [Display(Name = "کد واحد", Order = 110)]

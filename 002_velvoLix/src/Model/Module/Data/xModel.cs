@@ -458,7 +458,7 @@ namespace velvoLix.Model.Module.Basic
     [Table("tbl_mdl_xFlowStepFile")]
     public class xFlowStepFile : velvoLix.Model.Basic.xFile
     {
-        [ForeignKey("xField")]
+        [ForeignKey("xFlowStep")]
         public Guid xFlowStepId { get; set; }
 
         #region Relations

@@ -19,7 +19,7 @@ namespace velvoLix.Model.Module.Flow
         [ForeignKey("xFlow")]
         public Guid xFlowId { get; set; }
 
-        [ForeignKey("xFlowStep")]
+        [ForeignKey("xParent")]
         public Guid? xParentId { get; set; }
 
         [ForeignKey("xNotation")]

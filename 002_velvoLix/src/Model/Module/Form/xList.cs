@@ -23,7 +23,7 @@ namespace velvoLix.Model.Module.Form
         public string Configuration { get; set; } = string.Empty;
 
         [Display(Name = "لیست بالادست")]
-        [ForeignKey("xList")]
+        [ForeignKey("xParent")]
         public Guid? xParentId { get; set; }
 
 

@@ -21,7 +21,7 @@ namespace velvoLix.Model.Module.Form
         public string Value { get; set; } = string.Empty;
 
         [Display(Name = "آیتم بالادست")]
-        [ForeignKey("xListItem")]
+        [ForeignKey("xParent")]
         public Guid? xParentId { get; set; }
 
         /// <summary>
