@@ -34,6 +34,16 @@ public class ProcessTests
             versions.Add(version.Version);
         }
         Assert.Equal(new[] { "0.0.1", "0.1.0", "1.0.0", "1.0.1" }, versions);
+
+        // A draft keeps the version its caller gave, here one of two segments.
+        Assert.True(new xProcessVersionService(context).Insert(new xProcessVersion { xProcessId = process.Id, xFormId = form.Id, Version = "1.0" }).IsSucced);
+        var next = new xProcessVersion { xProcessId = process.Id, xFormId = form.Id, ChangesLevel = ChangesLevel.low };
+        Assert.True(new xProcessVersionService(context).Insert(next).IsSucced);
+        Assert.Equal("1.0.2", next.Version);
+        Assert.True(new xProcessVersionService(context).Insert(new xProcessVersion { xProcessId = process.Id, xFormId = form.Id, Version = "1.1" }).IsSucced);
+        next = new xProcessVersion { xProcessId = process.Id, xFormId = form.Id, ChangesLevel = ChangesLevel.low };
+        Assert.True(new xProcessVersionService(context).Insert(next).IsSucced);
+        Assert.Equal("1.1.1", next.Version);
     }
 
     [Fact]

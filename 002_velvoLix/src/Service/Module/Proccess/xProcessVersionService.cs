@@ -90,6 +90,8 @@ namespace velvoLix.Service.Module.Proccess
                     .Top(10)
                     .ToList()
                     .MaxBy(a => a.Version, new CompareVersions())?.Version?.Split(".") ?? "0.0.0".Split(".");
+                // A version of fewer segments (a draft's own, such as 1.2) gets its missing ones as 0.
+                version = [.. version, .. Enumerable.Repeat("0", Math.Max(0, 3 - version.Length))];
                 // Starting from 1.4.2: low gives 1.4.3, mid gives 1.5.0, high gives 2.0.0.
                 switch (t.ChangesLevel)
                 {
@@ -197,6 +199,7 @@ namespace velvoLix.Service.Module.Proccess
                     .Top(10)
                     .ToListAsync())
                     .MaxBy(a => a.Version, new CompareVersions())?.Version?.Split(".") ?? "0.0.0".Split(".");
+                version = [.. version, .. Enumerable.Repeat("0", Math.Max(0, 3 - version.Length))];
                 switch (t.ChangesLevel)
                 {
                     case ChangesLevel.low:
