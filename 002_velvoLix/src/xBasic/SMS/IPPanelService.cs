@@ -69,9 +69,9 @@ namespace xBasic.SMS
 
 
 
-                var httpClient = new System.Net.Http.HttpClient();
+                using var httpClient = new System.Net.Http.HttpClient();
                 httpClient.DefaultRequestHeaders.Add("apikey", xAppSettings.SMSPanel_ApiKey);
-                var content = new System.Net.Http.StringContent(
+                using var content = new System.Net.Http.StringContent(
                     Newtonsoft.Json.JsonConvert.SerializeObject(
                         new
                         {
@@ -81,7 +81,7 @@ namespace xBasic.SMS
                         }
                     ), Encoding.UTF8, "application/json"
                 );
-                var httpResponse =
+                using var httpResponse =
                     httpClient
                     .PostAsync(xAppSettings.IPPanel_BaseAddress + "/api/v1/sms/send/webservice/single", content)
                     .Result;
@@ -150,11 +150,11 @@ namespace xBasic.SMS
                 // Asks for one recipient on the first page, so deliveries[0] is that recipient.
                 string apiUrl = $"{xAppSettings.IPPanel_BaseAddress}/api/v1/sms/message/show-recipient/message-id/{sMS.MessageId}?page=1&per_page=1";
 
-                var httpClient = new System.Net.Http.HttpClient
+                using var httpClient = new System.Net.Http.HttpClient
                 {
                     DefaultRequestHeaders = { { "apikey", xAppSettings.SMSPanel_ApiKey } }
                 };
-                var httpResponse =
+                using var httpResponse =
                     httpClient
                     .GetAsync(apiUrl)
                     .Result;

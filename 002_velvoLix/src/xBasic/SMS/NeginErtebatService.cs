@@ -64,7 +64,7 @@ namespace xBasic.SMS
                 }
 
 
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
 
 
                 var values = new List<KeyValuePair<string, string>>
@@ -76,8 +76,8 @@ namespace xBasic.SMS
                     new KeyValuePair<string, string>("line",xAppSettings.SMSPanel_LineNumber)
                 };
 
-                var content = new FormUrlEncodedContent(values);
-                var response = client.PostAsync(xAppSettings.NeginErtebat_BaseAddress + "/api/wssend.ashx", content).Result;
+                using var content = new FormUrlEncodedContent(values);
+                using var response = client.PostAsync(xAppSettings.NeginErtebat_BaseAddress + "/api/wssend.ashx", content).Result;
                 string jsonString = response.Content.ReadAsStringAsync().Result;
                 dynamic parsed = JsonConvert.DeserializeObject(jsonString);
                 // Only a reply whose msg is "success" marks the message as sent. A failure adds
@@ -125,7 +125,7 @@ namespace xBasic.SMS
                 if (!resultvalidationSSL.IsSucced)
                     return resultvalidationSSL;
 
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
                 var values = new List<KeyValuePair<string, string>>
                 {
                     new KeyValuePair<string, string>("username",  xAppSettings.SMSPanel_UserName),
@@ -134,8 +134,8 @@ namespace xBasic.SMS
                     new KeyValuePair<string, string>("message_ids", sMS.MessageId)
                 };
 
-                var content = new FormUrlEncodedContent(values);
-                var response = client.PostAsync(xAppSettings.NeginErtebat_BaseAddress + "/api/wsStates.ashx", content).Result;
+                using var content = new FormUrlEncodedContent(values);
+                using var response = client.PostAsync(xAppSettings.NeginErtebat_BaseAddress + "/api/wsStates.ashx", content).Result;
                 string jsonString = response.Content.ReadAsStringAsync().Result;
                 dynamic parsed = JsonConvert.DeserializeObject(jsonString);
                 // On a non-success reply, the gateway's msg becomes the error text, and the
