@@ -155,15 +155,19 @@ SELECT        Id, xCoverId, xProcessVersionId, StartOn, EndOn, dbo.GetxPesianDat
                              (SELECT        COUNT(DISTINCT xCoverId) AS Expr1
                                FROM            dbo.tbl_mdl_xFlowStep AS tbl_mdl_xFlowStep_15
                                WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id)) AS CoverCount,
-                             (SELECT        MAX(xNotationId) AS Expr1
+                             (SELECT        TOP (1) xNotationId
                                FROM            dbo.tbl_mdl_xFlowStep AS tbl_mdl_xFlowStep_14
-                               WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id)) AS MostFrequenceStepId,
+                               WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id)
+                               GROUP BY xNotationId
+                               ORDER BY COUNT(*) DESC) AS MostFrequenceStepId,
                              (SELECT        NotationName
                                FROM            dbo.tbl_mdl_xNotation
                                WHERE        (Id =
-                                                             (SELECT        MAX(xNotationId) AS Expr1
+                                                             (SELECT        TOP (1) xNotationId
                                                                FROM            dbo.tbl_mdl_xFlowStep AS tbl_mdl_xFlowStep_13
-                                                               WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id)))) AS MostFrequenceStepName,
+                                                               WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id)
+                                                               GROUP BY xNotationId
+                                                               ORDER BY COUNT(*) DESC))) AS MostFrequenceStepName,
                              (SELECT        AVG(CountPerDay) AS Expr1
                                FROM            (SELECT        COUNT(*) AS CountPerDay
                                                          FROM            dbo.tbl_mdl_xFlowStep AS tbl_mdl_xFlowStep_12
@@ -191,7 +195,7 @@ SELECT        Id, xCoverId, xProcessVersionId, StartOn, EndOn, dbo.GetxPesianDat
                                WHERE        (Id =
                                                              (SELECT        TOP (1) xNotationId
                                                                FROM            dbo.tbl_mdl_xFlowStep AS tbl_mdl_xFlowStep_7
-                                                               WHERE        (xNotationId = tbl_mdl_xNotation_1.Id)
+                                                               WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id)
                                                                GROUP BY xNotationId
                                                                ORDER BY SUM(DATEDIFF(HOUR, GetOn, ParaphOn)) DESC))) AS StepNameLongestFlowStep,
                              (SELECT        TOP (1) xCoverId
@@ -217,14 +221,14 @@ SELECT        Id, xCoverId, xProcessVersionId, StartOn, EndOn, dbo.GetxPesianDat
                                                                                                ORDER BY DATEDIFF(HOUR, GetOn, ParaphOn) DESC))))) AS PeopleNameLongestFlowStep,
                              (SELECT        TOP (1) xCoverId
                                FROM            dbo.tbl_mdl_xFlowStep AS tbl_mdl_xFlowStep_3
-                               WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id)
+                               WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id) AND (ParaphOn IS NOT NULL)
                                ORDER BY DATEDIFF(HOUR, GetOn, ParaphOn)) AS CoverIdShortestFlowStep,
                              (SELECT        xPeopleId
                                FROM            dbo.tbl_crtbl_xCover AS tbl_crtbl_xCover_2
                                WHERE        (Id =
                                                              (SELECT        TOP (1) xCoverId
                                                                FROM            dbo.tbl_mdl_xFlowStep AS tbl_mdl_xFlowStep_2
-                                                               WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id)
+                                                               WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id) AND (ParaphOn IS NOT NULL)
                                                                ORDER BY DATEDIFF(HOUR, GetOn, ParaphOn)))) AS PeopleIdShortestFlowStep,
                              (SELECT        FirstName + ' ' + LastName AS Expr1
                                FROM            dbo.tbl_ifstr_xPeople AS tbl_ifstr_xPeople_1
@@ -234,7 +238,7 @@ SELECT        Id, xCoverId, xProcessVersionId, StartOn, EndOn, dbo.GetxPesianDat
                                                                WHERE        (Id =
                                                                                              (SELECT        TOP (1) xCoverId
                                                                                                FROM            dbo.tbl_mdl_xFlowStep AS tbl_mdl_xFlowStep_1
-                                                                                               WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id)
+                                                                                               WHERE        (xFlowId = dbo.tbl_mdl_xFlow.Id) AND (ParaphOn IS NOT NULL)
                                                                                                ORDER BY DATEDIFF(HOUR, GetOn, ParaphOn)))))) AS PeopleNameShortestFlowStep
 FROM            dbo.tbl_mdl_xFlow
 WHERE        (IsRemoved = 0)
