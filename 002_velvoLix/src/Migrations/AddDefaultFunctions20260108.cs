@@ -171,8 +171,8 @@ BEGIN
     DECLARE @result NVARCHAR(MAX);
 
     ;WITH cte AS (
-        SELECT value, ROW_NUMBER() OVER (ORDER BY (SELECT NULL)) AS rn
-        FROM STRING_SPLIT(@str, @sep)
+        SELECT value, CAST([key] AS INT) + 1 AS rn
+        FROM OPENJSON(N'[""' + REPLACE(STRING_ESCAPE(@str, 'json'), STRING_ESCAPE(@sep, 'json'), N'"",""') + N'""]')
     )
     SELECT @result = value FROM cte WHERE rn = @n;
 
@@ -547,13 +547,15 @@ RETURNS int
 AS
 BEGIN
     DECLARE @shamsi_date NVARCHAR(10);
+	DECLARE @shamsi_month INT;
 	DECLARE @shamsi_week INT;
 
 	-- تبدیل تاریخ میلادی به تاریخ شمسی
 	SET @shamsi_date = FORMAT(@datetime, 'yyyy/MM/dd', 'fa-IR');
+	SET @shamsi_month = CAST(SUBSTRING(@shamsi_date, 6, 2) AS INT);
 
-	-- محاسبه هفته از سال تاریخ شمسی
-	SET @shamsi_week = DATEPART(ISO_WEEK, CAST(@shamsi_date AS DATE)) +1;
+	-- محاسبه هفته از سال تاریخ شمسی (روز سال شمسی: شش ماه نخست ۳۱ روزه، بقیه ۳۰ روزه)
+	SET @shamsi_week = ((@shamsi_month - 1) * 30 + IIF(@shamsi_month <= 6, @shamsi_month - 1, 6) + CAST(RIGHT(@shamsi_date, 2) AS INT) - 1) / 7 + 1;
 
 	RETURN @shamsi_week
 END
