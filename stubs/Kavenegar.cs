@@ -1,5 +1,5 @@
 // Stand-in for the Kavenegar SMS SDK (NuGet package "Kavenegar", not served here).
-// Only the members that 002_velvoLix/src/xBasic/SMS/KavenegarService.cs calls, written from that
+// Only the members that src/xBasic/SMS/KavenegarService.cs calls, written from that
 // caller and the public REST API shape: form-urlencoded POST to {BaseAddress}/v1/{apikey}/{method}.json,
 // reply {return:{status,message}, entries:[...]}; a return.status other than 200 throws.
 using System.Net;
