@@ -1,6 +1,6 @@
 // Stand-in for Stimulsoft Reports (commercial report renderer, not served here). A plain stand-in with
-// no layout engine: only the members 003_xLogic/src/ServiceTools/Common/xPrintFormatTool.cs and
-// 003_xLogic/src/Parser/xParser.cs call. Load keeps the template text and reads from a JSON template
+// no layout engine: only the members src/xLogic/ServiceTools/Common/xPrintFormatTool.cs and
+// src/xLogic/Parser/xParser.cs call. Load keeps the template text and reads from a JSON template
 // its ReportName and Dictionary.DataSources [{Name, NameInSource, Columns:[{Name, NameInSource}]}] and
 // Dictionary.Variables [{Name, Value}] (arrays, or objects keyed by index); other templates keep only
 // their text. Render lists the report name, the variables and the registered data rows; the Word
