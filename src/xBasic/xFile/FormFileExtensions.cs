@@ -15,10 +15,10 @@ namespace xBasic.xFile
 
         public static IFormFile ConvertByteArrayToFormFile(byte[] fileBytes, string fileName, string contentType)
         {
-            // Step 1: Create a MemoryStream from the byte array
+            // Create a MemoryStream from the byte array
             var stream = new MemoryStream(fileBytes);
 
-            // Step 2: Create the FormFile instance
+            // Create the FormFile instance
             IFormFile formFile = new FormFile(
                 stream,      // The MemoryStream containing byte array data
                 0,           // OffsetInFile - usually 0
