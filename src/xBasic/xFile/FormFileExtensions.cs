@@ -19,7 +19,7 @@ namespace xBasic.xFile
             var stream = new MemoryStream(fileBytes);
 
             // Create the FormFile instance
-            IFormFile formFile = new FormFile(
+            return new FormFile(
                 stream,      // The MemoryStream containing byte array data
                 0,           // OffsetInFile - usually 0
                 fileBytes.Length, // The length of the file (byte array size)
@@ -30,8 +30,6 @@ namespace xBasic.xFile
                 Headers = new HeaderDictionary(),  // Can be populated with file headers if needed
                 ContentType = contentType          // MIME content type (e.g., "image/jpeg", "text/plain")
             };
-
-            return formFile;
         }
     }
 
