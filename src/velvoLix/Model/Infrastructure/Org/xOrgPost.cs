@@ -64,8 +64,7 @@ namespace velvoLix.Model.Infrastructure.Org
         {
             get
             {
-                IEnumerable<velvoLix.Model.Cartable.xCover> covers = this.xCovers;
-                return covers?.FirstOrDefault(
+                return this.xCovers?.FirstOrDefault(
                         cover => !cover.IsEnd && cover.IsRemoved == false && cover.Type == velvoLix.Model.Cartable.xCoverType.Organizational);
             }
         }

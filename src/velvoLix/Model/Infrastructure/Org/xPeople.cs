@@ -155,8 +155,7 @@ namespace velvoLix.Model.Infrastructure.Org
                 }
                 else
                 {
-                    IEnumerable<xWebsite> xWebsites = new List<xWebsite>();
-                    return xWebsites;
+                    return new List<xWebsite>();
                 }
             }
         }
@@ -194,8 +193,7 @@ namespace velvoLix.Model.Infrastructure.Org
                 }
                 else
                 {
-                    IEnumerable <velvoLix.Model.Infrastructure.Org.xOrgPost> posts = new List<velvoLix.Model.Infrastructure.Org.xOrgPost> ();
-                    return posts;
+                    return new List<velvoLix.Model.Infrastructure.Org.xOrgPost> ();
                 }
             }
         }

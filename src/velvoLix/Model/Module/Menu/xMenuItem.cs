@@ -105,10 +105,9 @@ namespace velvoLix.Model.Module.Menu
                     url = "/jupyter/dashboard?did=" + RelatedId.ToString() + (QueryString == null ? "" : "&" + QueryString);
                     break;
                 case xMenuItemType.Page:
-                    var page = "";
                     // A Page item links by the page's stored Url, not by its id. A missing page or
                     // a null Url yields "", which becomes "#" on the next line.
-                    page = new xPageService(context).GetById(RelatedId, LogEventLevel.Verbose)?.Url ?? "";
+                    var page = new xPageService(context).GetById(RelatedId, LogEventLevel.Verbose)?.Url ?? "";
                     url = page == "" ? "#": "/jupyter/page/" + page + (QueryString == null ? "" : "?" + QueryString);
                     break;
                 case xMenuItemType.System:  
