@@ -39,7 +39,7 @@ namespace xBasic.SMS
                 {
                     // Notification, login-code and payment lookups use configured templates. Any
                     // other lookup type uses the template on the message.
-                    var temp =
+                    var template =
                         (SMS.LookupType == LookupType.Notification) ? xAppSettings.SMSPanel_Template_Notification :
                         (SMS.LookupType == LookupType.Login) ? xAppSettings.SMSPanel_Template_LoginCode :
                         (SMS.LookupType == LookupType.Payment) ? xAppSettings.SMSPanel_Template_Payment :
@@ -47,9 +47,9 @@ namespace xBasic.SMS
 
                     // A null template becomes "NA", which has no tokens, so the literal "NA" is
                     // sent. Only an empty template keeps the original text.
-                    temp ??= "NA";
+                    template ??= "NA";
 
-                    if (!temp.IsNullOrEmpty())
+                    if (!template.IsNullOrEmpty())
                     {
                         var tokenValues = message.Split(',');  // فرض بر این است که مقادیر با کاما جدا شده‌اند
 
@@ -58,13 +58,13 @@ namespace xBasic.SMS
                         // "Code @token1 for @token2" with "1234, Ali" becomes "Code 1234 for Ali".
                         // Fewer values than placeholders throws, and the catch below turns that
                         // into a failed attempt.
-                        for (int i = 1; temp.Contains($"@token{i}"); i++)
+                        for (int i = 1; template.Contains($"@token{i}"); i++)
                         {
-                            temp = temp.Replace($"@token{i}", tokenValues[i - 1].Trim());
+                            template = template.Replace($"@token{i}", tokenValues[i - 1].Trim());
                         }
                     }
 
-                    message = temp;
+                    message = template;
                 }
 
 
