@@ -29,7 +29,7 @@ namespace velvoLix.Service.Module.Proccess
         /// Saves one element as a notation, then its attributes as params, then its child elements
         /// recursively under it. The first failed insert stops the walk and is returned.
         /// </summary>
-        private new xBasic.Common.xResult Deserialize(XElement element, Guid vid, Guid? pid, IDbContextTransaction transaction)
+        private xBasic.Common.xResult Deserialize(XElement element, Guid vid, Guid? pid, IDbContextTransaction transaction)
         {
             notations ??= new List<xNotation>();
             // Diagram-interchange elements (bpmndi, dc, di) are skipped together with their whole
