@@ -37,10 +37,10 @@ namespace velvoLix.Service.Module.Proccess
             if (new[] { "bpmndi", "dc", "di" }.Contains(element.GetPrefixOfNamespace(element.Name.Namespace)))
                 return new();
             // When the local name is not an enum member, TryParse leaves the default enum value.
-            Enum.TryParse(element.Name.LocalName, out Model.Module.Process.xNotaionType my);
-            var n = new xNotation
+            Enum.TryParse(element.Name.LocalName, out Model.Module.Process.xNotaionType notationType);
+            var notation = new xNotation
             {
-                NotationType = my,
+                NotationType = notationType,
                 NotationPrefix = element.GetPrefixOfNamespace(element.Name.Namespace),
                 InnerXML = string.Join("", element.Nodes().Select(a => a.ToString())),
                 xProcessVersionId = vid,
@@ -49,10 +49,10 @@ namespace velvoLix.Service.Module.Proccess
                 NotationId = element.Attributes().FirstOrDefault(a => a.Name.LocalName == "id")?.Value ?? "",
                 NotationName = element.Attributes().FirstOrDefault(a => a.Name.LocalName == "name")?.Value ?? "",
             };
-            if (n.NotationType == xNotaionType.userTask)
-                notations.Add(n);
-            // The notation is inserted before its params and children because they reference n.Id.
-            var r = new xNotationService(context).Insert(n, isSaveChange: false, transaction: transaction);
+            if (notation.NotationType == xNotaionType.userTask)
+                notations.Add(notation);
+            // The notation is inserted before its params and children because they reference notation.Id.
+            var r = new xNotationService(context).Insert(notation, isSaveChange: false, transaction: transaction);
             if (r.IsSucced == false)
                 return r;
             foreach (var attrivute in element.Attributes())
@@ -62,14 +62,14 @@ namespace velvoLix.Service.Module.Proccess
                     Key = attrivute.Name.LocalName,
                     Value = attrivute.Value,
                     Prefix = element.GetPrefixOfNamespace(attrivute.Name.Namespace),
-                    xNotationId = n.Id
+                    xNotationId = notation.Id
                 }, isSaveChange: false, transaction: transaction);
                 if (r.IsSucced == false)
                     return r;
             }
             foreach (var sub in element.Elements())
             {
-                r = Deserialize(sub, vid, n.Id, transaction);
+                r = Deserialize(sub, vid, notation.Id, transaction);
                 if (r.IsSucced == false)
                     return r;
             }
@@ -96,10 +96,10 @@ namespace velvoLix.Service.Module.Proccess
                 switch (t.ChangesLevel)
                 {
                     case ChangesLevel.low:
-                        var d = Convert.ToInt32(version[2]) + 1;
+                        var patch = Convert.ToInt32(version[2]) + 1;
                         // From 10 upward the patch gets a leading zero, so 1.4.9 becomes 1.4.010.
                         // CompareVersions reads that segment as 10.
-                        version[2] = d < 10 ? d.ToString() : "0" + d;
+                        version[2] = patch < 10 ? patch.ToString() : "0" + patch;
                         break;
                     case ChangesLevel.mid:
                         version[1] = (Convert.ToInt32(version[1]) + 1).ToString();
@@ -149,10 +149,10 @@ namespace velvoLix.Service.Module.Proccess
             notations ??= new List<xNotation>();
             if (new[] { "bpmndi", "dc", "di" }.Contains(element.GetPrefixOfNamespace(element.Name.Namespace)))
                 return new();
-            Enum.TryParse(element.Name.LocalName, out Model.Module.Process.xNotaionType my);
+            Enum.TryParse(element.Name.LocalName, out Model.Module.Process.xNotaionType notationType);
             var notation = new xNotation
             {
-                NotationType = my,
+                NotationType = notationType,
                 NotationPrefix = element.GetPrefixOfNamespace(element.Name.Namespace),
                 InnerXML = string.Join("", element.Nodes().Select(a => a.ToString())),
                 xProcessVersionId = vid,
@@ -203,8 +203,8 @@ namespace velvoLix.Service.Module.Proccess
                 switch (t.ChangesLevel)
                 {
                     case ChangesLevel.low:
-                        var d = Convert.ToInt32(version[2]) + 1;
-                        version[2] = d < 10 ? d.ToString() : "0" + d;
+                        var patch = Convert.ToInt32(version[2]) + 1;
+                        version[2] = patch < 10 ? patch.ToString() : "0" + patch;
                         break;
                     case ChangesLevel.mid:
                         version[1] = (Convert.ToInt32(version[1]) + 1).ToString();
