@@ -96,8 +96,8 @@ public static class xInGroupTool
 
                 foreach (var item in UsersOrgCategoty)
                 {
-                    var result6 = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
-                    if (!result6.IsSucced) { return result6; }
+                    var result = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
+                    if (!result.IsSucced) { return result; }
                 }
 
                 // The save and commit are skipped when IsSaveChange is false or the list is empty.
@@ -119,8 +119,8 @@ public static class xInGroupTool
 
                 foreach (var item in UsersOrg)
                 {
-                    var result7 = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
-                    if (!result7.IsSucced) { return result7; }
+                    var result = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
+                    if (!result.IsSucced) { return result; }
                 }
 
                 if (IsSaveChange && UsersOrg.Count > 0)
@@ -135,8 +135,8 @@ public static class xInGroupTool
 
                 foreach (var item in UsersOrgUnit)
                 {
-                    var result8 = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
-                    if (!result8.IsSucced) { return result8; }
+                    var result = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
+                    if (!result.IsSucced) { return result; }
                 }
 
                 if (IsSaveChange && UsersOrgUnit.Count > 0)
@@ -151,8 +151,8 @@ public static class xInGroupTool
 
                 foreach (var item in UsersOrgPost)
                 {
-                    var result9 = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
-                    if (!result9.IsSucced) { return result9; }
+                    var result = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
+                    if (!result.IsSucced) { return result; }
                 }
 
                 if (IsSaveChange && UsersOrgPost.Count > 0)
@@ -185,8 +185,8 @@ public static class xInGroupTool
 
                 foreach (var item in UsersAllxPeople)
                 {
-                    var result1 = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
-                    if (!result1.IsSucced) { return result1; }
+                    var result = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
+                    if (!result.IsSucced) { return result; }
                 }
 
                 if (IsSaveChange && UsersAllxPeople.Count > 0)
@@ -203,8 +203,8 @@ public static class xInGroupTool
 
                 foreach (var item in UsersDynamic)
                 {
-                    var result5 = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
-                    if (!result5.IsSucced) { return result5; }
+                    var result = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
+                    if (!result.IsSucced) { return result; }
                 }
 
                 if (IsSaveChange && UsersDynamic.Count > 0)
@@ -220,8 +220,8 @@ public static class xInGroupTool
 
                 foreach (var item in UsersDefault)
                 {
-                    var result2 = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
-                    if (!result2.IsSucced) { return result2; }
+                    var result = await xPeopleTool.SecurityChangeAccourdOnUserAsync(item, context, false);
+                    if (!result.IsSucced) { return result; }
                 }
 
                 if (IsSaveChange && UsersDefault.Count > 0)
