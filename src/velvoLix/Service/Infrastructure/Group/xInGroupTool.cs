@@ -92,7 +92,7 @@ public static class xInGroupTool
             case Model.Infrastructure.Group.xInGroupType.xOrgCategoty:
                 // Only covers whose Type is not 0 count. Any() keeps each person once, even when
                 // several of their posts match.
-                var UsersOrgCategoty = new xPeopleService(context).Where(a => a.xCovers.Any(a => a.Type != 0 && a.xOrgPost.xOrgCategoryId == xInGroup.xId)).ToList(a => a.Id);
+                var UsersOrgCategoty = new xPeopleService(context).Where(a => a.xCovers.Any(a => a.Type != Model.Cartable.xCoverType.Personnal && a.xOrgPost.xOrgCategoryId == xInGroup.xId)).ToList(a => a.Id);
 
                 foreach (var item in UsersOrgCategoty)
                 {
@@ -115,7 +115,7 @@ public static class xInGroupTool
             case Model.Infrastructure.Group.xInGroupType.xOrg:
                 // The organisation is reached through post, then unit, then organisation. Only
                 // people whose post sits in a unit of this organisation are included.
-                var UsersOrg = new xPeopleService(context).Where(a => a.xCovers.Any(a => a.Type != 0 && a.xOrgPost.xOrgUnit.xOrgId == xInGroup.xId)).ToList(a => a.Id);
+                var UsersOrg = new xPeopleService(context).Where(a => a.xCovers.Any(a => a.Type != Model.Cartable.xCoverType.Personnal && a.xOrgPost.xOrgUnit.xOrgId == xInGroup.xId)).ToList(a => a.Id);
 
                 foreach (var item in UsersOrg)
                 {
@@ -131,7 +131,7 @@ public static class xInGroupTool
 
                 return new xResult(xResultDefaults.Succed);
             case Model.Infrastructure.Group.xInGroupType.xOrgUnit:
-                var UsersOrgUnit = new xPeopleService(context).Where(a => a.xCovers.Any(a => a.Type != 0 && a.xOrgPost.xOrgUnitId == xInGroup.xId)).ToList(a => a.Id);
+                var UsersOrgUnit = new xPeopleService(context).Where(a => a.xCovers.Any(a => a.Type != Model.Cartable.xCoverType.Personnal && a.xOrgPost.xOrgUnitId == xInGroup.xId)).ToList(a => a.Id);
 
                 foreach (var item in UsersOrgUnit)
                 {
@@ -147,7 +147,7 @@ public static class xInGroupTool
 
                 return new xResult(xResultDefaults.Succed);
             case Model.Infrastructure.Group.xInGroupType.xOrgPost:
-                var UsersOrgPost = new xPeopleService(context).Where(a => a.xCovers.Any(a => a.Type != 0 && a.xOrgPostId == xInGroup.xId)).ToList(a => a.Id);
+                var UsersOrgPost = new xPeopleService(context).Where(a => a.xCovers.Any(a => a.Type != Model.Cartable.xCoverType.Personnal && a.xOrgPostId == xInGroup.xId)).ToList(a => a.Id);
 
                 foreach (var item in UsersOrgPost)
                 {
