@@ -43,7 +43,7 @@ namespace velvoLix.Service.Infrastructure.Group
         {
             var result = xValuesTools.SaveEncryptedData(t, context, false, transaction);
             if (!result.IsSucced) return result;
-            return result = await xInGroupTool.SecurityChangeAccourdOnInGroupAsync(t, context, false);
+            return await xInGroupTool.SecurityChangeAccourdOnInGroupAsync(t, context, false);
         }
 
         /// <summary>
