@@ -338,7 +338,7 @@ namespace velvoLix.Service.Infrastructure.Org
                 return new xResult(false, HttpStatusCode.InternalServerError, "دارای لاگین است.");
             }
 
-            xResult removeVariablesResult = null;
+            xResult removeResult = null;
 
             try
             {
@@ -351,10 +351,10 @@ namespace velvoLix.Service.Infrastructure.Org
                 var xVariableService = new xVariableService(this.context);
                 foreach (var item in xVariables)
                 {
-                    removeVariablesResult = xVariableService.Delete(item, false, transaction);
-                    if (!removeVariablesResult.IsSucced)
+                    removeResult = xVariableService.Delete(item, false, transaction);
+                    if (!removeResult.IsSucced)
                     {
-                        return removeVariablesResult;
+                        return removeResult;
                     }
                 }
 
@@ -365,10 +365,10 @@ namespace velvoLix.Service.Infrastructure.Org
                 var xInGroupService = new xInGroupService(this.context);
                 foreach (var item in InGroup)
                 {
-                    removeVariablesResult = xInGroupService.Delete(item, false, transaction);
-                    if (!removeVariablesResult.IsSucced)
+                    removeResult = xInGroupService.Delete(item, false, transaction);
+                    if (!removeResult.IsSucced)
                     {
-                        return removeVariablesResult;
+                        return removeResult;
                     }
                 }
 
@@ -402,7 +402,7 @@ namespace velvoLix.Service.Infrastructure.Org
                 return new xResult(false, HttpStatusCode.InternalServerError, "دارای لاگین است.");
             }
 
-            xResult removeVariablesResult = null;
+            xResult removeResult = null;
 
             try
             {
@@ -411,10 +411,10 @@ namespace velvoLix.Service.Infrastructure.Org
                 var xVariableService = new xVariableService(this.context);
                 foreach (var item in xVariables)
                 {
-                    removeVariablesResult = await xVariableService.DeleteAsync(item, false, transaction);
-                    if (!removeVariablesResult.IsSucced)
+                    removeResult = await xVariableService.DeleteAsync(item, false, transaction);
+                    if (!removeResult.IsSucced)
                     {
-                        return removeVariablesResult;
+                        return removeResult;
                     }
                 }
 
@@ -423,10 +423,10 @@ namespace velvoLix.Service.Infrastructure.Org
                 var xInGroupService = new xInGroupService(this.context);
                 foreach (var item in InGroup)
                 {
-                    removeVariablesResult = await xInGroupService.DeleteAsync(item, false, transaction);
-                    if (!removeVariablesResult.IsSucced)
+                    removeResult = await xInGroupService.DeleteAsync(item, false, transaction);
+                    if (!removeResult.IsSucced)
                     {
-                        return removeVariablesResult;
+                        return removeResult;
                     }
                 }
 
