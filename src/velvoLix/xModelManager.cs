@@ -596,9 +596,9 @@ namespace velvoLix
             // The lookup goes through Table, so any Where or Top still chained on this manager
             // applies, and a record excluded by them is reported as not found. The result is
             // untracked, so Delete takes its Update branch unless the same Id is already tracked.
-            T? Object = this.GetById(id);
+            T? entity = this.GetById(id);
 
-            if (Object == null)
+            if (entity == null)
             {
                 if (isOwnTransaction)
                 {
@@ -612,7 +612,7 @@ namespace velvoLix
 
             // The transaction chosen above is passed on, so Delete joins it instead of starting
             // another.
-            return this.Delete(Object, isSaveChange: isSaveChange, transaction, eventLevel);
+            return this.Delete(entity, isSaveChange: isSaveChange, transaction, eventLevel);
         }
 
         public async Task<xResult> DeleteByIdAsync(Guid id, bool isSaveChange = true, IDbContextTransaction? transaction = null, LogEventLevel eventLevel = LogEventLevel.Verbose)
