@@ -668,7 +668,7 @@ namespace velvoLix
 
                 // Only the item count is interpolated into the template. The doubled braces keep
                 // {Entity} as a placeholder for the logger.
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -686,7 +686,7 @@ namespace velvoLix
             {
                 var list = await this.Table.ToListAsync();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -778,7 +778,7 @@ namespace velvoLix
             {
                 var list = this.Table.Select(expression).ToList();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -796,7 +796,7 @@ namespace velvoLix
             {
                 var list = this.Table.Select(expression).ToList();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -814,7 +814,7 @@ namespace velvoLix
             {
                 var list = await this.Table.Select(expression).ToListAsync();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -832,7 +832,7 @@ namespace velvoLix
             {
                 var list = await this.Table.Select(expression).ToListAsync();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -850,7 +850,7 @@ namespace velvoLix
             {
                 var list = this.Table.SelectMany(expression).ToList();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -868,7 +868,7 @@ namespace velvoLix
             {
                 var list = await this.Table.SelectMany(expression).ToListAsync();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
