@@ -596,9 +596,9 @@ namespace velvoLix
             // The lookup goes through Table, so any Where or Top still chained on this manager
             // applies, and a record excluded by them is reported as not found. The result is
             // untracked, so Delete takes its Update branch unless the same Id is already tracked.
-            T? Object = this.GetById(id);
+            T? entity = this.GetById(id);
 
-            if (Object == null)
+            if (entity == null)
             {
                 if (isOwnTransaction)
                 {
@@ -612,7 +612,7 @@ namespace velvoLix
 
             // The transaction chosen above is passed on, so Delete joins it instead of starting
             // another.
-            return this.Delete(Object, isSaveChange: isSaveChange, transaction, eventLevel);
+            return this.Delete(entity, isSaveChange: isSaveChange, transaction, eventLevel);
         }
 
         public async Task<xResult> DeleteByIdAsync(Guid id, bool isSaveChange = true, IDbContextTransaction? transaction = null, LogEventLevel eventLevel = LogEventLevel.Verbose)
@@ -668,7 +668,7 @@ namespace velvoLix
 
                 // Only the item count is interpolated into the template. The doubled braces keep
                 // {Entity} as a placeholder for the logger.
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -686,7 +686,7 @@ namespace velvoLix
             {
                 var list = await this.Table.ToListAsync();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -778,7 +778,7 @@ namespace velvoLix
             {
                 var list = this.Table.Select(expression).ToList();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -796,7 +796,7 @@ namespace velvoLix
             {
                 var list = this.Table.Select(expression).ToList();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -814,7 +814,7 @@ namespace velvoLix
             {
                 var list = await this.Table.Select(expression).ToListAsync();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -832,7 +832,7 @@ namespace velvoLix
             {
                 var list = await this.Table.Select(expression).ToListAsync();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -850,7 +850,7 @@ namespace velvoLix
             {
                 var list = this.Table.SelectMany(expression).ToList();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
@@ -868,7 +868,7 @@ namespace velvoLix
             {
                 var list = await this.Table.SelectMany(expression).ToListAsync();
 
-                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemIds = list.Count });
+                this.SaveTrackData(eventLevel, xResultType.Success, $"List retrieval succeeded for {{Entity}} ({list.Count} items)", Extra: new { ItemCount = list.Count });
 
                 return list;
             }
