@@ -15,7 +15,7 @@ namespace velvoLix.Migrations
         protected override void Up(MigrationBuilder migrationBuilder)
         {
             // The cycle is counted from the person's last password change (xParser sets
-            // LastPasswordChanged), which no other migration adds.
+            // LastPasswordChanged).
             migrationBuilder.AddColumn<int>(
                 name: "ChangePasswordSycle",
                 table: "tbl_ifstr_xGroup",

@@ -18,8 +18,6 @@ namespace velvoLix.Migrations {
 		/// <inheritdoc />
 		protected override void Up(MigrationBuilder migrationBuilder)
 		{
-			// No id in the tree: the two columns are in the 20240521 snapshot and not in
-			// _00129Start, so it sits between them.
 			migrationBuilder.AddColumn<string>(
 				name: "ConditionValues",
 				table: "tbl_mdl_xField",

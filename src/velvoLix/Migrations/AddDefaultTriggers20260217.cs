@@ -15,7 +15,7 @@ namespace velvoLix.Migrations
         protected override void Up(MigrationBuilder migrationBuilder)
         {
             // The last trigger guards tbl_cmn_xValues, which no earlier migration creates; it is
-            // created here as xValues maps it, so that the trigger has its table.
+            // created here so that the trigger has its table.
             migrationBuilder.CreateTable(
                 name: "tbl_cmn_xValues",
                 columns: table => new

@@ -14,14 +14,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // No id in the tree: AddLoginBackgroundInWebsite changes these tables, so it comes
-            // before it. Each table as its Finance entity maps it, in the shape the later
-            // migrations undo: the product table is still tbl_fince_xProductGroup
-            // (RenameProductTable) and the transaction table still xWalletTransaction
-            // (RenamexWalletTransaction), with DepositID, BankCard and Amount where
-            // AddLoginBackgroundInWebsite later puts StateTitle, MaskedBankCard and OrginalAmount;
-            // xGateway.Type is still nullable and xInvoice.SerialNumber still an int
-            // (SerialNumbertIntToStr). The columns the later migrations add are left out.
             migrationBuilder.CreateTable(
                 name: "tbl_fince_xAccount",
                 columns: table => new

@@ -14,7 +14,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // The table as xFinanceSetting maps it, less xIndicatorId (UseIndicatorForInvoice).
             migrationBuilder.CreateTable(
                 name: "tbl_fince_xFinanceSetting",
                 columns: table => new

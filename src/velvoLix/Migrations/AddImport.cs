@@ -12,9 +12,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // No id in the tree: ReplaceCoverPeople changes this table, so it comes before it.
-            // The table as xImport maps it, with xPeopleId where ReplaceCoverPeople later puts
-            // xCoverId, and less State (AddStateToImport).
             migrationBuilder.CreateTable(
                 name: "tbl_mdl_xImport",
                 columns: table => new

@@ -14,8 +14,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // The table as xModuleVariable maps it, less Description
-            // (AddDescriptionOnModuleVariable-20251202).
             migrationBuilder.CreateTable(
                 name: "tbl_mdl_xModuleVariable",
                 columns: table => new

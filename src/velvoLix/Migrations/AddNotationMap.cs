@@ -14,8 +14,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Left empty: only the name tells of this migration. The xNotation entity is not in
-            // the tree and nothing in it is named after a map, so what it made is not shown.
         }
 
         /// <inheritdoc />

@@ -16,8 +16,7 @@ namespace velvoLix.Migrations
         protected override void Up(MigrationBuilder migrationBuilder)
         {
             // The site map lists pages, reports and dashboards: xPage, xReport and xDashboard each
-            // map Category, Icon and ShowInSiteMap side by side, and the 20240521 snapshot has none
-            // of them. No procedure ("Prc") is in the tree.
+            // map Category, Icon and ShowInSiteMap side by side.
             migrationBuilder.AddColumn<string>(
                 name: "Category",
                 table: "tbl_mdl_xPage",

@@ -9,10 +9,10 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
         {
-            // The name reads "alter NationalId required": xPeople maps NationalId as a string that
-            // starts empty and is never null, so the column becomes required (people without one
-            // hold '') and loses the 10-character cap of the 20240521 snapshot. The website flag
-            // that AddNationalIdRequired_20250513 added stays nullable, as xWebsite maps it.
+            // xPeople maps NationalId as a string that starts empty and is never null, so the
+            // column becomes required (people without one hold '') and loses its 10-character
+            // cap. The website flag that AddNationalIdRequired_20250513 added stays nullable, as
+            // xWebsite maps it.
             migrationBuilder.AlterColumn<string>(
                 name: "NationalId",
                 table: "tbl_ifstr_xPeople",

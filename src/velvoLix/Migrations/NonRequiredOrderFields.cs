@@ -17,9 +17,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // No id in the tree: the 20240521 snapshot still has these Order columns required and
-            // nothing later bounds it, so it sits right after addView. The Order columns the
-            // entities map nullable, but for xReportAction's (nonRequiredReportActionOrder).
             migrationBuilder.AlterColumn<int>(
                 name: "Order",
                 table: "tbl_mdl_xMenuItem",

@@ -17,9 +17,7 @@ namespace velvoLix.Migrations
         protected override void Up(MigrationBuilder migrationBuilder)
         {
             // AddLoginBackgroundInWebsite added HashedBankCard as required six days before;
-            // xWalletTransaction maps it nullable. For the other fields the entity maps nullable,
-            // the tree does not show that they were ever required, so AddFinanceBaseModel creates
-            // them nullable and they are not altered here.
+            // xWalletTransaction maps it nullable.
             migrationBuilder.AlterColumn<string>(
                 name: "HashedBankCard",
                 table: "xWalletTransaction",

@@ -27,8 +27,8 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            // Both tables as _00129Start creates them (the 20240521 snapshot), so that a rollback
-            // can go on to _00129Start.Down, which drops them.
+            // Both tables as _00129Start creates them, so that a rollback can go on to
+            // _00129Start.Down, which drops them.
             migrationBuilder.CreateTable(
                 name: "tbl_cmn_xDataTracking",
                 columns: table => new

@@ -15,8 +15,6 @@ public partial class SecurityAddBlockUser : Migration
     /// <inheritdoc />
     protected override void Up(MigrationBuilder migrationBuilder)
     {
-        // Not among the tables _00129Start drops, but in the 20240521 snapshot: this migration
-        // made it, as the snapshot shows it.
         migrationBuilder.CreateTable(
             name: "tbl_scrty_xBlockUser",
             columns: table => new

@@ -15,8 +15,7 @@ namespace velvoLix.Migrations
         protected override void Up(MigrationBuilder migrationBuilder)
         {
             // AddLoginBackgroundInWebsite added the invoice totals as real (float); xInvoice and
-            // xInvoiceItem map them as double. What else this migration changed in the invoice
-            // tables the tree does not show.
+            // xInvoiceItem map them as double.
             migrationBuilder.AlterColumn<double>(
                 name: "TotalAmount",
                 table: "tbl_fince_xInvoice",

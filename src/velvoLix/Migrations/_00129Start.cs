@@ -9,12 +9,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // The tables that Down drops, as the 20240521 snapshot (addView.Designer.cs) shows them,
-            // less what the later migrations up to addView changed: tbl_scrty_xBlockUser
-            // (SecurityAddBlockUser), xField.Conditions/ConditionValues (AddConditionsToxField),
-            // xProcessVersion.ViewDefinition (addView); xFormEntry.LastEditOn (RemoveLastEditOn)
-            // and the required, cascading xReportAction.xReportId (nullablexReportIdInxReportAction)
-            // are still here.
             migrationBuilder.CreateTable(
                 name: "tbl_ifstr_xFaq",
                 columns: table => new

@@ -16,8 +16,8 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // No id in the tree: AddSEOKeywords renames this column to SEOTitle, so it comes
-            // before it. SEODesc, the page's SEO description, comes with it.
+            // AddSEOKeywords later renames this column to SEOTitle. SEODesc, the page's SEO
+            // description, comes with it.
             migrationBuilder.AddColumn<string>(
                 name: "SEO",
                 table: "tbl_prtl_xViewPage",

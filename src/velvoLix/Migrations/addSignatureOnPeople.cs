@@ -20,8 +20,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // No id in the tree: AddMoreSignaturesToPeople_20250702 adds Signature2-4 beside
-            // this one, so it comes before it.
             migrationBuilder.AddColumn<byte[]>(
                 name: "Signature",
                 table: "tbl_ifstr_xPeople",

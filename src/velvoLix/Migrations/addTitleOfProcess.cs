@@ -14,7 +14,7 @@ namespace velvoLix.Migrations
         {
             // The process title and details a flow carries (BPMN SetProcessTitle /
             // SetProcessDetails, GetTitleOfProcess / GetDetailsOfProcess); tbl_mdl_xProcess
-            // already had its Title in the 20240521 snapshot.
+            // already had its Title.
             migrationBuilder.AddColumn<string>(
                 name: "Title",
                 table: "tbl_mdl_xFlow",

@@ -15,11 +15,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // No id in the tree: add_formEntryInindicator changes tbl_cmn_xIndicatorDetail, so it
-            // comes before it. The tables as xIndicator and xIndicatorDetail map them, with the
-            // detail still pointing at a flow through a nullable xFlowId, as
-            // UseIndicatorForInvoice.Down restores it; Type and xFormEntryId come from
-            // add_formEntryInindicator.
             migrationBuilder.CreateTable(
                 name: "tbl_cmn_xIndicator",
                 columns: table => new

@@ -12,8 +12,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Left empty: the name says a Type went onto xModule, but xModule maps no Type and no
-            // module type enum is in the tree, so neither the column nor its type is shown.
         }
 
         /// <inheritdoc />

@@ -15,7 +15,6 @@ namespace velvoLix.Migrations {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // The table as xSMS maps it; no later migration changes it.
             migrationBuilder.CreateTable(
                 name: "tbl_cmn_SMS",
                 columns: table => new

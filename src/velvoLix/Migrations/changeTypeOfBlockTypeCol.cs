@@ -12,9 +12,6 @@ public partial class changeTypeOfBlockTypeCol : Migration {
     /// <inheritdoc />
     protected override void Up(MigrationBuilder migrationBuilder)
     {
-        // Left empty: the tree does not show the type blockType had before this migration.
-        // The 20240521 snapshot shows only the result, nvarchar(max) NOT NULL, and
-        // SecurityAddBlockUser creates the column so.
     }
 
     /// <inheritdoc />

@@ -14,9 +14,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // The page side: xPage maps these columns nullable, the 20240521 snapshot has them
-            // required. On the website side, xWebsite as the code uses it already matches what
-            // the migrations before this one made, so no website change is left to place here.
             migrationBuilder.AlterColumn<string>(
                 name: "Title",
                 table: "tbl_mdl_xPage",

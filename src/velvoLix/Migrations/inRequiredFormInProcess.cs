@@ -14,10 +14,8 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // No id in the tree: the 20240521 snapshot has xFormId required, and
-            // AddModuleToProcess already falls back to the first module for processes whose
-            // versions have no form, so it sits before that. SQL Server will not alter a column a
-            // foreign key uses, so the key is dropped and added again.
+            // SQL Server will not alter a column a foreign key uses, so the key is dropped and
+            // added again.
             migrationBuilder.DropForeignKey(
                 name: "FK_tbl_mdl_xProcessVersion_tbl_mdl_xForm_xFormId",
                 table: "tbl_mdl_xProcessVersion");

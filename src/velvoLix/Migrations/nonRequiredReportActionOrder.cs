@@ -14,8 +14,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // No id in the tree: the 20240521 snapshot still has Order required and nothing later
-            // bounds it, so it sits right after addView.
             migrationBuilder.AlterColumn<int>(
                 name: "Order",
                 table: "tbl_mdl_xReportAction",

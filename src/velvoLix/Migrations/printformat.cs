@@ -15,8 +15,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // No id in the tree: add-xModulePrintFormat references this table, so it comes before
-            // it. The table as xPrintFormat maps it, less Type (AddTypeOfPrintFormat).
             migrationBuilder.CreateTable(
                 name: "tbl_cmn_xPrintFormat",
                 columns: table => new

@@ -15,9 +15,6 @@ namespace velvoLix.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // No id in the tree and nothing bounds it but the 20240521 snapshot, so it sits right
-            // after addView. The columns that snapshot has required and the entities map nullable,
-            // where no other migration names them.
             migrationBuilder.AlterColumn<string>(
                 name: "Title",
                 table: "tbl_mdl_xReport",
