@@ -217,16 +217,16 @@ namespace xLogic.Parser
                             {
                                 if (type != "parent")
                                     throw new Exception($"column '{seq[i - 1]}' in '${{{string.Join('.', seq)}}}' not a parent field");
-                                loadForm((Guid)entryTemp, (Guid)formTemp, forms, formsCol, context, dateConvertor, httpContext);
+                                loadForm(entryTemp, formTemp, forms, formsCol, context, dateConvertor, httpContext);
                             }
                             else if (type == "parent")
                             {
-                                loadForm((Guid)entryTemp, (Guid)formTemp, forms, formsCol, context, dateConvertor, httpContext);
+                                loadForm(entryTemp, formTemp, forms, formsCol, context, dateConvertor, httpContext);
                                 input = input.Replace("${" + string.Join('.', seq) + "}", forms[entryTemp][seq[i].ToLower()]);
                             }
                             else if (type == "report")
                             {
-                                loadReport((Guid)entryTemp, (Guid)formTemp, reports, context, dateConvertor, httpContext, isSystem);
+                                loadReport(entryTemp, formTemp, reports, context, dateConvertor, httpContext, isSystem);
                                 input = input.Replace("${" + string.Join('.', seq) + "}", reports[entryTemp][seq[i].ToLower()]);
                             }
                             else
@@ -613,7 +613,7 @@ namespace xLogic.Parser
                 var file = new xModuleFileService(context).GetById(fileId);
                 if (file != null)
                 {
-                    context.Entry((xModuleFile)file).State = Microsoft.EntityFrameworkCore.EntityState.Detached;
+                    context.Entry(file).State = Microsoft.EntityFrameworkCore.EntityState.Detached;
 
                     file.Id = Guid.NewGuid();
 
@@ -886,7 +886,7 @@ namespace xLogic.Parser
         {
             Guid fileId = Guid.Parse(arguments[0]);
 
-            return ((xFile)new xModuleFileService(context).GetById(fileId)!).OrginalFileName;
+            return new xModuleFileService(context).GetById(fileId)!.OrginalFileName;
         }
         /// <summary>
         /// Insert From File From Content
