@@ -1930,7 +1930,7 @@ namespace xLogic.Parser
         {
             string reportId = arguments[ 0];
 
-            string html = $@"
+            return $@"
             <!--begin::Content-->
                 <div class=""content d-flex flex-column flex-column-fluid py-0"" id=""kt_content"">
 	                <!--begin::Container-->
@@ -2045,8 +2045,6 @@ namespace xLogic.Parser
                 </div>
             <!--end::Content-->
             ";
-
-            return html;
         }
         private static string xTable_JS(string[] arguments, xContext _context, HttpContext HttpContext, IDateConvertor dateConvertor)
         {
