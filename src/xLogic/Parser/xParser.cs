@@ -492,7 +492,7 @@ namespace xLogic.Parser
         }
         private static string DevideFunction(string[] arguments)
         {
-            double d1, d2, dDefault;
+            double dividend, divisor, dDefault;
 
             if (arguments.Length > 2)
             {
@@ -502,14 +502,14 @@ namespace xLogic.Parser
             else
                 dDefault = 0;
 
-            if (!double.TryParse(arguments[0], out d1))
+            if (!double.TryParse(arguments[0], out dividend))
                 return dDefault.ToString("0.##");
-            if (!double.TryParse(arguments[1], out d2))
+            if (!double.TryParse(arguments[1], out divisor))
                 return dDefault.ToString("0.##");
-            if (d2 == 0)
+            if (divisor == 0)
                 return dDefault.ToString("0.##");
 
-            return (d1 / d2).ToString("0.##");
+            return (dividend / divisor).ToString("0.##");
         }
         private static string ConcatFunction(string[] arguments)
         {
