@@ -1840,7 +1840,7 @@ namespace xLogic.Parser
             }
 
             i++; //skip where word
-            string relation = arguments[i]!;
+            string condition = arguments[i]!;
 
             Dictionary<string, string> args = new Dictionary<string, string>();
             i++; //next index
@@ -1849,7 +1849,7 @@ namespace xLogic.Parser
                 args.Add(arguments[i], arguments[i + 1]);
             }
 
-            var failed = xDynamicFormService.Update(context, form, cols, relation, args,false, isSaveChange, transaction).Values.FirstOrDefault(a => !a.IsSucced);
+            var failed = xDynamicFormService.Update(context, form, cols, condition, args,false, isSaveChange, transaction).Values.FirstOrDefault(a => !a.IsSucced);
             if (failed != null)
                 throw new Exception(failed.Description);
 
