@@ -1801,13 +1801,13 @@ namespace xLogic.Parser
             #endregion
 
             #region UploadFiles
-            var fileFields = new xFieldService(context).Where(a => a.xFormId == form.Id && a.DataType == xFieldDataType.Indicator).ToList();
+            var indicatorFields = new xFieldService(context).Where(a => a.xFormId == form.Id && a.DataType == xFieldDataType.Indicator).ToList();
 
-            if (fileFields.Count > 0)
+            if (indicatorFields.Count > 0)
             {
-                foreach (var file in fileFields)
+                foreach (var field in indicatorFields)
                 {
-                    string relation = file.IsDynamicRelation ? ProcessInput(file.DynamicRelation!, form.Id, entryId, context, dateConvertor, httpContext, isSystem: true, isSaveChange: false, SkipProcessParserFunctions: false) : file.Relation!;
+                    string relation = field.IsDynamicRelation ? ProcessInput(field.DynamicRelation!, form.Id, entryId, context, dateConvertor, httpContext, isSystem: true, isSaveChange: false, SkipProcessParserFunctions: false) : field.Relation!;
                     result = xIndicatorServiceTool.CreateNewById(context, Guid.Parse(relation), formEntryId, IndicatorType.Form, false, null, dateConvertor);
 
                     if (!result.IsSucced)
@@ -1815,10 +1815,10 @@ namespace xLogic.Parser
                         throw new Exception(result.Description);
                     }
 
-                    file.Value = result.Data;
+                    field.Value = result.Data;
                 }
 
-                result = xDynamicFormService.Update(context, new xFormService(context).First(a => a.Id == form.Id)!, fileFields, entryId, false, false, null);
+                result = xDynamicFormService.Update(context, new xFormService(context).First(a => a.Id == form.Id)!, indicatorFields, entryId, false, false, null);
                 if (!result.IsSucced)
                 {
                     throw new Exception(result.Description);
