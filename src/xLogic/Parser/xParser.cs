@@ -217,16 +217,16 @@ namespace xLogic.Parser
                             {
                                 if (type != "parent")
                                     throw new Exception($"column '{seq[i - 1]}' in '${{{string.Join('.', seq)}}}' not a parent field");
-                                loadForm((Guid)entryTemp, (Guid)formTemp, forms, formsCol, context, dateConvertor, httpContext);
+                                loadForm(entryTemp, formTemp, forms, formsCol, context, dateConvertor, httpContext);
                             }
                             else if (type == "parent")
                             {
-                                loadForm((Guid)entryTemp, (Guid)formTemp, forms, formsCol, context, dateConvertor, httpContext);
+                                loadForm(entryTemp, formTemp, forms, formsCol, context, dateConvertor, httpContext);
                                 input = input.Replace("${" + string.Join('.', seq) + "}", forms[entryTemp][seq[i].ToLower()]);
                             }
                             else if (type == "report")
                             {
-                                loadReport((Guid)entryTemp, (Guid)formTemp, reports, context, dateConvertor, httpContext, isSystem);
+                                loadReport(entryTemp, formTemp, reports, context, dateConvertor, httpContext, isSystem);
                                 input = input.Replace("${" + string.Join('.', seq) + "}", reports[entryTemp][seq[i].ToLower()]);
                             }
                             else
@@ -492,7 +492,7 @@ namespace xLogic.Parser
         }
         private static string DevideFunction(string[] arguments)
         {
-            double d1, d2, dDefault;
+            double dividend, divisor, dDefault;
 
             if (arguments.Length > 2)
             {
@@ -502,14 +502,14 @@ namespace xLogic.Parser
             else
                 dDefault = 0;
 
-            if (!double.TryParse(arguments[0], out d1))
+            if (!double.TryParse(arguments[0], out dividend))
                 return dDefault.ToString("0.##");
-            if (!double.TryParse(arguments[1], out d2))
+            if (!double.TryParse(arguments[1], out divisor))
                 return dDefault.ToString("0.##");
-            if (d2 == 0)
+            if (divisor == 0)
                 return dDefault.ToString("0.##");
 
-            return (d1 / d2).ToString("0.##");
+            return (dividend / divisor).ToString("0.##");
         }
         private static string ConcatFunction(string[] arguments)
         {
@@ -613,7 +613,7 @@ namespace xLogic.Parser
                 var file = new xModuleFileService(context).GetById(fileId);
                 if (file != null)
                 {
-                    context.Entry((xModuleFile)file).State = Microsoft.EntityFrameworkCore.EntityState.Detached;
+                    context.Entry(file).State = Microsoft.EntityFrameworkCore.EntityState.Detached;
 
                     file.Id = Guid.NewGuid();
 
@@ -886,7 +886,7 @@ namespace xLogic.Parser
         {
             Guid fileId = Guid.Parse(arguments[0]);
 
-            return ((xFile)new xModuleFileService(context).GetById(fileId)!).OrginalFileName;
+            return new xModuleFileService(context).GetById(fileId)!.OrginalFileName;
         }
         /// <summary>
         /// Insert From File From Content
@@ -1801,13 +1801,13 @@ namespace xLogic.Parser
             #endregion
 
             #region UploadFiles
-            var fileFields = new xFieldService(context).Where(a => a.xFormId == form.Id && a.DataType == xFieldDataType.Indicator).ToList();
+            var indicatorFields = new xFieldService(context).Where(a => a.xFormId == form.Id && a.DataType == xFieldDataType.Indicator).ToList();
 
-            if (fileFields.Count > 0)
+            if (indicatorFields.Count > 0)
             {
-                foreach (var file in fileFields)
+                foreach (var field in indicatorFields)
                 {
-                    string relation = file.IsDynamicRelation ? ProcessInput(file.DynamicRelation!, form.Id, entryId, context, dateConvertor, httpContext, isSystem: true, isSaveChange: false, SkipProcessParserFunctions: false) : file.Relation!;
+                    string relation = field.IsDynamicRelation ? ProcessInput(field.DynamicRelation!, form.Id, entryId, context, dateConvertor, httpContext, isSystem: true, isSaveChange: false, SkipProcessParserFunctions: false) : field.Relation!;
                     result = xIndicatorServiceTool.CreateNewById(context, Guid.Parse(relation), formEntryId, IndicatorType.Form, false, null, dateConvertor);
 
                     if (!result.IsSucced)
@@ -1815,10 +1815,10 @@ namespace xLogic.Parser
                         throw new Exception(result.Description);
                     }
 
-                    file.Value = result.Data;
+                    field.Value = result.Data;
                 }
 
-                result = xDynamicFormService.Update(context, new xFormService(context).First(a => a.Id == form.Id)!, fileFields, entryId, false, false, null);
+                result = xDynamicFormService.Update(context, new xFormService(context).First(a => a.Id == form.Id)!, indicatorFields, entryId, false, false, null);
                 if (!result.IsSucced)
                 {
                     throw new Exception(result.Description);
@@ -1840,7 +1840,7 @@ namespace xLogic.Parser
             }
 
             i++; //skip where word
-            string relation = arguments[i]!;
+            string condition = arguments[i]!;
 
             Dictionary<string, string> args = new Dictionary<string, string>();
             i++; //next index
@@ -1849,7 +1849,7 @@ namespace xLogic.Parser
                 args.Add(arguments[i], arguments[i + 1]);
             }
 
-            var failed = xDynamicFormService.Update(context, form, cols, relation, args,false, isSaveChange, transaction).Values.FirstOrDefault(a => !a.IsSucced);
+            var failed = xDynamicFormService.Update(context, form, cols, condition, args,false, isSaveChange, transaction).Values.FirstOrDefault(a => !a.IsSucced);
             if (failed != null)
                 throw new Exception(failed.Description);
 
@@ -1930,7 +1930,7 @@ namespace xLogic.Parser
         {
             string reportId = arguments[ 0];
 
-            string html = $@"
+            return $@"
             <!--begin::Content-->
                 <div class=""content d-flex flex-column flex-column-fluid py-0"" id=""kt_content"">
 	                <!--begin::Container-->
@@ -2045,8 +2045,6 @@ namespace xLogic.Parser
                 </div>
             <!--end::Content-->
             ";
-
-            return html;
         }
         private static string xTable_JS(string[] arguments, xContext _context, HttpContext HttpContext, IDateConvertor dateConvertor)
         {
