@@ -160,7 +160,7 @@ namespace xLogic.BPM
                         // "cover" must be a GUID; it becomes the customer cover of the invoice.
                         // "products" is a comma-separated GUID list whose order sets the item row
                         // numbers.
-                        var invid = Guid.Parse(inputs["cover"]);
+                        var customerCoverId = Guid.Parse(inputs["cover"]);
 
                         List<Guid> products = inputs["products"].Split(',').Select(a => new Guid(a.Trim())).ToList();
 
@@ -214,7 +214,7 @@ namespace xLogic.BPM
                         // Without a quantity input, every product gets a quantity of 1. With one,
                         // there must be at least as many entries as products, or the indexed
                         // totals below fail.
-                        var quantity2 = inputs.ContainsKey("quantity") ? inputs["quantity"].Split(",").Select(double.Parse).ToList() : products.Select(_ => 1.0).ToList();
+                        var quantities = inputs.ContainsKey("quantity") ? inputs["quantity"].Split(",").Select(double.Parse).ToList() : products.Select(_ => 1.0).ToList();
 
                         // A blank entry in the comma list falls back to the product's stored price
                         // at the same position. For example, ",120" keeps the first price and sets
@@ -252,28 +252,28 @@ namespace xLogic.BPM
                         // This throws if no finance setting exists.
                         var indicatorsetting = new xFinanceSettingService(context).ToList(a => a.xIndicator).First();
 
-                        var sn = Guid.NewGuid();
+                        var invoiceId = Guid.NewGuid();
 
                         // The serial number is reserved before the invoice exists, using the
                         // invoice id generated here. A failure stops the step before anything is
                         // stored.
-                        var ressl = xIndicatorServiceTool.CreateNew(context, indicatorsetting, sn, IndicatorType.Finance, false);
+                        var serialNumberResult = xIndicatorServiceTool.CreateNew(context, indicatorsetting, invoiceId, IndicatorType.Finance, false);
 
-                        if (!ressl.IsSucced)
-                            return ressl;
+                        if (!serialNumberResult.IsSucced)
+                            return serialNumberResult;
 
-                        var serialnumber = (string)ressl.Data;
+                        var serialnumber = (string)serialNumberResult.Data;
 
                         var invoice = new xInvoice
                         {
-                            Id = sn,
+                            Id = invoiceId,
                             xFlowStepId = flowStep.Id,
                             DeadlineDate = expiretime == TimeSpan.Zero ? null : System.DateTime.UtcNow.Add(expiretime),
                             SerialNumber = serialnumber,
                             State = InvoiceState.Doing,
                             DepositID = depositid,
                             Description = description,
-                            CustomerCoverId = invid,
+                            CustomerCoverId = customerCoverId,
                             CustomerName = client.name,
                             CustomerProvince = client.province,
                             CustomerCity = client.city,
@@ -290,10 +290,10 @@ namespace xLogic.BPM
                             SellerPostalCode = seller.postalcode,
                             SellerEconomicalNumber = seller.economicalnumber,
                             SellerRegistrationNumber = seller.registerationnumber,
-                            TotalPrice = Math.Round(amounts.Select((a, i) => a * quantity2[i]).Sum(), 0),
-                            TotalDiscountAmount = Math.Round(discountamount.Select((a, i) => a * quantity2[i]).Sum(), 0),
-                            TotalTaxAmount = Math.Round(taxamount.Select((a, i) => a * quantity2[i]).Sum(), 0),
-                            TotalAmount = Math.Round(amounts.Select((a, i) => (a + taxamount[i] - discountamount[i]) * quantity2[i]).Sum(), 0),
+                            TotalPrice = Math.Round(amounts.Select((a, i) => a * quantities[i]).Sum(), 0),
+                            TotalDiscountAmount = Math.Round(discountamount.Select((a, i) => a * quantities[i]).Sum(), 0),
+                            TotalTaxAmount = Math.Round(taxamount.Select((a, i) => a * quantities[i]).Sum(), 0),
+                            TotalAmount = Math.Round(amounts.Select((a, i) => (a + taxamount[i] - discountamount[i]) * quantities[i]).Sum(), 0),
                         };
 
 
@@ -310,8 +310,8 @@ namespace xLogic.BPM
                             TaxAmount = Math.Round(taxamount[i], 0),
                             DiscountAmount = Math.Round(discountamount[i], 0),
                             DiscountRate = Math.Round(discountrate[i], 2),
-                            Quantity = Math.Round(quantity2[i], 2),
-                            TotalAmount = Math.Round((amounts[i] + taxamount[i] - discountamount[i]) * quantity2[i], 0),
+                            Quantity = Math.Round(quantities[i], 2),
+                            TotalAmount = Math.Round((amounts[i] + taxamount[i] - discountamount[i]) * quantities[i], 0),
                         }).ToList();
 
                         var invoicegateways = gateways.Select(a => new xInvoiceGateway()
@@ -392,14 +392,14 @@ namespace xLogic.BPM
                             foreach (var file in JsonConvert.DeserializeObject<Dictionary<string, List<Guid>>>(files))
                             {
                                 List<xFile> flist = new List<xFile>();
-                                foreach (var f in file.Value)
+                                foreach (var fileId in file.Value)
                                 {
-                                    var f1 = new xModuleFileService(context).Where(a => a.Id == f).FirstOrDefault();
+                                    var moduleFile = new xModuleFileService(context).Where(a => a.Id == fileId).FirstOrDefault();
 
-                                    if (f1 == null)
-                                        return new xResult(false, HttpStatusCode.NotFound, $"file {f} not found!");
+                                    if (moduleFile == null)
+                                        return new xResult(false, HttpStatusCode.NotFound, $"file {fileId} not found!");
 
-                                    flist.Add(f1);
+                                    flist.Add(moduleFile);
                                 }
 
                                 filedic.Add(file.Key, flist);
@@ -408,12 +408,12 @@ namespace xLogic.BPM
 
                         // The request is sent even when the body, header or file inputs are
                         // missing; each is then null or empty.
-                        var result2 = new APIService().CallApi(url, method, body, header, filedic);
+                        var apiResult = new APIService().CallApi(url, method, body, header, filedic);
 
                         // The step's paraph shows the call's outcome. A failed call still
                         // completes the step, so the flow moves on either way and later steps can
                         // read the result.
-                        if (((dynamic)result2).IsSuccess)
+                        if (((dynamic)apiResult).IsSuccess)
                         {
                             flowStep.ParaphType = ParaphType.Accept;
                             flowStep.ParaphColor = "green";
@@ -437,7 +437,7 @@ namespace xLogic.BPM
                             return result;
 
 
-                        result = Done(context, flowStep.Id, notation.Id, notation.xProcessVersionId, result2, bpmn);
+                        result = Done(context, flowStep.Id, notation.Id, notation.xProcessVersionId, apiResult, bpmn);
                         break;
                     }
                 default:
