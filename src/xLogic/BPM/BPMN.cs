@@ -65,10 +65,10 @@ namespace xLogic.BPM
             GetNextFlows(notation)
                 .Select(a =>
                 {
-                    var t = GetExtensionProperty(a.Id, null, "Type");
+                    var type = GetExtensionProperty(a.Id, null, "Type");
                     var icon = GetExtensionProperty(a.Id, null, "Icon");
-                    var c = GetExtensionProperty(a.Id, null, "Color");
-                    return new { title = a.NotationName, conditon = GetConditionOfSequenceFlow(a), type = t, color = t == "Accept" ? "green" : (t == "Reject" ? "red" : (t == "Return" ? "blue" : (t == "Refer" ? "y" : c == "" ? "black" : c))), icon = t == "Accept" ? "ki-outline fs-4 ki-check-square" : (t == "Reject" ? "ki-outline ki-cross-square" : (t == "Return" ? "ki-outline ki-arrow-circle-right" : (t == "Refer" ? "ki-outline ki-arrow-up-down" : icon == "" ? "ki-outline ki-information-5" : icon))) };
+                    var color = GetExtensionProperty(a.Id, null, "Color");
+                    return new { title = a.NotationName, conditon = GetConditionOfSequenceFlow(a), type = type, color = type == "Accept" ? "green" : (type == "Reject" ? "red" : (type == "Return" ? "blue" : (type == "Refer" ? "y" : color == "" ? "black" : color))), icon = type == "Accept" ? "ki-outline fs-4 ki-check-square" : (type == "Reject" ? "ki-outline ki-cross-square" : (type == "Return" ? "ki-outline ki-arrow-circle-right" : (type == "Refer" ? "ki-outline ki-arrow-up-down" : icon == "" ? "ki-outline ki-information-5" : icon))) };
                 })
                 .OrderBy(a => a.type);
         public string GetTabOfUserTask(Guid nid, Guid? flowId) => UseParser(ValueOfParam(nid, "formKey"), flowId);
@@ -251,21 +251,21 @@ namespace xLogic.BPM
         public bool HAHistory(xFlowStep Step, Guid? initiatorPeopleId, Guid UserGUID, HashSet<string> groupsName)
         {
 
-            var v = GetExtensionProperty(Step.xNotationId, Step.xFlowId, "HistoryAccess");
-            if (v == "None")
+            var historyAccess = GetExtensionProperty(Step.xNotationId, Step.xFlowId, "HistoryAccess");
+            if (historyAccess == "None")
                 return false;
             // History is visible for "All". With no setting, it is visible for UserTask and
             // StartEvent steps. Otherwise it depends on the comma list: "self" matches the step's
             // assignee person, "initiator" matches the flow's initiator, and any other entry is
             // looked up as a lowercase group name. "None" always denies.
             return
-                v == "All"
+                historyAccess == "All"
                 ||
                 (
-                    (Step.xNotation.NotationType == xNotaionType.userTask || Step.xNotation.NotationType == xNotaionType.startEvent || v != "")
+                    (Step.xNotation.NotationType == xNotaionType.userTask || Step.xNotation.NotationType == xNotaionType.startEvent || historyAccess != "")
                     &&
-                    (((Step.xNotation.NotationType == xNotaionType.userTask || Step.xNotation.NotationType == xNotaionType.startEvent) && v == "")
-                    || v.Split(',').Any(a =>
+                    (((Step.xNotation.NotationType == xNotaionType.userTask || Step.xNotation.NotationType == xNotaionType.startEvent) && historyAccess == "")
+                    || historyAccess.Split(',').Any(a =>
                         (a.ToLower() == "self" && (Step.xCover?.xPeopleId ?? Guid.Empty) == UserGUID)
                         || (a.ToLower() == "initiator" && (initiatorPeopleId ?? Guid.Empty) == UserGUID)
                         || groupsName.Contains(a.ToLower()))
@@ -327,11 +327,11 @@ namespace xLogic.BPM
         }
         public Dictionary<string, string> GetInputs(Guid flowStepId, Guid nid)
         {
-            var p = new xNotationService(context).Where(a => a.NotationType == xNotaionType.inputParameter && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
-            Dictionary<string, string> dictionaryUA = new Dictionary<string, string>();
-            foreach (var item in p)
-                dictionaryUA.Add(item.Key, UseParser(item.Value, new xFlowStepService(context).GetById(flowStepId).xFlowId));
-            return dictionaryUA;
+            var parameters = new xNotationService(context).Where(a => a.NotationType == xNotaionType.inputParameter && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
+            Dictionary<string, string> inputs = new Dictionary<string, string>();
+            foreach (var item in parameters)
+                inputs.Add(item.Key, UseParser(item.Value, new xFlowStepService(context).GetById(flowStepId).xFlowId));
+            return inputs;
         }
 
         /// <summary>
@@ -398,10 +398,10 @@ namespace xLogic.BPM
         }
         public xResult SetOutputs(Guid flowStepId, Guid nid, Dictionary<string, string> serviceOutputs)
         {
-            var re = JToken.Parse(JsonConvert.SerializeObject(serviceOutputs));
-            var p = new xNotationService(context).Where(a => a.NotationType == xNotaionType.outputParameter && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
-            var dictionaryUA = new Dictionary<string, string>();
-            foreach (var item in p)
+            var outputsToken = JToken.Parse(JsonConvert.SerializeObject(serviceOutputs));
+            var parameters = new xNotationService(context).Where(a => a.NotationType == xNotaionType.outputParameter && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
+            var outputs = new Dictionary<string, string>();
+            foreach (var item in parameters)
             {
                 string q = item.Value;
                 // Each ${a.b} placeholder is replaced with the value at that JSON path in the
@@ -409,7 +409,7 @@ namespace xLogic.BPM
                 foreach (var parts in q.ExtractColumns())
                 {
                     q = q.Replace("${" + string.Join(".", parts) + "}",
-                                  GetToken(re, string.Join(".", parts)));
+                                  GetToken(outputsToken, string.Join(".", parts)));
                 }
                 if (q.Contains("{data}"))
                     q = q.Replace("{data}", JsonConvert.SerializeObject(serviceOutputs));
@@ -418,34 +418,34 @@ namespace xLogic.BPM
                     q = q.Replace("{output}", JsonConvert.SerializeObject(serviceOutputs));
                 // Keys are lowercased because UpdateForm matches them against lowercased field
                 // names.
-                dictionaryUA.Add(item.Key.ToLower(), UseParser(q, GetFlowIdFromFlowStepId(flowStepId)));
+                outputs.Add(item.Key.ToLower(), UseParser(q, GetFlowIdFromFlowStepId(flowStepId)));
             }
             // The form is updated only when the service task defines outputs.
-            if (p.Count > 0)
-                return UpdateForm(flowStepId, dictionaryUA);
+            if (parameters.Count > 0)
+                return UpdateForm(flowStepId, outputs);
             return new xResult(Defaults.xCompeletedSucceed);
         }
         public xResult SetOutputs(Guid flowStepId, Guid nid, dynamic serviceOutputs)
         {
-            JToken re = JToken.Parse(JsonConvert.SerializeObject(serviceOutputs));
-            var p = new xNotationService(context).Where(a => a.NotationType == xNotaionType.outputParameter && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
-            var dictionaryUA = new Dictionary<string, string>();
-            foreach (var item in p)
+            JToken outputsToken = JToken.Parse(JsonConvert.SerializeObject(serviceOutputs));
+            var parameters = new xNotationService(context).Where(a => a.NotationType == xNotaionType.outputParameter && a.xParent.xParent.xParentId == nid).ToList().ToDictionary(a => a.NotationName ?? "", a => a.NotationValue ?? "");
+            var outputs = new Dictionary<string, string>();
+            foreach (var item in parameters)
             {
                 string q = item.Value;          // copy for replacements
                 foreach (var parts in q.ExtractColumns())
                 {
                     q = q.Replace("${" + string.Join(".", parts) + "}",
-                                  GetToken(re, string.Join(".", parts)));
+                                  GetToken(outputsToken, string.Join(".", parts)));
                 }
                 if (q.Contains("{data}"))
                     q = q.Replace("{data}", JsonConvert.SerializeObject(serviceOutputs));
                 if (q.Contains("{output}"))
                     q = q.Replace("{output}", JsonConvert.SerializeObject(serviceOutputs));
-                dictionaryUA.Add(item.Key.ToLower(), UseParser(q, GetFlowIdFromFlowStepId(flowStepId)));
+                outputs.Add(item.Key.ToLower(), UseParser(q, GetFlowIdFromFlowStepId(flowStepId)));
             }
-            if (p.Count > 0)
-                return UpdateForm(flowStepId, dictionaryUA);
+            if (parameters.Count > 0)
+                return UpdateForm(flowStepId, outputs);
             return new xResult(Defaults.xCompeletedSucceed);
         }
         public List<xNotation> GetExtensionProperties(Guid nid) => new xNotationService(context).Where(a => a.NotationType == xNotaionType.property && a.xParent.xParent.xParentId == nid).ToList();
@@ -894,11 +894,11 @@ namespace xLogic.BPM
 
         public List<xNotation> GetPreviouseFlows(xNotation notation)
         {
-            var In = new xNotationService(context).Where(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.incoming).ToList();
-            if (In.Count == 0)
+            var incomings = new xNotationService(context).Where(a => a.xParentId == notation.Id && a.NotationType == xNotaionType.incoming).ToList();
+            if (incomings.Count == 0)
                 return new();
             List<xNotation> result = new();
-            foreach (var item in In)
+            foreach (var item in incomings)
             {
                 var target = FindById(notation.xProcessVersionId, item.NotationValue ?? "");
                 if (target == null)
