@@ -152,7 +152,6 @@ namespace xLogic.BPM
         /// </summary>
         public xResult DoneStepAndExcuteNexts(Guid flowStepId, Guid pvid)
         {
-            var executeResult = new BPMNExecuteResult { RedirectLink = "" };
             var flowStep = new xFlowStepService(context)
                 .Where(a => a.Id == flowStepId)
                 .Include("xNotation")
