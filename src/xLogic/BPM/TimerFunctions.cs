@@ -137,9 +137,9 @@ namespace xLogic.BPM
                                             var field = new xFieldService(context).FirstOrDefault(a => a.xFormId == fid && a.Name.ToLower() == colName.ToLower());
                                             if (field != null)
                                             {
-                                                string V = xParser.ProcessInput(bpmn.ValueOfParam(p.Id, "value").Replace("{item}", item.Trim()),context,new ShamsiDateConvertor(), null);
+                                                string value = xParser.ProcessInput(bpmn.ValueOfParam(p.Id, "value").Replace("{item}", item.Trim()),context,new ShamsiDateConvertor(), null);
 
-                                                field.Value = V;
+                                                field.Value = value;
                                                 fields.Add(field);
                                                 FieldsData.Add(field.Clone());
                                             }
@@ -181,9 +181,9 @@ namespace xLogic.BPM
                                                 var field = new xFieldService(context).FirstOrDefault(a => a.xFormId == fid && a.Name.ToLower() == colName.ToLower());
                                                 if (field != null)
                                                 {
-                                                    string V = bpmn.UseParser(bpmn.ValueOfParam(p.Id, "value").Replace("{item}", item.Trim()), flow.Id);
+                                                    string value = bpmn.UseParser(bpmn.ValueOfParam(p.Id, "value").Replace("{item}", item.Trim()), flow.Id);
 
-                                                    field.Value = V;
+                                                    field.Value = value;
                                                     afterfields.Add(field);
                                                     FieldsData.Add(field.Clone());
                                                 }
