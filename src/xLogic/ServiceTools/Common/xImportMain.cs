@@ -382,7 +382,7 @@ public class xImportMain
                         var falseValues = new HashSet<string> { "خیر", "false", "0", "no", "-"};
                         // An empty toggle cell counts as "false". Matching ignores case after
                         // ToLower, so "YES" is true. Any value outside both sets rejects the row.
-                        var value = (((string)field.Value.ToString()).IsNullOrEmpty() ? "false" : field.Value.ToString()).ToLower();
+                        var value = (field.Value.ToString().IsNullOrEmpty() ? "false" : field.Value.ToString()).ToLower();
                         if (trueValues.Contains(value)){
                                 field.Value = true;
                             }

@@ -50,35 +50,35 @@ namespace xLogic.ServiceTools.Module.Form
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xPeopleService)(object)modelService).Where(a => a.Id == id);
+                                        ((xPeopleService)modelService).Where(a => a.Id == id);
                                         break;
                                     }
                                 case "gender":
                                     {
                                         var genderStr = item.Split('=')[1].Trim();
                                         xPeopleGender gender = genderStr[0] == 'm' ? xPeopleGender.Male : xPeopleGender.Female;
-                                        ((xPeopleService)(object)modelService).Where(a => (int?)a.Gender == (int?)gender);
+                                        ((xPeopleService)modelService).Where(a => a.Gender == gender);
                                         break;
                                     }
                                 case "unit":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xPeopleService)(object)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgUnitId == id));
+                                        ((xPeopleService)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgUnitId == id));
                                         break;
                                     }
                                 case "org":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xPeopleService)(object)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgUnit.xOrgId == id));
+                                        ((xPeopleService)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgUnit.xOrgId == id));
                                         break;
                                     }
                                 case "category":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xPeopleService)(object)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgCategoryId == (Guid?)id));
+                                        ((xPeopleService)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgCategoryId == id));
                                         break;
                                     }
                             }
@@ -90,28 +90,28 @@ namespace xLogic.ServiceTools.Module.Form
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgPostService)(object)modelService).Where(a => a.Id == id);
+                                        ((xOrgPostService)modelService).Where(a => a.Id == id);
                                         break;
                                     }
                                 case "unit":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgPostService)(object)modelService).Where(a => a.xOrgUnitId == id);
+                                        ((xOrgPostService)modelService).Where(a => a.xOrgUnitId == id);
                                         break;
                                     }
                                 case "org":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgPostService)(object)modelService).Where(a => a.xOrgUnit.xOrgId == id);
+                                        ((xOrgPostService)modelService).Where(a => a.xOrgUnit.xOrgId == id);
                                         break;
                                     }
                                 case "category":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgPostService)(object)modelService).Where(a => a.xOrgCategoryId == (Guid?)id);
+                                        ((xOrgPostService)modelService).Where(a => a.xOrgCategoryId == id);
                                         break;
                                     }
                             }
@@ -123,14 +123,14 @@ namespace xLogic.ServiceTools.Module.Form
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgUnitService)(object)modelService).Where(a => a.Id == id);
+                                        ((xOrgUnitService)modelService).Where(a => a.Id == id);
                                         break;
                                     }
                                 case "org":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgUnitService)(object)modelService).Where(a => a.xOrgId == id);
+                                        ((xOrgUnitService)modelService).Where(a => a.xOrgId == id);
                                         break;
                                     }
                             }
