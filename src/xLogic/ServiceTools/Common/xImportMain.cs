@@ -244,7 +244,6 @@ public class xImportMain
                     if (field.DataType == xFieldDataType.Parent && !Guid.TryParse(field.Value.ToString(), out var _) && field.Value.ToString() != "")
                     {
                         Func<string, xResult> getIdFromForm = (value) => {
-                            xResult UserResult;
                             string Relation_Form_tableName = field.Relation;
                             string column_name = field.TitleField;
 
@@ -261,8 +260,7 @@ public class xImportMain
                                     $"عنوان {value} در جدول {Relation_Form_tableName} یافت نشد.");
                             }
 
-                            UserResult = new xResult(true, HttpStatusCode.OK, "", Relation_Form_rcrud);
-                            return UserResult;
+                            return new xResult(true, HttpStatusCode.OK, "", Relation_Form_rcrud);
                         };
 
                         var field_value = "";
@@ -290,7 +288,6 @@ public class xImportMain
                     if (field.DataType == xFieldDataType.Report && !Guid.TryParse(field.Value.ToString(), out var _) && field.Value.ToString() != "")
                     {
                         Func<string, xResult> getIdFromView = (value) => {
-                            xResult UserResult;
                             string Relation_Form_tableName = field.Relation;
                             string column_name = field.TitleField;
                             string Relation_View_name =
@@ -309,8 +306,7 @@ public class xImportMain
                                     $"عنوان {value} در گزارش {Relation_View_name} یافت نشد.");
                             }
 
-                            UserResult = new xResult(true, HttpStatusCode.OK, "", Relation_Form_rcrud);
-                            return UserResult;
+                            return new xResult(true, HttpStatusCode.OK, "", Relation_Form_rcrud);
                         };
 
                         var field_value = "";
