@@ -44,7 +44,7 @@ public class xImportMain
             return;
         import.State = ImportState.Importing;
         new xImportService(this.context).Update(import);
-        bool IsImportCancellation = false;
+        bool HasFailedRow = false;
         bool IsError = false;
         bool IsImportCancellations = false;
         string errorMessage = "error";
@@ -288,10 +288,10 @@ public class xImportMain
                     if (field.DataType == xFieldDataType.Report && !Guid.TryParse(field.Value.ToString(), out var _) && field.Value.ToString() != "")
                     {
                         Func<string, xResult> getIdFromView = (value) => {
-                            string Relation_Form_tableName = field.Relation;
+                            string Relation_Report_id = field.Relation;
                             string column_name = field.TitleField;
                             string Relation_View_name =
-                                new xReportService(this.context).Get_ViewName_By_Id(Relation_Form_tableName);
+                                new xReportService(this.context).Get_ViewName_By_Id(Relation_Report_id);
                             if (Relation_View_name == "")
                             {
                                 return new xResult(false, HttpStatusCode.NotFound,
@@ -498,12 +498,11 @@ public class xImportMain
                 if (this.context.Database.CurrentTransaction?.GetDbTransaction().Connection != null)
                     this.context.Database.CurrentTransaction.Rollback();
             }
-            // IsImportCancellation, without the final s, records only that some row failed, and it
-            // sets the final state to FailedCantRetry. IsImportCancellations records the
-            // user's cancel.
+            // HasFailedRow records only that some row failed, and it sets the final state
+            // to FailedCantRetry. IsImportCancellations records the user's cancel.
             if (IsError && !IsImportCancellations)
             {
-                IsImportCancellation = true;
+                HasFailedRow = true;
                 try
                 {
                     // Row 1 of the error sheet holds the headers, so the nth failed row is written
@@ -545,7 +544,7 @@ public class xImportMain
             }
         }
 
-        import.State = (IsImportCancellations ? ImportState.Canceled : IsImportCancellation ? ImportState.FailedCantRetry : ImportState.Completed);
+        import.State = (IsImportCancellations ? ImportState.Canceled : HasFailedRow ? ImportState.FailedCantRetry : ImportState.Completed);
         import.Proceeding = IsImportCancellations ? import.Proceeding : 100;
         new xImportService(this.context).Update(import);
     }

@@ -24,7 +24,7 @@ public static class xPrintFormatTool
         if (report.DataSources.Count == 1)
         {
             var xReportID = Guid.Parse(report.DataSources[0].GetNameInSource());
-            var parameter = string.Join(',', report.DataSources[0].Columns.ToList().Select(a => a.NameInSource));
+            var columns = string.Join(',', report.DataSources[0].Columns.ToList().Select(a => a.NameInSource));
             var filter_str = "";
             if (parameters.Count > 0)
             {
@@ -32,7 +32,7 @@ public static class xPrintFormatTool
             }
             var result =
                 xReportTool.GetReport(new ShamsiDateConvertor(), _context, xReportID, reportType,
-                parameter, false, filter_str, "", 1, 1,parameters, httpContext);
+                columns, false, filter_str, "", 1, 1,parameters, httpContext);
             if (!result.IsSucced || result.Data is null || ((xReportServiceDataHelper)result.Data).dataTable.Rows.Count == 0)
                 return new xResult()
                 {

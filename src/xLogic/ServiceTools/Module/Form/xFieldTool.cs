@@ -257,10 +257,10 @@ namespace xLogic.ServiceTools.Module.Form
                         return new Dictionary<Guid, Dictionary<Guid, string>>() { { xBasic.Common.Defaults.Guid, ((DataTable)_context.SelectSql($"SELECT Id, {titleColumn} AS Title FROM {field.Relation}{(field.Conditions.IsNullOrEmpty() ? " WHERE IsRemoved = 0 " : $" WHERE IsRemoved = 0 AND ( {field.Conditions} ) ")} ORDER BY {(field.OrderDropDown.IsNullOrEmpty() ? $"{titleColumn} ASC" : field.OrderDropDown)}",
                             field.ConditionValues.IsNullOrEmpty() ? new Dictionary<string, string>() : field.ConditionValues.Split(';').Select(a => new { key = a.Split('=')[0].Trim(), value = xParser.ProcessInput(a.Split('=')[1].Trim(), formId ?? field.xFormId, entryId, _context, _convertor, httpContext) }).ToDictionary(a => a.key, a => a.value)).Data).AsEnumerable().ToDictionary(a => (Guid)a["Id"], a => a["Title"].ToString() ?? "") } };
                     case xFieldDataType.Report:
-                        string titleColumn2 = field.TitleField ?? "Title";
-                        var result2 = xReportTool.GetReport(_convertor, _context, new Guid(field.Relation), isSystem ? GetReportType.System : GetReportType.DropDown, titleColumn2, false,
-                            isSystem ? "" : (field.Conditions ?? ""), field.OrderDropDown.IsNullOrEmpty() ? $"[{titleColumn2}] ASC" : field.OrderDropDown, 0, 0, field.ConditionValues?.Split(';').ToDictionary(a => a.Split('=')[0].Trim(), a => xParser.ProcessInput(a.Split('=')[1], formId ?? field.xFormId, entryId, _context, _convertor, httpContext)) ?? new Dictionary<string, string>(), httpContext);
-                        return new Dictionary<Guid, Dictionary<Guid, string>>() { { xBasic.Common.Defaults.Guid, ((xReportServiceDataHelper)result2.Data).dataTable.AsEnumerable().ToDictionary(a => (Guid)a["Id"], a => a[titleColumn2].ToString() ?? "") } };
+                        string reportTitleColumn = field.TitleField ?? "Title";
+                        var reportResult = xReportTool.GetReport(_convertor, _context, new Guid(field.Relation), isSystem ? GetReportType.System : GetReportType.DropDown, reportTitleColumn, false,
+                            isSystem ? "" : (field.Conditions ?? ""), field.OrderDropDown.IsNullOrEmpty() ? $"[{reportTitleColumn}] ASC" : field.OrderDropDown, 0, 0, field.ConditionValues?.Split(';').ToDictionary(a => a.Split('=')[0].Trim(), a => xParser.ProcessInput(a.Split('=')[1], formId ?? field.xFormId, entryId, _context, _convertor, httpContext)) ?? new Dictionary<string, string>(), httpContext);
+                        return new Dictionary<Guid, Dictionary<Guid, string>>() { { xBasic.Common.Defaults.Guid, ((xReportServiceDataHelper)reportResult.Data).dataTable.AsEnumerable().ToDictionary(a => (Guid)a["Id"], a => a[reportTitleColumn].ToString() ?? "") } };
                     default: return null;
                 }
             }
