@@ -221,7 +221,7 @@ namespace xLogic.BPM
                                  // FieldsData holds clones of both the pre- and post-creation
                                  // fields. The step data records the values as they were set, even
                                  // if the tracked field entities change later.
-                                 result = xFormTool.InsertFlowStepData(xFlowStep.Id, JsonSerializer.Serialize(xFormTool.GetSystemActData(xFlowStep,context,outMyAccessList:FieldsData, initiator:flow.EntryId)),context);
+                                 result = xFormTool.InsertFlowStepData(xFlowStep.Id, JsonSerializer.Serialize(xFormTool.GetSystemActData(xFlowStep,context,outMyAccessList:FieldsData, entryId:flow.EntryId)),context);
 
                          
 

@@ -25,7 +25,7 @@ namespace xLogic.ServiceTools.Module.Form
         /// The act data of a step: the step, the form entry it acted on and the field values it set.
         /// The callers pass the flow's entry id as the last argument.
         /// </summary>
-        public static object GetSystemActData(xFlowStep step, xContext context, HttpContext? httpContext = null, List<xField>? outMyAccessList = null, Guid? initiator = null)
+        public static object GetSystemActData(xFlowStep step, xContext context, HttpContext? httpContext = null, List<xField>? outMyAccessList = null, Guid? entryId = null)
         {
             return new
             {
@@ -34,7 +34,7 @@ namespace xLogic.ServiceTools.Module.Form
                 step.xNotationId,
                 step.State,
                 step.ParaphName,
-                EntryId = initiator,
+                EntryId = entryId,
                 Fields = (outMyAccessList ?? new List<xField>()).GroupBy(a => a.Name).ToDictionary(a => a.Key, a => a.Last().Value?.ToString()),
             };
         }
