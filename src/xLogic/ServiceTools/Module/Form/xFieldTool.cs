@@ -50,35 +50,35 @@ namespace xLogic.ServiceTools.Module.Form
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xPeopleService)(object)modelService).Where(a => a.Id == id);
+                                        ((xPeopleService)modelService).Where(a => a.Id == id);
                                         break;
                                     }
                                 case "gender":
                                     {
                                         var genderStr = item.Split('=')[1].Trim();
                                         xPeopleGender gender = genderStr[0] == 'm' ? xPeopleGender.Male : xPeopleGender.Female;
-                                        ((xPeopleService)(object)modelService).Where(a => (int?)a.Gender == (int?)gender);
+                                        ((xPeopleService)modelService).Where(a => a.Gender == gender);
                                         break;
                                     }
                                 case "unit":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xPeopleService)(object)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgUnitId == id));
+                                        ((xPeopleService)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgUnitId == id));
                                         break;
                                     }
                                 case "org":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xPeopleService)(object)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgUnit.xOrgId == id));
+                                        ((xPeopleService)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgUnit.xOrgId == id));
                                         break;
                                     }
                                 case "category":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xPeopleService)(object)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgCategoryId == (Guid?)id));
+                                        ((xPeopleService)modelService).Where(a => a.xCovers.Any(a => !a.IsEnd && a.xOrgPost.xOrgCategoryId == id));
                                         break;
                                     }
                             }
@@ -90,28 +90,28 @@ namespace xLogic.ServiceTools.Module.Form
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgPostService)(object)modelService).Where(a => a.Id == id);
+                                        ((xOrgPostService)modelService).Where(a => a.Id == id);
                                         break;
                                     }
                                 case "unit":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgPostService)(object)modelService).Where(a => a.xOrgUnitId == id);
+                                        ((xOrgPostService)modelService).Where(a => a.xOrgUnitId == id);
                                         break;
                                     }
                                 case "org":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgPostService)(object)modelService).Where(a => a.xOrgUnit.xOrgId == id);
+                                        ((xOrgPostService)modelService).Where(a => a.xOrgUnit.xOrgId == id);
                                         break;
                                     }
                                 case "category":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgPostService)(object)modelService).Where(a => a.xOrgCategoryId == (Guid?)id);
+                                        ((xOrgPostService)modelService).Where(a => a.xOrgCategoryId == id);
                                         break;
                                     }
                             }
@@ -123,14 +123,14 @@ namespace xLogic.ServiceTools.Module.Form
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgUnitService)(object)modelService).Where(a => a.Id == id);
+                                        ((xOrgUnitService)modelService).Where(a => a.Id == id);
                                         break;
                                     }
                                 case "org":
                                     {
                                         var idStr = item.Split('=')[1].Trim();
                                         var id = Guid.Parse(idStr);
-                                        ((xOrgUnitService)(object)modelService).Where(a => a.xOrgId == id);
+                                        ((xOrgUnitService)modelService).Where(a => a.xOrgId == id);
                                         break;
                                     }
                             }
@@ -257,10 +257,10 @@ namespace xLogic.ServiceTools.Module.Form
                         return new Dictionary<Guid, Dictionary<Guid, string>>() { { xBasic.Common.Defaults.Guid, ((DataTable)_context.SelectSql($"SELECT Id, {titleColumn} AS Title FROM {field.Relation}{(field.Conditions.IsNullOrEmpty() ? " WHERE IsRemoved = 0 " : $" WHERE IsRemoved = 0 AND ( {field.Conditions} ) ")} ORDER BY {(field.OrderDropDown.IsNullOrEmpty() ? $"{titleColumn} ASC" : field.OrderDropDown)}",
                             field.ConditionValues.IsNullOrEmpty() ? new Dictionary<string, string>() : field.ConditionValues.Split(';').Select(a => new { key = a.Split('=')[0].Trim(), value = xParser.ProcessInput(a.Split('=')[1].Trim(), formId ?? field.xFormId, entryId, _context, _convertor, httpContext) }).ToDictionary(a => a.key, a => a.value)).Data).AsEnumerable().ToDictionary(a => (Guid)a["Id"], a => a["Title"].ToString() ?? "") } };
                     case xFieldDataType.Report:
-                        string titleColumn2 = field.TitleField ?? "Title";
-                        var result2 = xReportTool.GetReport(_convertor, _context, new Guid(field.Relation), isSystem ? GetReportType.System : GetReportType.DropDown, titleColumn2, false,
-                            isSystem ? "" : (field.Conditions ?? ""), field.OrderDropDown.IsNullOrEmpty() ? $"[{titleColumn2}] ASC" : field.OrderDropDown, 0, 0, field.ConditionValues?.Split(';').ToDictionary(a => a.Split('=')[0].Trim(), a => xParser.ProcessInput(a.Split('=')[1], formId ?? field.xFormId, entryId, _context, _convertor, httpContext)) ?? new Dictionary<string, string>(), httpContext);
-                        return new Dictionary<Guid, Dictionary<Guid, string>>() { { xBasic.Common.Defaults.Guid, ((xReportServiceDataHelper)result2.Data).dataTable.AsEnumerable().ToDictionary(a => (Guid)a["Id"], a => a[titleColumn2].ToString() ?? "") } };
+                        string reportTitleColumn = field.TitleField ?? "Title";
+                        var reportResult = xReportTool.GetReport(_convertor, _context, new Guid(field.Relation), isSystem ? GetReportType.System : GetReportType.DropDown, reportTitleColumn, false,
+                            isSystem ? "" : (field.Conditions ?? ""), field.OrderDropDown.IsNullOrEmpty() ? $"[{reportTitleColumn}] ASC" : field.OrderDropDown, 0, 0, field.ConditionValues?.Split(';').ToDictionary(a => a.Split('=')[0].Trim(), a => xParser.ProcessInput(a.Split('=')[1], formId ?? field.xFormId, entryId, _context, _convertor, httpContext)) ?? new Dictionary<string, string>(), httpContext);
+                        return new Dictionary<Guid, Dictionary<Guid, string>>() { { xBasic.Common.Defaults.Guid, ((xReportServiceDataHelper)reportResult.Data).dataTable.AsEnumerable().ToDictionary(a => (Guid)a["Id"], a => a[reportTitleColumn].ToString() ?? "") } };
                     default: return null;
                 }
             }
